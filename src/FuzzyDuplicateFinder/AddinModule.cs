@@ -17,10 +17,10 @@ using AddinExpress.XL;
 
 using DevExpress.XtraEditors;
 
-using AddinExpress.AddIns.Common;
-using AddinExpress.AddIns.Common.XL;
+using AddinExpress.Addins.Common;
+using AddinExpress.Addins.Common.XL;
 
-using WinAPI = AddinExpress.AddIns.Common.adxWinAPI;
+using WinAPI = AddinExpress.AddIns.Common.WinAPI.WinAPI;
 
 
 namespace AddinExpress.FuzzyDuplicateFinder

@@ -1,7 +1,7 @@
 using System;
 using Microsoft.Win32;
 using AddinExpress.AddIns.Common;
-using AddinExpress.AddIns.Common.XL;
+using AddinExpress.Addins.Common.XL;
 using System.Collections.Specialized;
 
 

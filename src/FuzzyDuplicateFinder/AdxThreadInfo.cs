@@ -115,12 +115,12 @@ namespace AddinExpress.FuzzyDuplicateFinder {
 
             Result = string.Format(Consts.SupporEmailRequestURI,
                 Consts.SupportMailAddress,
-                Uri.EscapeUriString(string.Format("{0} version {1}/{2}", ProductFullName, ver + Consts.RegSuffixes[activatedVersion] + "C", AddIns.Common.XL.adxExcelUtils.Application.ProductVersion)),
+                Uri.EscapeUriString(string.Format("{0} version {1}/{2}", ProductFullName, ver + Consts.RegSuffixes[activatedVersion] + "C", Addins.Common.XL.adxExcelUtils.Application.ProductVersion)),
                 Uri.EscapeUriString(string.Format("{0} ({1})\n{2}{3} ({4}) {5}, {6}Locale - {7}\n{8}, User locale - {9}",
                     ProductFullName, ver + Consts.RegSuffixes[activatedVersion] + "C",
-                    AddIns.Common.XL.adxExcelUtils.Application.ProductName, AddIns.Common.XL.adxExcelUtils.Application.Is64bit ? " 64-bit" : string.Empty, AddIns.Common.XL.adxExcelUtils.Application.ProductVersion, AddIns.Common.XL.adxExcelUtils.Application.ProductServicePack,
-                    AddIns.Common.XL.adxExcelUtils.Application.excelApp.LanguageSettings.get_LanguageID(Office.MsoAppLanguageID.msoLanguageIDInstall) !=
-                    AddIns.Common.XL.adxExcelUtils.Application.excelApp.LanguageSettings.get_LanguageID(Office.MsoAppLanguageID.msoLanguageIDUI) ? "MUI Pack " : string.Empty, AddIns.Common.XL.adxExcelUtils.Application.excelCulture.EnglishName,
+                    Addins.Common.XL.adxExcelUtils.Application.ProductName, Addins.Common.XL.adxExcelUtils.Application.Is64bit ? " 64-bit" : string.Empty, Addins.Common.XL.adxExcelUtils.Application.ProductVersion, Addins.Common.XL.adxExcelUtils.Application.ProductServicePack,
+                    Addins.Common.XL.adxExcelUtils.Application.excelApp.LanguageSettings.get_LanguageID(Office.MsoAppLanguageID.msoLanguageIDInstall) !=
+                    Addins.Common.XL.adxExcelUtils.Application.excelApp.LanguageSettings.get_LanguageID(Office.MsoAppLanguageID.msoLanguageIDUI) ? "MUI Pack " : string.Empty, Addins.Common.XL.adxExcelUtils.Application.excelCulture.EnglishName,
                     Environment.OSVersion.VersionString, new System.Globalization.CultureInfo(GetUserDefaultLCID()).EnglishName)
                     )
                 );

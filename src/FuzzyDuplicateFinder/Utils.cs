@@ -328,7 +328,7 @@ namespace AddinExpress.FuzzyDuplicateFinder
 		/// Only the file-name part of HelpFile is kept, so a folder written into it is dropped;
 		/// recomputed on each read.
 		/// </summary>
-		public static string HelpFilename					{ get{ return System.IO.Path.Combine(AddinExpress.AddIns.Common.XL.adxUtils.GetAppDirectory(),System.IO.Path.GetFileName(HelpFile)); } }
+		public static string HelpFilename					{ get{ return System.IO.Path.Combine(AddinExpress.Addins.Common.adxUtils.GetAppDirectory(),System.IO.Path.GetFileName(HelpFile)); } }
         
         internal const string msgNotSupportVersion = " Sorry, {0} version {1} does not support your Microsoft Office version.\n\r\n\rPlease go to ixnenex.com website to check for updates or email to support@ixnenex.com.";
 		internal const string msgNotSupportVersionCollection = " Sorry, Excel Add-ins Collection version {0} does not support your Microsoft Office version.\n\r\n\rPlease go to ixnenex.com website to check for updates or email to support@ixnenex.com.";

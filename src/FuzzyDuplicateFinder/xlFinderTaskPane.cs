@@ -17,8 +17,8 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraTreeList;
 
 using System.ComponentModel;
-using AddinExpress.AddIns.Common;
-using AddinExpress.AddIns.Common.XL;
+using AddinExpress.Addins.Common;
+using AddinExpress.Addins.Common.XL;
 using AddinExpress.AddIns.Templates;
 using DevExpress.XtraTreeList.Nodes;
 using DevExpress.XtraTreeList.Columns;

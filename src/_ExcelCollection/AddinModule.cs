@@ -6,7 +6,8 @@ using System.Collections.Generic;
 
 using AddinExpress.MSO;
 using AddinExpress.XL;
-using AddinExpress.AddIns.Common.XL;
+using AddinExpress.Addins.Common.XL;
+using AddinExpress.Addins.Common;
 
 using System.ComponentModel;
 
@@ -304,7 +305,7 @@ namespace _ExcelCollection {
     private static void RemoveIxnenexCommandbars(ADXCommandBar IxnenexCommandbar, ADXCommandBar IxnenexMenuCommandbar, ADXCommandBarPopup IxnenexPopupMenu)
     {
       // Command bar cleanup runs only for hosts older than Office 2007.
-      if (adxExcelUtils.Application.appVersion >= enumProgramVersion.Office2007)
+      if (adxExcelUtils.Application.appVersion >= ExcelVersion.EXCEL_2007)
         return;
 
       Office.CommandBar IxnenexCmdbar = null;

@@ -171,16 +171,16 @@ namespace _ExcelCollection
                 Uri.EscapeUriString(string.Format("({0}) version {1}/{2}",
                     ProductFullName,
                     (adxAssemblyVersion + Consts.RegSuffixes[bActivated] + Consts.ProductCollection_StateSuffixName),
-                    AddinExpress.AddIns.Common.XL.adxExcelUtils.Application.ProductVersion)),
+                    AddinExpress.Addins.Common.XL.adxExcelUtils.Application.ProductVersion)),
                 Uri.EscapeUriString(string.Format("({0}) ({1})\n{2}{3} ({4}) {5}, {6}Locale - {7}\n{8}, User locale - {9}", 
                     ProductFullName,
                     (adxAssemblyVersion + Consts.RegSuffixes[bActivated] + Consts.ProductCollection_StateSuffixName),
-                    AddinExpress.AddIns.Common.XL.adxExcelUtils.Application.ProductName,
-                    AddinExpress.AddIns.Common.XL.adxExcelUtils.Application.Is64bit ? " 64-bit" : string.Empty,
-                    AddinExpress.AddIns.Common.XL.adxExcelUtils.Application.ProductVersion,
-                    AddinExpress.AddIns.Common.XL.adxExcelUtils.Application.ProductServicePack,
-                    (AddinExpress.AddIns.Common.XL.adxExcelUtils.Application.excelApp.LanguageSettings.get_LanguageID(Office.MsoAppLanguageID.msoLanguageIDInstall) != AddinExpress.AddIns.Common.XL.adxExcelUtils.Application.excelApp.LanguageSettings.get_LanguageID(Office.MsoAppLanguageID.msoLanguageIDUI) ? "MUI Pack " : string.Empty),
-                    AddinExpress.AddIns.Common.XL.adxExcelUtils.Application.excelCulture.EnglishName,
+                    AddinExpress.Addins.Common.XL.adxExcelUtils.Application.ProductName,
+                    AddinExpress.Addins.Common.XL.adxExcelUtils.Application.Is64bit ? " 64-bit" : string.Empty,
+                    AddinExpress.Addins.Common.XL.adxExcelUtils.Application.ProductVersion,
+                    AddinExpress.Addins.Common.XL.adxExcelUtils.Application.ProductServicePack,
+                    (AddinExpress.Addins.Common.XL.adxExcelUtils.Application.excelApp.LanguageSettings.get_LanguageID(Office.MsoAppLanguageID.msoLanguageIDInstall) != AddinExpress.Addins.Common.XL.adxExcelUtils.Application.excelApp.LanguageSettings.get_LanguageID(Office.MsoAppLanguageID.msoLanguageIDUI) ? "MUI Pack " : string.Empty),
+                    AddinExpress.Addins.Common.XL.adxExcelUtils.Application.excelCulture.EnglishName,
                     System.Environment.OSVersion.VersionString,
                     new System.Globalization.CultureInfo(GetUserDefaultLCID()).EnglishName)));
 
@@ -218,7 +218,7 @@ namespace _ExcelCollection
 
 			Assembly adxAssembly = Assembly.GetExecutingAssembly();
 			string adxAssemblyVersion = adxAssembly.GetName().Version.ToString();
-            string fullPathAppHelp = AddinExpress.AddIns.Common.XL.adxUtils.GetAppDirectory();
+            string fullPathAppHelp = AddinExpress.Addins.Common.adxUtils.GetAppDirectory();
             fullPathAppHelp = Path.Combine(fullPathAppHelp, Path.GetFileName(Consts.HelpFilename));
 
 			Templates.RegistratorInfo registratorObj = new Templates.RegistratorInfo(prefixNameCollection,

@@ -9,7 +9,7 @@ using DevExpress.XtraTreeList.Nodes;
 using DevExpress.XtraTreeList.Nodes.Operations;
 using Excel = Microsoft.Office.Interop.Excel;
 
-using AddinExpress.AddIns.Common.XL;
+using AddinExpress.Addins.Common.XL;
 
  namespace AddinExpress.AddIns.FindAndReplace
 {

@@ -57,7 +57,7 @@ namespace AddinExpress.AddIns.FindAndReplace
 		/// </summary>
 		public static String HelpFilename
 		{
-			get { return System.IO.Path.Combine(AddinExpress.AddIns.Common.XL.adxUtils.GetAppDirectory(), System.IO.Path.GetFileName(ProductHelpFile)); }
+			get { return System.IO.Path.Combine(AddinExpress.Addins.Common.adxUtils.GetAppDirectory(), System.IO.Path.GetFileName(ProductHelpFile)); }
 		}
 
 		/// <summary>

@@ -268,7 +268,7 @@ namespace AddinExpress.AddIns.FindAndReplace
                             {
                                 if (address != string.Empty)
                                 {
-                                    AddinExpress.AddIns.Common.XL.adxRangeUtils.RangeByAddressLocal(address).Select();
+                                    AddinExpress.Addins.Common.XL.adxRangeUtils.RangeByAddressLocal(address).Select();
                                 }
                             }
                         }
@@ -361,7 +361,7 @@ namespace AddinExpress.AddIns.FindAndReplace
                     string RangeText = FirstCell.get_AddressLocal(true, true, style, false, null);
                     // Finds the absolute column and row of the area's top-left cell, so that each
                     // array index can be turned back into a sheet address.
-                    AddinExpress.AddIns.Common.XL.adxRangeUtils.ParseExcelAddress(ExcelApp, RangeText, style, ref startColumn, ref startRow);
+                    AddinExpress.Addins.Common.XL.adxRangeUtils.ParseExcelAddress(ExcelApp, RangeText, style, ref startColumn, ref startRow);
 
                     if (values != null)
                     {
@@ -406,11 +406,11 @@ namespace AddinExpress.AddIns.FindAndReplace
 
                                     if (style == Excel.XlReferenceStyle.xlA1)
                                     {
-                                        RangeText = AddinExpress.AddIns.Common.XL.adxRangeUtils.A1(num2, startRow);
+                                        RangeText = AddinExpress.Addins.Common.XL.adxRangeUtils.A1(num2, startRow);
                                     }
                                     else
                                     {
-                                        RangeText = AddinExpress.AddIns.Common.XL.adxRangeUtils.R1C1(num2, startRow);
+                                        RangeText = AddinExpress.Addins.Common.XL.adxRangeUtils.R1C1(num2, startRow);
                                     }
                                     fItems.AddObject(new SearchItem(val, c_value_f, RangeText, true, xlSheetName, xlBookName));
                                     if (e.Cancel)
@@ -654,7 +654,7 @@ namespace AddinExpress.AddIns.FindAndReplace
                     xlRangeInfo = new SearchResult();
                     xlRangeInfo.SheetName = ((Excel._Worksheet)aRange.Worksheet).Name;
                     xlRangeInfo.BookName = ((Excel._Workbook)(((Excel._Worksheet)aRange.Worksheet).Parent as Excel.Workbook)).Name;
-                    xlRangeInfo.Address = AddinExpress.AddIns.Common.XL.adxRangeUtils.Address(xlCell, true, true, ExcelApp.ReferenceStyle, false, false);
+                    xlRangeInfo.Address = AddinExpress.Addins.Common.XL.adxRangeUtils.Address(xlCell, true, true, ExcelApp.ReferenceStyle, false, false);
                     xlRangeInfo.Value = xlCell.Comment.Text(Type.Missing, Type.Missing, Type.Missing);
                     xlRangeInfo.Located = FindLocation.Comment;
                     if (Results.Contains(xlRangeInfo) | progressArgs.Cancel)

@@ -11,7 +11,9 @@ using System.Windows.Forms;
 using System.Threading;
 using System.Collections.Generic;
 using System.Globalization;
-using AddinExpress.AddIns.Common.XL;
+using AddinExpress.Addins.Common.XL;
+using AddinExpress.Addins.Common;
+using AddinExpress.AddIns.Templates;
 
 namespace AddinExpress.AddIns.ValuesConverter
 {

@@ -1,11 +1,13 @@
 #region Using directives
 
 using System;
-using AddinExpress.AddIns.Common.XL;
+using AddinExpress.Addins.Common.XL;
+using AddinExpress.Addins.Common;
 using System.Globalization;
 using System.Reflection;
 using AddinExpress.AddIns;
 using AddinExpress.AddIns.Templates;
+using Office = Microsoft.Office.Core;
 #endregion
 
 namespace AddinExpress.AddIns.ValuesConverter

@@ -1,4 +1,5 @@
-using AddinExpress.AddIns.Common.XL;
+using AddinExpress.Addins.Common.XL;
+using AddinExpress.Addins.Common;
 using System.IO;
 using System;
 using Microsoft.Win32;

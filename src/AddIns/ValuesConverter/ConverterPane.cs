@@ -7,7 +7,8 @@ using DevExpress.XtraBars;
 using DevExpress.XtraTab;
 using AddinExpress.XL;
 using AddinExpress.AddIns.Templates;
-using AddinExpress.AddIns.Common.XL;
+using AddinExpress.Addins.Common.XL;
+using AddinExpress.Addins.Common;
 
 namespace AddinExpress.AddIns.ValuesConverter
 {

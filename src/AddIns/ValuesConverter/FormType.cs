@@ -27,8 +27,6 @@ namespace AddinExpress.AddIns.ValuesConverter
         cmdTerminateThread
     }
 
-    public delegate void ProgressMethod(ProgressValueArgs e);
-
     enum AdditionalConvertAction { AddShotUnitName, AddUnitName, AddCommentWithUnitName };
     enum AdditionalAction { Convert, ConvertAndRemoveLiterals, AddUnitName, ConvertToCommentWithUnitName };
 }

@@ -13,6 +13,7 @@ using System.Runtime.InteropServices;
 using AddinExpress.XL;
 using AddinExpress.AddIns.Common.WinAPI;
 using Evaluator;
+using AddinExpress.AddIns.Templates;
 #endregion
 
 namespace AddinExpress.AddIns.ValuesConverter
@@ -269,15 +270,15 @@ namespace AddinExpress.AddIns.ValuesConverter
 
                     if (AddInMod.ExcelApp.ReferenceStyle == Excel.XlReferenceStyle.xlA1)
                     {
-                        range = AddinExpress.AddIns.Common.XL.adxRangeUtils.RangeByAddressA1(edSecondRange.Text);
+                        range = AddinExpress.Addins.Common.XL.adxRangeUtils.RangeByAddressA1(edSecondRange.Text);
                     }
                     else
                     {
-                        range = AddinExpress.AddIns.Common.XL.adxRangeUtils.RangeByAddressLocal(edSecondRange.Text);
+                        range = AddinExpress.Addins.Common.XL.adxRangeUtils.RangeByAddressLocal(edSecondRange.Text);
                     }
                     if (range != null)
                     {
-                        ConvertRange(AddinExpress.AddIns.Common.XL.adxRangeUtils.GetUsedDataRange(range), (AdditionalAction)ex.DataObj, ex);
+                        ConvertRange(AddinExpress.Addins.Common.XL.adxRangeUtils.GetUsedDataRange(range), (AdditionalAction)ex.DataObj, ex);
                     }
                 }
                 catch
@@ -297,11 +298,11 @@ namespace AddinExpress.AddIns.ValuesConverter
                 // cells.
                 if (AddInMod.ExcelApp.ReferenceStyle == Excel.XlReferenceStyle.xlA1)
                 {
-                    range = AddinExpress.AddIns.Common.XL.adxRangeUtils.RangeByAddressA1(edSecondRange.Text);
+                    range = AddinExpress.Addins.Common.XL.adxRangeUtils.RangeByAddressA1(edSecondRange.Text);
                 }
                 else
                 {
-                    range = AddinExpress.AddIns.Common.XL.adxRangeUtils.RangeByAddressLocal(edSecondRange.Text);
+                    range = AddinExpress.Addins.Common.XL.adxRangeUtils.RangeByAddressLocal(edSecondRange.Text);
                 }
                 // Disabled for the whole run so a second click cannot start another pass. It is
                 // restored in finally even on failure.
@@ -311,7 +312,7 @@ namespace AddinExpress.AddIns.ValuesConverter
 
                     // The progress dialog is requested only above 5000 cells. The two menu actions
                     // always request it.
-                    ProgressForm.DialogExecuteThread(DoProcessConvert, AddinExpress.AddIns.Common.XL.adxRangeUtils.CellsCount(range) > 5000L, AdditionalAction.Convert);
+                    ProgressForm.DialogExecuteThread(DoProcessConvert, AddinExpress.Addins.Common.XL.adxRangeUtils.CellsCount(range) > 5000L, AdditionalAction.Convert);
 
 
                 }
@@ -336,11 +337,11 @@ namespace AddinExpress.AddIns.ValuesConverter
 
                 if (AddInMod.ExcelApp.ReferenceStyle == Excel.XlReferenceStyle.xlA1)
                 {
-                    range = AddinExpress.AddIns.Common.XL.adxRangeUtils.RangeByAddressA1(edSecondRange.Text);
+                    range = AddinExpress.Addins.Common.XL.adxRangeUtils.RangeByAddressA1(edSecondRange.Text);
                 }
                 else
                 {
-                    range = AddinExpress.AddIns.Common.XL.adxRangeUtils.RangeByAddressLocal(edSecondRange.Text);
+                    range = AddinExpress.Addins.Common.XL.adxRangeUtils.RangeByAddressLocal(edSecondRange.Text);
                 }
                 btnConvert.Enabled = false;
                 try { ProgressForm.DialogExecuteThread(DoProcessConvert, true, AdditionalAction.ConvertToCommentWithUnitName); }
@@ -364,11 +365,11 @@ namespace AddinExpress.AddIns.ValuesConverter
 
                 if (AddInMod.ExcelApp.ReferenceStyle == Excel.XlReferenceStyle.xlA1)
                 {
-                    range = AddinExpress.AddIns.Common.XL.adxRangeUtils.RangeByAddressA1(edSecondRange.Text);
+                    range = AddinExpress.Addins.Common.XL.adxRangeUtils.RangeByAddressA1(edSecondRange.Text);
                 }
                 else
                 {
-                    range = AddinExpress.AddIns.Common.XL.adxRangeUtils.RangeByAddressLocal(edSecondRange.Text);
+                    range = AddinExpress.Addins.Common.XL.adxRangeUtils.RangeByAddressLocal(edSecondRange.Text);
                 }
                 btnConvert.Enabled = false;
                 try { ProgressForm.DialogExecuteThread(DoProcessConvert, true, AdditionalAction.ConvertAndRemoveLiterals); }
@@ -393,8 +394,8 @@ namespace AddinExpress.AddIns.ValuesConverter
             // pair works as a probe. It is put back to true at once.
             try
             {
-                AddinExpress.AddIns.Common.XL.adxExcelUtils.Application.Interactive = false;
-                AddinExpress.AddIns.Common.XL.adxExcelUtils.Application.Interactive = true;
+                AddinExpress.Addins.Common.XL.adxExcelUtils.Application.Interactive = false;
+                AddinExpress.Addins.Common.XL.adxExcelUtils.Application.Interactive = true;
             }
             catch
             {
@@ -405,7 +406,7 @@ namespace AddinExpress.AddIns.ValuesConverter
                 System.Windows.Forms.MessageBox.Show("A cell is being edited in Excel. Please finish editing and run Measurement Units Converter for Excel.");
                 return;
             }
-            int AreasCount = AddinExpress.AddIns.Common.XL.adxRangeUtils.RangeAreasCount(ARange);
+            int AreasCount = AddinExpress.Addins.Common.XL.adxRangeUtils.RangeAreasCount(ARange);
             using (AdxThreadInfo info = new AdxThreadInfo())
             {
                 if (info != null)
@@ -417,8 +418,8 @@ namespace AddinExpress.AddIns.ValuesConverter
                         for (int k = 1; k <= AreasCount; k++)
                         {
                             Excel.Range range = ARange.Areas[k];
-                            int ColumnsCount = AddinExpress.AddIns.Common.XL.adxRangeUtils.ColumnsCount(range);
-                            int RowsCount = AddinExpress.AddIns.Common.XL.adxRangeUtils.RowsCount(range);
+                            int ColumnsCount = AddinExpress.Addins.Common.XL.adxRangeUtils.ColumnsCount(range);
+                            int RowsCount = AddinExpress.Addins.Common.XL.adxRangeUtils.RowsCount(range);
                             if (ex.Cancel)
                                 break;
                             for (int j = 1; j <= ColumnsCount; j++)
@@ -899,7 +900,7 @@ namespace AddinExpress.AddIns.ValuesConverter
         {
             using (AdxThreadInfo thrdInfo = new AdxThreadInfo())
             {
-                string helpFileName = System.IO.Path.Combine(AddinExpress.AddIns.Common.XL.adxUtils.GetAppDirectory(), System.IO.Path.GetFileName("help.chm"));
+                string helpFileName = System.IO.Path.Combine(AddinExpress.Addins.Common.adxUtils.GetAppDirectory(), System.IO.Path.GetFileName("help.chm"));
                 // The Activate button is hidden only when Method2 returns true.
                 if (thrdInfo.AppObject.Method2("Measurement Units Converter for Microsoft Excel", helpFileName, "Excel"))
                 {
@@ -914,8 +915,8 @@ namespace AddinExpress.AddIns.ValuesConverter
         /// <param name="e">Event argument</param>
         private void taskPaneTemplate1_AdxHelpClick(object sender, System.EventArgs e)
         {
-            string helpFileName = System.IO.Path.Combine(AddinExpress.AddIns.Common.XL.adxUtils.GetAppDirectory(), System.IO.Path.GetFileName("help_cl.chm"));
-            AddinExpress.AddIns.Common.XL.adxHtmlHelp.ShowHelp(helpFileName, "./vc/howto-converter.html");
+            string helpFileName = System.IO.Path.Combine(AddinExpress.Addins.Common.adxUtils.GetAppDirectory(), System.IO.Path.GetFileName("help_cl.chm"));
+            AddinExpress.Addins.Common.adxHtmlHelp.ShowHelp(helpFileName, "./vc/howto-converter.html");
         }
         /// <summary>
         /// Open the product web-site
@@ -996,7 +997,7 @@ namespace AddinExpress.AddIns.ValuesConverter
         public Excel.Range AutoExpandRange(Excel.Range ARange)
         {
             Excel.Range resultRange = null;
-            if (AddinExpress.AddIns.Common.XL.adxRangeUtils.HasListObject(ARange))
+            if (AddinExpress.Addins.Common.XL.adxRangeUtils.HasListObject(ARange))
             {
                 object listObject = ARange.GetType().InvokeMember("ListObject", System.Reflection.BindingFlags.GetProperty, null, ARange, null);
                 object listRows = listObject.GetType().InvokeMember("ListRows", System.Reflection.BindingFlags.GetProperty, null, listObject, null);
@@ -1012,7 +1013,7 @@ namespace AddinExpress.AddIns.ValuesConverter
             }
             else
             {
-                resultRange = AddinExpress.AddIns.Common.XL.adxRangeUtils.GetUsedDataRange(AddinExpress.AddIns.Common.XL.adxRangeUtils.ExpandRange(ARange));
+                resultRange = AddinExpress.Addins.Common.XL.adxRangeUtils.GetUsedDataRange(AddinExpress.Addins.Common.XL.adxRangeUtils.ExpandRange(ARange));
                 if (resultRange == null)
                 {
                     resultRange = ARange;

@@ -363,7 +363,7 @@ namespace AddinExpress.AddIns.XLDupRemover
               // From Excel 12 on, the shortcuts are handled by the add-in. The menu shortcut text
               // is cleared there, and the key combination is kept only in the tooltips and screen
               // tips.
-              if (adxExcelUtils.Application.appVersion >= XlExcelVersions.XlExcel12)
+              if (adxExcelUtils.Application.appVersion >= ExcelVersion.EXCEL_2007)
               {
                   DreMenuWizardButton.ShortcutText = String.Empty;
                   shcRunDupRemoverWizard.Enabled = true;

@@ -1,6 +1,8 @@
 using System;
 using Microsoft.Win32;
 using AddinExpress.Addins.Common.XL;
+using Excel = Microsoft.Office.Interop.Excel;
+using DuplicateRemover.Engine;
 
 namespace AddinExpress.AddIns.XLDupRemover
 {

@@ -1,4 +1,4 @@
-namespace AddinExpress.AddIns.XLDupRemover
+namespace DuplicateRemover.Engine
 {
     /// <summary>
     /// ProcessAction and CopyOption start at 1, so their default value of 0 matches no member.

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using AddinExpress.AddIns.Common;
+using AddinExpress.Addins.Common;
 using Microsoft.Win32;
 namespace AddinExpress.AddIns.XLMergeTables
 {

@@ -13,7 +13,8 @@ using Microsoft.Win32;
 using DevExpress.XtraEditors;
 using DevExpress.LookAndFeel;
 using Excel = Microsoft.Office.Interop.Excel;
-using AddinExpress.AddIns.Common.XL;
+using AddinExpress.Addins.Common.XL;
+using AddinExpress.Addins.Common;
 
 namespace AddinExpress.AddIns.xlDataManager {
   [ProgId("xlDataManager.AddinModule")]

@@ -4,9 +4,9 @@ using System.IO;
 using System.Windows.Forms;
 using System.Reflection;
 using Microsoft.Win32;
-using AddinExpress.AddIns.Common;
-using AddinExpress.AddIns.Common.XL;
-using AddinExpress.AddIns.Common.Windows;
+using AddinExpress.Addins.Common;
+using AddinExpress.Addins.Common.XL;
+using AddinExpress.Addins.Common.Windows;
 using AddinExpress.AddIns.Templates;
 
 namespace AddinExpress.AddIns.xlDataManager

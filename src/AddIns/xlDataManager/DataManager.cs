@@ -7,7 +7,7 @@ using AddinExpress.MSO;
 using eXcel = Microsoft.Office.Interop.Excel;
 using aOffice = Microsoft.Office.Core;
 using aIE = AddinExpress.MSO;
-using AddinExpress.AddIns.Common.XL;
+using AddinExpress.Addins.Common.XL;
 
 namespace AddinExpress.AddIns.xlDataManager
 {

@@ -5,7 +5,8 @@ using System.Windows.Forms;
 
 using Microsoft.Win32;
 
-using AddinExpress.AddIns.Common.XL;
+using AddinExpress.Addins.Common.XL;
+using AddinExpress.Addins.Common;
 
 using Excel = Microsoft.Office.Interop.Excel;
 using Office = Microsoft.Office.Core;

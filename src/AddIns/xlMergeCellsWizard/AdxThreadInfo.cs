@@ -1,6 +1,7 @@
 using System;
-using AddinExpress.AddIns.Common.Windows;
-using AddinExpress.AddIns.Common.XL;
+using AddinExpress.Addins.Common.Windows;
+using AddinExpress.Addins.Common.XL;
+using AddinExpress.Addins.Common;
 using AddinExpress.AddIns.Templates;
 
 using System.Windows.Forms;

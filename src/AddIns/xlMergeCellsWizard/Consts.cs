@@ -310,7 +310,7 @@ namespace AddinExpress.AddIns.xlMergeCellsWizard {
         /// </summary>
         public static string HelpFilename {
             get {
-                return Path.Combine(AddinExpress.AddIns.Common.XL.adxUtils.GetAppDirectory(),
+                return Path.Combine(AddinExpress.Addins.Common.adxUtils.GetAppDirectory(),
                     Path.GetFileName(Consts.ProductHelpFile));
             }
         }

@@ -19,7 +19,8 @@ namespace AddinExpress.AddIns.xlRandomFill
   using DevExpress.UserSkins;
   using AddinExpress.XL;
   using AddinExpress.MSO;
-  using AddinExpress.AddIns.Common.XL;
+  using AddinExpress.Addins.Common.XL;
+  using AddinExpress.Addins.Common;
   using AddinExpress.Extensions;
 
   /// <summary>

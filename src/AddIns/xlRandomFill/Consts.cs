@@ -9,7 +9,8 @@ namespace AddinExpress.AddIns.xlRandomFill
   using Microsoft.Win32;
 
   using AddinExpress.Core;
-  using AddinExpress.AddIns.Common.XL;
+  using AddinExpress.Addins.Common.XL;
+  using AddinExpress.Addins.Common;
   using AddinExpress.AddIns.xlRandomFill;
 
   // registry

@@ -15,8 +15,8 @@ using System.Xml.Serialization;
 using Evaluator;
 using System.Xml.Schema;
 
-using AddinExpress.AddIns.Common;
-using AddinExpress.AddIns.Common.XL;
+using AddinExpress.Addins.Common;
+using AddinExpress.Addins.Common.XL;
 using AddinExpress.AddIns.Common.WinAPI;
 
 using Excel = Microsoft.Office.Interop.Excel;
@@ -1365,7 +1365,7 @@ namespace AddinExpress.AddIns.xlRandomFill
 
 		private void taskPaneTemplate1_AdxHelpClick(object sender, EventArgs e)
 		{
-			adxHtmlHelp.ShowHelp(System.IO.Path.Combine(AddinExpress.AddIns.Common.XL.adxUtils.GetAppDirectory(), System.IO.Path.GetFileName("help_cl.chm")), "./rnd/howto.html");
+			adxHtmlHelp.ShowHelp(System.IO.Path.Combine(AddinExpress.Addins.Common.adxUtils.GetAppDirectory(), System.IO.Path.GetFileName("help_cl.chm")), "./rnd/howto.html");
 		}
 
 		private void taskPaneTemplate1_AdxLogoClick(object sender, EventArgs e)
@@ -1546,7 +1546,7 @@ namespace AddinExpress.AddIns.xlRandomFill
 			else
 			{
 
-				Result = AddinExpress.AddIns.Common.XL.adxRangeUtils.GetUsedDataRange(adxRangeUtils.ExpandRange(ARange));
+				Result = AddinExpress.Addins.Common.XL.adxRangeUtils.GetUsedDataRange(adxRangeUtils.ExpandRange(ARange));
 				if (Result != null) Result = ARange;
 			}
 			return Result;
@@ -1753,18 +1753,18 @@ namespace AddinExpress.AddIns.xlRandomFill
 				{
 					if (AddIn.ExcelApp.ReferenceStyle == Excel.XlReferenceStyle.xlA1)
 					{
-						InRange = AddinExpress.AddIns.Common.XL.adxRangeUtils.RangeByAddressA1(edSecondRange.Text);
+						InRange = AddinExpress.Addins.Common.XL.adxRangeUtils.RangeByAddressA1(edSecondRange.Text);
 					}
 					else
 					{
-						InRange = AddinExpress.AddIns.Common.XL.adxRangeUtils.RangeByAddressLocal(edSecondRange.Text);
+						InRange = AddinExpress.Addins.Common.XL.adxRangeUtils.RangeByAddressLocal(edSecondRange.Text);
 					}
 					if (adxRangeUtils.CellsCount(InRange) > 100000000)
 					{
 						MessageBox.Show("The selected range exceeds 100 million cells.\n\rPlease select a smaller range and run the add-in again.", "Random Fill for Excel", MessageBoxButtons.OK, MessageBoxIcon.Information);
 						return;
 					}					
-					Excel.Range FR = AddinExpress.AddIns.Common.XL.adxRangeUtils.GetFilterRange(InRange, true, true);
+					Excel.Range FR = AddinExpress.Addins.Common.XL.adxRangeUtils.GetFilterRange(InRange, true, true);
 					if (FR != null)
 					{
 						try
@@ -2384,18 +2384,18 @@ namespace AddinExpress.AddIns.xlRandomFill
 							{
 								if (AddIn.ExcelApp.ReferenceStyle == Excel.XlReferenceStyle.xlA1) 
 								{
-									OutRange = AddinExpress.AddIns.Common.XL.adxRangeUtils.RangeByAddressA1(edSecondRange.Text);
+									OutRange = AddinExpress.Addins.Common.XL.adxRangeUtils.RangeByAddressA1(edSecondRange.Text);
 								}
 								else 
 								{
-									OutRange = AddinExpress.AddIns.Common.XL.adxRangeUtils.RangeByAddressLocal(edSecondRange.Text);
+									OutRange = AddinExpress.Addins.Common.XL.adxRangeUtils.RangeByAddressLocal(edSecondRange.Text);
 								}
 								// The address is sent through the activation object, and its
 								// result becomes the range that is actually filled. If the license
 								// check fails, InRange stays null, and the Select call below
 								// throws into the final catch.
-								object tmp = AData.AppObject.Method5(AddinExpress.AddIns.Common.XL.adxRangeUtils.AddressR1C1(OutRange, true, true, true, Type.Missing));
-								InRange = AddinExpress.AddIns.Common.XL.adxRangeUtils.RangeByAddressA1(tmp.ToString());
+								object tmp = AData.AppObject.Method5(AddinExpress.Addins.Common.XL.adxRangeUtils.AddressR1C1(OutRange, true, true, true, Type.Missing));
+								InRange = AddinExpress.Addins.Common.XL.adxRangeUtils.RangeByAddressA1(tmp.ToString());
 							}
 							else 
 							{

@@ -14,8 +14,9 @@ using AddinExpress.XL;
 using AddinExpress.MSO;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
-using AddinExpress.AddIns.Common.XL;
-using AddinExpress.AddIns.Common.Windows;
+using AddinExpress.Addins.Common.XL;
+using AddinExpress.Addins.Common;
+using AddinExpress.Addins.Common.Windows;
 using AddinExpress.AddIns.Templates;
 using DevExpress.LookAndFeel;
 using DevExpress.UserSkins;
@@ -444,7 +445,7 @@ namespace AddinExpress.AddIns.xlRandomSortNet {
    #region Info
 
     public void ChangeSkinStyle(OfficeColorScheme theme) {
-      DevExpress.LookAndFeel.UserLookAndFeel.Default.SetSkinStyle(AddinExpress.AddIns.Common.XL.adxSkinUtils.GetSkinName(theme));
+      DevExpress.LookAndFeel.UserLookAndFeel.Default.SetSkinStyle(AddinExpress.Addins.Common.adxSkinUtils.GetSkinName(theme));
     }
 
     /// <summary>

@@ -13,7 +13,8 @@ using AddinExpress.MSO;
 using DevExpress.XtraNavBar;
 using AddinExpress.AddIns;
 using AddinExpress.AddIns.Common.WinAPI;
-using AddinExpress.AddIns.Common.XL;
+using AddinExpress.Addins.Common.XL;
+using AddinExpress.Addins.Common;
 using System.Runtime.InteropServices;
 using System.Collections.Generic;
 using CenterSpace.Free;
@@ -1349,7 +1350,7 @@ namespace AddinExpress.AddIns.xlRandomSortNet {
         }
 
         private void taskPaneTemplate1_AdxHelpClick(object sender, EventArgs e) {
-            AddinExpress.AddIns.Common.XL.adxHtmlHelp.ShowHelp(Path.Combine(AddinExpress.AddIns.Common.XL.adxUtils.GetAppDirectory(), Path.GetFileName("help_cl.chm")), "./rns/howto.html");
+            AddinExpress.Addins.Common.adxHtmlHelp.ShowHelp(Path.Combine(AddinExpress.Addins.Common.adxUtils.GetAppDirectory(), Path.GetFileName("help_cl.chm")), "./rns/howto.html");
         }
 
         private void taskPaneTemplate1_AdxAboutClick(object sender, EventArgs e) {

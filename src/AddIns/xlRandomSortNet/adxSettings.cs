@@ -11,7 +11,8 @@ using Microsoft.Office.Core;
 using Excel = Microsoft.Office.Interop.Excel;
 using Interop = Microsoft.Office.Interop;
 using AddinExpress.AddIns.Utils;
-using AddinExpress.AddIns.Common.XL;
+using AddinExpress.Addins.Common.XL;
+using AddinExpress.Addins.Common;
 
 namespace AddinExpress.AddIns.xlRandomSortNet {
 	/// <summary>

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using AddinExpress.Extensions;
 using AddinExpress.XL;
 using AddinExpress.MSO;
-using AddinExpress.AddIns.Common.XL;
+using AddinExpress.Addins.Common.XL;
 using AddinExpress.AddIns.Common.Views;
 using AddinExpress.AddIns.Templates;
 using AddinExpress.AddIns.xlWorkbookManager;
@@ -2668,7 +2668,7 @@ namespace AddinExpress.AddIns.xlWorkbookManager {
     }
 
     private void taskPaneTemplate1_AdxHelpClick(object sender, EventArgs e) {
-      AddinExpress.AddIns.Common.XL.adxHtmlHelp.ShowHelp(System.IO.Path.Combine(AddinExpress.Addins.Common.adxUtils.GetAppDirectory(), System.IO.Path.GetFileName("help_cl.chm")), "./wbm/howto.html");
+      AddinExpress.Addins.Common.adxHtmlHelp.ShowHelp(System.IO.Path.Combine(AddinExpress.Addins.Common.adxUtils.GetAppDirectory(), System.IO.Path.GetFileName("help_cl.chm")), "./wbm/howto.html");
     }
 
     private void taskPaneTemplate1_AdxSupportClick(object sender, EventArgs e) {
@@ -2679,7 +2679,7 @@ namespace AddinExpress.AddIns.xlWorkbookManager {
 
     private void taskPaneTemplate1_AdxActivateClick(object sender, EventArgs e) {
       using (AdxThreadInfo async = new AdxThreadInfo()) {
-        string sHelpFile = System.IO.Path.Combine(AddinExpress.AddIns.Common.XL.adxUtils.GetAppDirectory(), System.IO.Path.GetFileName("Help.chm"));
+        string sHelpFile = System.IO.Path.Combine(AddinExpress.Addins.Common.adxUtils.GetAppDirectory(), System.IO.Path.GetFileName("Help.chm"));
         if (async.AppObject.Method2("Workbook Manager for Microsoft Excel", sHelpFile, "Excel")) {
           this.taskPaneTemplate1.ShowActivateButton = BarItemVisibility.Never;
         }

@@ -11,7 +11,7 @@ using AddinExpress.MSO;
 using AddinExpress.XL;
 using Office = Microsoft.Office.Core;
 using Excel = Microsoft.Office.Interop.Excel;
-using AddinExpress.AddIns.Common.XL;
+using AddinExpress.Addins.Common.XL;
 using AddinExpress.Addins.Common;
 using System.IO;
 using Microsoft.Win32;

@@ -1,6 +1,7 @@
 using System;
 using AdxColThread;
-using AddinExpress.AddIns.Common.XL;
+using AddinExpress.Addins.Common.XL;
+using AddinExpress.Addins.Common;
 
 
 namespace AddinExpress.AddIns.xlWorkbookManager

@@ -1,5 +1,6 @@
 namespace AddinExpress.AddIns.Common.Windows {
 	using System;
+	using WinAPI = AddinExpress.AddIns.Common.WinAPI.WinAPI;
 
 	internal class CustomAPIMessage {
 		// Registered message ID

@@ -14,6 +14,9 @@ namespace AddinExpress.Addins.Common.XL
         EXCEL_2002 = 10,
         EXCEL_2003 = 11,
         EXCEL_2007 = 12,
-        EXCEL_2010 = 14
+        EXCEL_2010 = 14,
+        // The add-ins name the unknown version each their own way.
+        Undefined = UNKNOWN, Invalid = UNKNOWN, evNone = UNKNOWN, unknown = UNKNOWN,
+        evUnknown = UNKNOWN, exUnknown = UNKNOWN, VERSION_OLDER = UNKNOWN
     }
 }

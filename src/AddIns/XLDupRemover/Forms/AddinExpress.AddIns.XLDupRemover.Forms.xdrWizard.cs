@@ -10,6 +10,8 @@ namespace AddinExpress.AddIns.XLDupRemover.Forms {
     using AddinExpress.AddIns.XLDupRemover.Actions;
     using AddinExpress.AddIns.XLDupRemover.Classes;
     using XL = AddinExpress.Addins.Common.XL;
+    using Excel = Microsoft.Office.Interop.Excel;
+    using DuplicateRemover.Engine;
 
     internal partial class xdrWizard : XtraForm {
 

@@ -19,6 +19,7 @@ namespace AddinExpress.AddIns.XLDupRemover.Forms
         }
         private void xdrWizard_FormClosing(object sender, System.Windows.Forms.FormClosingEventArgs e)
         {
+            Options.Save();
         }
         #region Combobox draw
 
