@@ -202,7 +202,14 @@ namespace Microsoft.Office.Interop.Excel
             IXLRange from = src.A;
             if (Paste == XlPasteType.xlPasteAll || Paste == XlPasteType.xlPasteFormulas || Paste == XlPasteType.xlPasteFormats)
             {
-                A.FirstCell().CopyFrom(from);
+                // Areas of one copy (same columns, or same rows) are pasted closed up in sheet order, as Excel does.
+                bool down = src.areas.All(a => a.RangeAddress.FirstAddress.ColumnNumber == from.RangeAddress.FirstAddress.ColumnNumber);
+                IXLCell at = A.FirstCell();
+                foreach (IXLRange area in src.areas.OrderBy(a => down ? a.RangeAddress.FirstAddress.RowNumber : a.RangeAddress.FirstAddress.ColumnNumber))
+                {
+                    at.CopyFrom(area);
+                    at = down ? at.CellBelow(area.RowCount()) : at.CellRight(area.ColumnCount());
+                }
             }
             else
             {
@@ -490,7 +497,7 @@ namespace Microsoft.Office.Interop.Excel
                 var second = Enumerable.Range(1, a.ColumnCount()).Select(c => a.Cell(2, c)).ToList();
                 if (first.All(c => c.IsEmpty()) || first.Any(c => !c.IsEmpty() && c.DataType != XLDataType.Text)) return 0;
                 if (second.Any(c => !c.IsEmpty() && c.DataType != XLDataType.Text)) return 1;
-                bool Looks(IXLCell c) => c.Style.Font.Bold || c.Style.Font.Italic || c.Style.Fill.BackgroundColor != XLColor.NoColor;
+                bool Looks(IXLCell c) => c.Style.Font.Bold || c.Style.Font.Italic || c.Style.Fill.PatternType != XLFillPatternValues.None;
                 return first.Any(Looks) != second.Any(Looks) ? 1 : 0;
             }
         }
