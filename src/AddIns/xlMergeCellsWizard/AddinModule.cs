@@ -318,7 +318,7 @@ namespace AddinExpress.AddIns.xlMergeCellsWizard
                 {
                     // Releases the Workbooks RCW right away so Excel is not held open by a
                     // lingering reference.
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(wbs);
+                    adxUtils.ReleaseComObject(wbs);
                 }
             }
         }
@@ -341,7 +341,7 @@ namespace AddinExpress.AddIns.xlMergeCellsWizard
                 // ActiveSheet returns a new RCW that must be released here, even if the worksheet
                 // test throws.
                 if (sht != null)
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(sht);
+                    adxUtils.ReleaseComObject(sht);
             }
         }
 

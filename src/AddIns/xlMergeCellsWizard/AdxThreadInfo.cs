@@ -89,7 +89,7 @@ namespace AddinExpress.AddIns.xlMergeCellsWizard
             if (appObject != null)
             {
                 appObject.Method3();
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(appObject);
+                adxUtils.ReleaseComObject(appObject);
             }
         }
 

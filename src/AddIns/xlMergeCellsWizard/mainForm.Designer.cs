@@ -448,9 +448,9 @@ namespace AddinExpress.AddIns.xlMergeCellsWizard
                 cbSeparator.Properties.Items.AddRange(Reg.cbSeparatorList);
             }
             cbSeparator.Text = Reg.cbSeparatorValue;
-            cbMethod.Text = Reg.cbMethodValue;
             cbDirection_SelectedIndexChanged(cbDirection, null);
             cbDirection.Text = Reg.cbDirectionValue;
+            cbMethod.SelectedIndex = Math.Max(0, cbMethod.Properties.Items.IndexOf(Reg.cbMethodValue));
             
             chClear.Checked = Reg.chClear;
             chMerge.Checked = Reg.chMerge;
@@ -463,7 +463,7 @@ namespace AddinExpress.AddIns.xlMergeCellsWizard
         {
             using (AdxThreadInfo info = new AdxThreadInfo())
             {
-                dialogTemplate1.EnableOkButton = info.ActivatedVersion || info.TrialDays > 0;
+                dialogTemplate1.EnableOkButton &= info.ActivatedVersion || info.TrialDays > 0;
             }
         }
         
@@ -505,7 +505,7 @@ namespace AddinExpress.AddIns.xlMergeCellsWizard
                             }
                             finally
                             {
-                                System.Runtime.InteropServices.Marshal.ReleaseComObject(fRange);
+                                adxUtils.ReleaseComObject(fRange);
                             }
                         }
                         object prot = AddIn.ExcelApp.ActiveSheet;
@@ -521,13 +521,13 @@ namespace AddinExpress.AddIns.xlMergeCellsWizard
                             }
                             finally
                             {
-                                System.Runtime.InteropServices.Marshal.ReleaseComObject(prot);
+                                adxUtils.ReleaseComObject(prot);
                             }
                         }
                     }
                     finally
                     {
-                        System.Runtime.InteropServices.Marshal.ReleaseComObject(rng);
+                        adxUtils.ReleaseComObject(rng);
                     }
                 }
                 if ((cellsCount >= 10000) && (MessageBox.Show("You have selected more than 10 000 cells. The merge may take a few minutes. Do you want to proceed?", "Merge Cells Wizard", MessageBoxButtons.OKCancel, MessageBoxIcon.Question) != DialogResult.OK))
@@ -672,6 +672,7 @@ namespace AddinExpress.AddIns.xlMergeCellsWizard
                 else
                 {
                     MessageBox.Show("trial expired.");
+                    return;
                 }
             }
             Excel.Range firstArea = rgn.Areas[1];
@@ -689,7 +690,7 @@ namespace AddinExpress.AddIns.xlMergeCellsWizard
                 {
                     if (curArea != null)
                     {
-                        System.Runtime.InteropServices.Marshal.FinalReleaseComObject(curArea);
+                        adxUtils.ReleaseComObject(curArea);
                     }
                     curArea = rgn.Areas[i];
                     if (chIgnoreEmptyCells.Checked)
@@ -1001,27 +1002,27 @@ namespace AddinExpress.AddIns.xlMergeCellsWizard
             {
                 if (actSheet != null)
                 {
-                    System.Runtime.InteropServices.Marshal.FinalReleaseComObject(actSheet);
+                    adxUtils.ReleaseComObject(actSheet);
                 }
                 if (rgn != null)
                 {
-                    System.Runtime.InteropServices.Marshal.FinalReleaseComObject(rgn);
+                    adxUtils.ReleaseComObject(rgn);
                 }
                 if (Selection != null)
                 {
-                    System.Runtime.InteropServices.Marshal.FinalReleaseComObject(Selection);
+                    adxUtils.ReleaseComObject(Selection);
                 }
                 if (locCells != null)
                 {
-                    System.Runtime.InteropServices.Marshal.FinalReleaseComObject(locCells);
+                    adxUtils.ReleaseComObject(locCells);
                 }
                 if (firstArea != null)
                 {
-                    System.Runtime.InteropServices.Marshal.FinalReleaseComObject(firstArea);
+                    adxUtils.ReleaseComObject(firstArea);
                 }
                 if (curArea != null)
                 {
-                    System.Runtime.InteropServices.Marshal.FinalReleaseComObject(curArea);
+                    adxUtils.ReleaseComObject(curArea);
                 }
                 AddIn.ExcelApp.ScreenUpdating = true;
                 Close();
