@@ -103,12 +103,15 @@ namespace ExcelHost
                 foreach (ADXRibbonGroup group in tab.Controls.OfType<ADXRibbonGroup>())
                 {
                     var box = new GroupBox { Text = group.Caption, AutoSize = true, Height = 80 };
-                    var flow = new FlowLayoutPanel { Dock = DockStyle.Fill, AutoSize = true };
+                    // Controls fill columns top-down, as in a ribbon group, so a group with many stays within the strip.
+                    var flow = new FlowLayoutPanel { Location = new Point(3, 16), Size = new Size(2000, 60), FlowDirection = FlowDirection.TopDown };
                     box.Controls.Add(flow);
                     page.Controls[0].Controls.Add(box);
                     Follow(box, group);
                     foreach (object control in group.Controls)
                         flow.Controls.Add(RibbonControl(control));
+                    flow.PerformLayout();
+                    flow.Width = flow.Controls.Cast<Control>().Select(c => c.Right + c.Margin.Right).DefaultIfEmpty(0).Max();
                 }
             }
             foreach (ADXKeyboardShortcut shortcut in session.Shortcuts)
@@ -128,6 +131,14 @@ namespace ExcelHost
                 box.SelectionChangeCommitted += (s, e) => combo.RaiseChange((string)box.SelectedItem);
                 box.Leave += (s, e) => { if (box.Text != combo.Text) combo.RaiseChange(box.Text); };
                 Follow(box, combo);
+                // The add-in refills the items and sets the text (another quantity, a saved unit): shown when the box is not in use.
+                followers.Add(() =>
+                {
+                    object[] items = combo.Items.Cast<ADXRibbonItem>().Select(i => (object)i.Caption).ToArray();
+                    if (box.Focused || box.DroppedDown) return;
+                    if (!items.SequenceEqual(box.Items.Cast<object>())) { box.Items.Clear(); box.Items.AddRange(items); }
+                    if (box.Text != combo.Text) box.Text = combo.Text;
+                });
                 return box;
             }
             var button = (ADXRibbonButton)control;

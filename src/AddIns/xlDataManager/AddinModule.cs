@@ -416,9 +416,9 @@ namespace AddinExpress.AddIns.xlDataManager {
       get { return fUsedRangeAddress; }
       set {
         fUsedRangeAddress = value;
-        // Keeps only the part after the first '!', so "Sheet1!$A$1:$B$3" becomes "$A$1:$B$3". An
+        // Keeps only the part after the last '!', so "Sheet1!$A$1:$B$3" becomes "$A$1:$B$3". An
         // index of 0 or -1 leaves the text unchanged.
-        int n = fUsedRangeAddress.IndexOf('!');
+        int n = fUsedRangeAddress.LastIndexOf('!');
         if (n > 0)  fUsedRangeAddress = fUsedRangeAddress.Remove(0, n + 1);
 
         // The pane may not exist yet; the stored address is kept here so it can be read later.
@@ -441,9 +441,9 @@ namespace AddinExpress.AddIns.xlDataManager {
             UsedRangeAddress = r1.get_AddressLocal(Missing.Value, Missing.Value, Excel.XlReferenceStyle.xlA1, Missing.Value, Missing.Value);
         }
         finally {
-          System.Runtime.InteropServices.Marshal.ReleaseComObject(r);
+          adxUtils.ReleaseComObject(r);
           if (r1 != null)
-            System.Runtime.InteropServices.Marshal.ReleaseComObject(r1);
+            adxUtils.ReleaseComObject(r1);
         }
       }
     }
@@ -557,7 +557,7 @@ namespace AddinExpress.AddIns.xlDataManager {
             EnableButtons(false);
         }
         finally {
-          System.Runtime.InteropServices.Marshal.ReleaseComObject(wbks);
+          adxUtils.ReleaseComObject(wbks);
         }
     }
     private void adxExcelEvents_WindowResize(object sender, object hostObj, object window) {

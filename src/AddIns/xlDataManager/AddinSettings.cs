@@ -54,7 +54,7 @@ namespace AddinExpress.AddIns.xlDataManager
                 string path = String.Empty;
 
                 if ("" == String.Empty)
-                    path = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().CodeBase.Replace(@"file:///", ""));
+                    path = System.IO.Path.GetDirectoryName(new Uri(System.Reflection.Assembly.GetExecutingAssembly().CodeBase).LocalPath);
                 else
                     path = "";
 

@@ -4,10 +4,13 @@ using System.IO;
 using System.Windows.Forms;
 using System.Reflection;
 using Microsoft.Win32;
+using Office = Microsoft.Office.Core;
 using AddinExpress.Addins.Common;
 using AddinExpress.Addins.Common.XL;
 using AddinExpress.Addins.Common.Windows;
 using AddinExpress.AddIns.Templates;
+
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("AddIns.Tests")]
 
 namespace AddinExpress.AddIns.xlDataManager
 {
@@ -115,7 +118,7 @@ namespace AddinExpress.AddIns.xlDataManager
                 // Method3 is called before the COM reference is released, because it cannot be
                 // called after the release.
                 this.adxThreadInfo.Method3();
-                Marshal.ReleaseComObject(adxThreadInfo);
+                adxUtils.ReleaseComObject(adxThreadInfo);
             }
 		}
 		#endregion IDisposable

@@ -77,7 +77,7 @@ namespace AddinExpress.AddIns.xlDataManager
 						string newString = Exclude(originalString);
 						// The cell is written, and counted, only when the text actually changed;
 						// an ordinal comparison keeps case-only differences from being missed.
-						if (String.Compare(newString, originalString, false, CultureInfo.InvariantCulture) != 0)
+						if (String.CompareOrdinal(newString, originalString) != 0)
 						{
 							try
 							{
@@ -89,7 +89,7 @@ namespace AddinExpress.AddIns.xlDataManager
 								// written, and given its old number format back, so the format
 								// survives the write.
 								object format = Cell.NumberFormat;
-								Cell.NumberFormat = '@';
+								Cell.NumberFormat = "@";
 								Cell.Value = newString;
 								Cell.NumberFormat = format;
 							}
@@ -166,7 +166,7 @@ namespace AddinExpress.AddIns.xlDataManager
 					if (originalString.Length > 0)
 					{
 						string newString = Exclude(originalString);
-						if (String.Compare(newString, originalString, false, CultureInfo.InvariantCulture) != 0)
+						if (String.CompareOrdinal(newString, originalString) != 0)
 						{
 							try
 							{
@@ -175,7 +175,7 @@ namespace AddinExpress.AddIns.xlDataManager
 							catch
 							{
 								object format = Cell.NumberFormat;
-								Cell.NumberFormat = '@';
+								Cell.NumberFormat = "@";
 								Cell.Value = newString;
 								Cell.NumberFormat = format;
 							}
@@ -322,7 +322,7 @@ namespace AddinExpress.AddIns.xlDataManager
 				if (originalString.Length > 0)
 				{
 					string newString = Reform(originalString);
-					if (String.Compare(newString, originalString, false, CultureInfo.InvariantCulture) != 0)
+					if (String.CompareOrdinal(newString, originalString) != 0)
 					{
 						try
 						{
@@ -331,7 +331,7 @@ namespace AddinExpress.AddIns.xlDataManager
 						catch
 						{
 							object format = Cell.NumberFormat;
-							Cell.NumberFormat = '@';
+							Cell.NumberFormat = "@";
 							Cell.Value = newString;
 							Cell.NumberFormat = format;
 						}
@@ -389,7 +389,7 @@ namespace AddinExpress.AddIns.xlDataManager
                     if (originalString.Length > 0)
                     {
                         string newString = Exclude(originalString);
-                        if (String.Compare(newString, originalString, false, CultureInfo.InvariantCulture) != 0)
+                        if (String.CompareOrdinal(newString, originalString) != 0)
 						{
                             try
                             {
@@ -398,7 +398,7 @@ namespace AddinExpress.AddIns.xlDataManager
                             catch
                             {
                                 object format = Cell.NumberFormat;
-                                Cell.NumberFormat = '@';
+                                Cell.NumberFormat = "@";
                                 Cell.Value = newString;
                                 Cell.NumberFormat = format;
                             }
@@ -454,7 +454,7 @@ namespace AddinExpress.AddIns.xlDataManager
 					if (originalString.Length > 0)
 					{
 						string newString = Exclude(originalString);
-						if (String.Compare(newString, originalString, false, CultureInfo.InvariantCulture) != 0)
+						if (String.CompareOrdinal(newString, originalString) != 0)
 						{
 							try
 							{
@@ -463,7 +463,7 @@ namespace AddinExpress.AddIns.xlDataManager
 							catch
 							{
 								object format = Cell.NumberFormat;
-								Cell.NumberFormat = '@';
+								Cell.NumberFormat = "@";
 								Cell.Value = newString;
 								Cell.NumberFormat = format;
 							}
@@ -517,7 +517,7 @@ namespace AddinExpress.AddIns.xlDataManager
 					if (originalString.Length > 0)
 					{
 						string newString = Exclude(originalString);
-						if (String.Compare(newString, originalString, false, CultureInfo.InvariantCulture) != 0)
+						if (String.CompareOrdinal(newString, originalString) != 0)
 						{
 							try
 							{
@@ -526,7 +526,7 @@ namespace AddinExpress.AddIns.xlDataManager
 							catch
 							{
 								object format = Cell.NumberFormat;
-								Cell.NumberFormat = '@';
+								Cell.NumberFormat = "@";
 								Cell.Value = newString;
 								Cell.NumberFormat = format;
 							}
@@ -582,7 +582,7 @@ namespace AddinExpress.AddIns.xlDataManager
                     if (originalString.Length > 0)
                     {
                         string newString = Exclude(originalString);
-                        if (String.Compare(newString, originalString, false, CultureInfo.InvariantCulture) != 0)
+                        if (String.CompareOrdinal(newString, originalString) != 0)
 						{
 							try
 							{
@@ -591,7 +591,7 @@ namespace AddinExpress.AddIns.xlDataManager
 							catch
 							{
 								object format = Cell.NumberFormat;
-								Cell.NumberFormat = '@';
+								Cell.NumberFormat = "@";
 								Cell.Value = newString;
 								Cell.NumberFormat = format;
 							}
@@ -657,7 +657,7 @@ namespace AddinExpress.AddIns.xlDataManager
 					if (originalString.Length > 0)
 					{
 						string newString = Exclude(originalString);
-						if (String.Compare(newString, originalString, false, CultureInfo.InvariantCulture) != 0)
+						if (String.CompareOrdinal(newString, originalString) != 0)
 						{
 							try
 							{
@@ -666,7 +666,7 @@ namespace AddinExpress.AddIns.xlDataManager
 							catch
 							{
 								object format = Cell.NumberFormat;
-								Cell.NumberFormat = '@';
+								Cell.NumberFormat = "@";
 								Cell.Value = newString;
 								Cell.NumberFormat = format;
 							}

@@ -99,15 +99,15 @@ namespace AddinExpress.AddIns.xlDataManager
 
 		/// <summary>
 		/// Every operation runs on every cell in the given order, so later operations see the
-		/// results of earlier ones. Cancel is checked only at the end of each row, and only ends
-		/// the current area.
+		/// results of earlier ones. Cancel is checked only at the end of each row, and ends the
+		/// whole run.
 		/// </summary>
 		public void ProcessData(AddinExpress.AddIns.Templates.ProgressValueArgs progress, DataManagerOperation[] operations)
 		{
 			progress.MaxValue = (int)CellsCount;
 			progress.Text = "Cells processing ...";
 
-			for (int a = 1; a <= dataRange.Areas.Count; a++)
+			for (int a = 1; a <= dataRange.Areas.Count && !progress.Cancel; a++)
 			{
 				eXcel.Range area = dataRange.Areas[a];
 				

@@ -141,7 +141,7 @@ namespace AddinExpress.AddIns.xlDataManager {
           }
           finally {
             // The range object is released even when Select throws.
-            if (rRule != null) Marshal.ReleaseComObject(rRule);
+            if (rRule != null) adxUtils.ReleaseComObject(rRule);
           }
           edit.Text = AddressLocal;
         }
@@ -164,7 +164,7 @@ namespace AddinExpress.AddIns.xlDataManager {
       // is kept.
       if (ASelectCurrentRegion && ARangeAddress == string.Empty) {
         try {
-          ARangeAddress = AutoExpandRange(this.ExcelApp.Selection as Excel.Range).get_AddressLocal(refStyle: refStyle, External: false);
+          ARangeAddress = AutoExpandRange(this.ExcelApp.Selection as Excel.Range).get_AddressLocal(ReferenceStyle: refStyle, External: false);
         }
         catch {
           // Any failure while reading or expanding the selection is reported with the
@@ -218,7 +218,7 @@ namespace AddinExpress.AddIns.xlDataManager {
           finally {
             // The COM reference is released explicitly, so Excel does not keep the range object
             // alive.
-            if (tempRange != null) Marshal.ReleaseComObject(tempRange);
+            if (tempRange != null) adxUtils.ReleaseComObject(tempRange);
           }
         }
       }
@@ -280,8 +280,8 @@ namespace AddinExpress.AddIns.xlDataManager {
       finally {
         adxWindows.ReleaseDC(IntPtr.Zero, hdc);
       }
-      R.Left = ((Ctrl.ClientRectangle.X - R.Left) % (int)ScaleDX);
-      R.Top = ((Ctrl.ClientRectangle.Y - R.Top + Ctrl.Height + 5) % (int)ScaleDY);
+      R.Left = ((Ctrl.ClientRectangle.X - R.Left) / (int)ScaleDX);
+      R.Top = ((Ctrl.ClientRectangle.Y - R.Top + Ctrl.Height + 5) / (int)ScaleDY);
     }
 
     /// <summary>
@@ -629,7 +629,7 @@ namespace AddinExpress.AddIns.xlDataManager {
       }
       set {
         fUsedRangeAddress = value;
-        int pos = fUsedRangeAddress.IndexOf('!');
+        int pos = fUsedRangeAddress.LastIndexOf('!');
         if (pos > 0) {
           fUsedRangeAddress = fUsedRangeAddress.Remove(0, pos + 1);
         }

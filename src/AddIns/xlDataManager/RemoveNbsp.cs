@@ -59,7 +59,7 @@ namespace AddinExpress.AddIns.xlDataManager
 							//1. Save Cell NumberFormat
 							object NFormat = Cell.NumberFormat;
 							//2. Set Cell NumberFormat to Text
-							Cell.NumberFormat = '@';
+							Cell.NumberFormat = "@";
 							// Send new Value to the Cell again
 							Cell.Value = (newValue);
 							//3. Restore Cell's NumberFormat

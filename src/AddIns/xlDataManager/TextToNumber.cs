@@ -96,13 +96,10 @@ namespace AddinExpress.AddIns.xlDataManager
 				if (value.IndexOf(this.NumberDecimalSeparator) != value.LastIndexOf(this.NumberDecimalSeparator))
 					return false;
 
-				//  '-' > 1 and not after scientific
-				if (value.IndexOf(Minus) != value.LastIndexOf(Minus))
-				{
-					// When there are two minus signs, only the last one is checked to follow E.
-					if (value[value.LastIndexOf(Minus) - 1] != ScientificChar)
+				// A minus sign must come first (after any apostrophe or spaces) or right after E.
+				for (int m = value.IndexOf(Minus); m > -1; m = value.IndexOf(Minus, m + 1))
+					if (value.Substring(0, m).Trim(Apostrophe, ' ', Convert.ToChar(160)).Length > 0 && value[m - 1] != ScientificChar)
 						return false;
-				}
 
 
 				// > 1 ScientificChar || after ScientificChar is not '-' or '+'
@@ -116,6 +113,10 @@ namespace AddinExpress.AddIns.xlDataManager
 					if (value[value.IndexOf(ScientificChar) + 1] != Plus && value[value.IndexOf(ScientificChar) + 1] != Minus)
 						return false;
 				}
+
+				// Without a digit (only spaces, signs or E) it is not a number.
+				if (value.IndexOfAny("0123456789".ToCharArray()) < 0)
+					return false;
 
 				// '-' or '+' at the last position
 				if (value.LastIndexOf(Plus) == value.Length - 1 || value.LastIndexOf(Minus) == value.Length - 1)
@@ -214,7 +215,7 @@ namespace AddinExpress.AddIns.xlDataManager
 							//1. Save Cell NumberFormat
 							object NFormat = Cell.NumberFormat;
 							//2. Set Cell NumberFormat to Text
-							Cell.NumberFormat = '@';
+							Cell.NumberFormat = "@";
 							// Send new Value to the Cell again
 							Cell.Value = (newValue);
 							//3. Restore Cell's NumberFormat
