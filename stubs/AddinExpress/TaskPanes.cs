@@ -227,13 +227,19 @@ namespace AddinExpress.XL
         public event ADXAfterCellEditEventHandler ADXAfterCellEdit;
         public event ADXKeyFilterEventHandler ADXKeyFilter;
 
-        /// <summary>Shown: ADXBeforeTaskPaneShow runs, the host docks the pane (first time), ADXAfterTaskPaneShow runs; hidden: ADXAfterTaskPaneHide.</summary>
+        bool? visibleInBeforeShow;
+
+        /// <summary>Shown: ADXBeforeTaskPaneShow runs (Visible set by its handlers decides whether the pane shows), the host docks the pane (first time), ADXAfterTaskPaneShow runs; hidden: ADXAfterTaskPaneHide.</summary>
         protected override void SetVisibleCore(bool value)
         {
+            if (visibleInBeforeShow.HasValue) { visibleInBeforeShow = value; return; }
             bool was = Visible;
             if (value && !was)
             {
-                ADXEvents.Raise(ADXBeforeTaskPaneShow, this, new ADXBeforeTaskPaneShowEventArgs());
+                visibleInBeforeShow = true;
+                try { ADXEvents.Raise(ADXBeforeTaskPaneShow, this, new ADXBeforeTaskPaneShowEventArgs()); }
+                finally { value = visibleInBeforeShow.Value; visibleInBeforeShow = null; }
+                if (!value) return;
                 if (!docked && HostDock != null)
                 {
                     docked = true;

@@ -73,6 +73,8 @@ namespace Microsoft.Office.Interop.Excel
             XlReferenceStyle to = Errors.Missing(ToReferenceStyle) ? FromReferenceStyle : (XlReferenceStyle)Convert.ToInt32(ToReferenceStyle);
             XlReferenceType? abs = Errors.Missing(ToAbsolute) ? (XlReferenceType?)null : (XlReferenceType)Convert.ToInt32(ToAbsolute);
             XlRange rel = RelativeTo as XlRange ?? ActiveCell;
+            // A bare address given no RelativeTo cell has nothing to be relative to: R1C1 keeps its numbers ("A1" gives "R1C1").
+            bool bare = !(RelativeTo is XlRange) && !f.StartsWith("=");
             int br = rel?.Row ?? 1, bc = rel?.Column ?? 1;
             string Emit(int row, bool rowAbs, int col, bool colAbs)
             {
@@ -83,7 +85,7 @@ namespace Microsoft.Office.Interop.Excel
                 }
                 if (to == XlReferenceStyle.xlA1)
                     return (colAbs ? "$" : "") + ClosedXML.Excel.XLHelper.GetColumnLetterFromNumber(col) + (rowAbs ? "$" : "") + row;
-                return "R" + (rowAbs ? row.ToString() : row == br ? "" : "[" + (row - br) + "]") + "C" + (colAbs ? col.ToString() : col == bc ? "" : "[" + (col - bc) + "]");
+                return "R" + (rowAbs || bare ? row.ToString() : row == br ? "" : "[" + (row - br) + "]") + "C" + (colAbs || bare ? col.ToString() : col == bc ? "" : "[" + (col - bc) + "]");
             }
             // Quoted parts (sheet names, strings) are kept as they are.
             return string.Concat(Regex.Split(f, @"('[^']*'|""[^""]*"")").Select(part =>

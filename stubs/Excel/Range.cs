@@ -271,7 +271,8 @@ namespace Microsoft.Office.Interop.Excel
             get => Read(c => FormulaOf(c, true));
             set => Write(value, (c, v) =>
             {
-                if (v is string s && s.StartsWith("=") && s.Length > 1) c.FormulaR1C1 = s.Substring(1);
+                // External references to this very book ([Book1]Sheet2!R1C1) become plain sheet references for ClosedXML.
+                if (v is string s && s.StartsWith("=") && s.Length > 1) c.FormulaR1C1 = s.Substring(1).Replace("[" + ws.Book.Name + "]", "");
                 else SetCell(c, v);
             });
         }
@@ -400,7 +401,21 @@ namespace Microsoft.Office.Interop.Excel
         {
             Worksheet w = ranges[0].ws;
             if (ranges.Any(r => r.ws != w)) throw Errors.Com("Method 'Union' of object '_Application' failed");
-            return new Range(w, ranges.SelectMany(r => r.areas).ToArray());
+            // Excel joins areas that make one block: the same rows side by side, or the same columns one above the other.
+            var list = ranges.SelectMany(r => r.areas).ToList();
+            for (int i = 0; i < list.Count; i++)
+                for (int j = list.Count - 1; j > i; j--)
+                {
+                    IXLRange a = list[i], b = list[j];
+                    if ((R1(a) == R1(b) && R2(a) == R2(b) && (C2(a) + 1 == C1(b) || C2(b) + 1 == C1(a)))
+                        || (C1(a) == C1(b) && C2(a) == C2(b) && (R2(a) + 1 == R1(b) || R2(b) + 1 == R1(a))))
+                    {
+                        list[i] = w.Sheet.Range(Math.Min(R1(a), R1(b)), Math.Min(C1(a), C1(b)), Math.Max(R2(a), R2(b)), Math.Max(C2(a), C2(b)));
+                        list.RemoveAt(j);
+                        j = list.Count;
+                    }
+                }
+            return new Range(w, list.ToArray());
         }
 
         internal Range BoundingBoxWith(Range other)

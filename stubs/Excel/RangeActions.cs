@@ -280,7 +280,7 @@ namespace Microsoft.Office.Interop.Excel
         /// <summary>Cells of a kind within the range (a single cell stands for the used range, as in Excel); COMException when there are none.</summary>
         public Range SpecialCells(XlCellType Type, object Value = null)
         {
-            Range scope = Count == 1 ? ws.UsedRange : this;
+            Range scope = CountLarge == 1 ? ws.UsedRange : this;
             if (Type == XlCellType.xlCellTypeLastCell)
             {
                 IXLRange u = ws.UsedRange.A;

@@ -7,7 +7,10 @@ using System.Reflection;
 using AddinExpress.Addins.Common;
 using AddinExpress.Addins.Common.Windows;
 using AddinExpress.AddIns.Templates;
+using Office = Microsoft.Office.Core;
 #endregion
+
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("AddIns.Tests")]
 
 namespace AddinExpress.AddIns.XLSplitNames
 {
@@ -56,7 +59,7 @@ namespace AddinExpress.AddIns.XLSplitNames
     {
         if (appObject != null) {
             appObject.Method3();
-            System.Runtime.InteropServices.Marshal.ReleaseComObject(appObject);
+            adxUtils.ReleaseComObject(appObject);
         }
     }
 

@@ -540,6 +540,8 @@ namespace AddinExpress.AddIns.XLSplitNames
 								GetNextToken();
 								continue;
 							}
+							else if (IsSuffix(CurrentToken.Value))
+								CurrentToken.Value.TokenType = TokenValueType.Suffix;
 							else
 							{
 								CurrentToken.Value.TokenType = TokenValueType.LastName;

@@ -379,7 +379,7 @@ namespace AddinExpress.AddIns.XLSplitNames
 
 				adxExcelUtils.Application.EnableEvents = prevEnableEvents;
 
-                bool prevClpWindow = adxExcelUtils.Application.ClipboardWindowVisible;
+                adxExcelUtils.Application.ClipboardWindowVisible = prevClpWindowVisible;
                 adxExcelUtils.Application.StatusBar = false;
 
 				adxExcelUtils.Application.ScreenUpdating = true;

@@ -1,6 +1,5 @@
 namespace AddinExpress.AddIns.XLSplitNames.Classes
 {
-    using AddinExpress.AddIns.XLCombineRows.Classes;
     /// <summary>
     /// Adapts a DevExpress progress bar to IProgressControl, so processing code can report progress
     /// without depending on the DevExpress control.

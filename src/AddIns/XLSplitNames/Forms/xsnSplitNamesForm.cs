@@ -48,8 +48,8 @@ namespace AddinExpress.AddIns.XLSplitNames.Forms
                 this.dialogTemplate.EnableOkButton = curThreadActivation.ActivatedVersion || curThreadActivation.TrialDays > 0;
             }
             this.Text = "Split Names for Microsoft Excel";
-            // None keeps Run from closing the dialog on its own. ProcessData sets OK after
-            // ActionProcess.Run, so failed validation leaves the dialog open.
+            // None keeps Run from closing the dialog on its own. AfterFinish sets OK after a run
+            // that was not stopped, so failed validation leaves the dialog open.
             this.dialogTemplate.ButtonOK.DialogResult = DialogResult.None;
             this.dialogTemplate.ButtonCancel.Text = "Close";
             this.AcceptButton = this.dialogTemplate.ButtonOK;
@@ -248,7 +248,6 @@ namespace AddinExpress.AddIns.XLSplitNames.Forms
                 this.ActionProcess.ValidateResultRange(this.ActionProcess.ResultTopLeftCell);
                 this.Options.Save();
                 ActionProcess.Run();
-                DialogResult = DialogResult.OK;
             }
             catch (EAdxExcelAddinException ex)
             {
