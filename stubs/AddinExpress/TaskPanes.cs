@@ -15,10 +15,11 @@ namespace AddinExpress.Extensions
         bool active;
         public bool Active { get { return active && Visible; } }
 
+        /// <summary>A pane docked in the host is not a top-level window, so the framework raises its Activated event itself.</summary>
         public new void Activate()
         {
             active = true;
-            if (TopLevel) base.Activate(); else Focus();
+            if (TopLevel) base.Activate(); else { Focus(); OnActivated(EventArgs.Empty); }
         }
 
         protected override void SetVisibleCore(bool value)

@@ -2,6 +2,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.ComponentModel;
 using System.Windows.Forms;
 using DevExpress.Utils;
@@ -132,8 +133,11 @@ namespace DevExpress.XtraTreeList.Nodes
         internal void InsertNode(int index, TreeListNode n) { n.owner = this; list.Insert(Math.Max(0, Math.Min(index, list.Count)), n); TreeList?.OnStructureChanged(); }
         public void Remove(TreeListNode node)
         {
+            // A removed focused node hands the focus to its next sibling, else its previous one, else its parent.
+            int i = list.IndexOf(node);
+            TreeListNode heir = i < 0 ? null : i + 1 < list.Count ? list[i + 1] : i > 0 ? list[i - 1] : ParentNode;
             if (!list.Remove(node)) return;
-            TreeList?.OnNodeRemoved(node);
+            TreeList?.OnNodeRemoved(node, heir);
         }
         public void RemoveAt(int index) { Remove(list[index]); }
         public void Clear()
@@ -143,6 +147,13 @@ namespace DevExpress.XtraTreeList.Nodes
             foreach (var n in copy) TreeList?.OnNodeRemoved(n);
         }
         internal void Sort(Comparison<TreeListNode> comparison) { list.Sort(comparison); }
+        internal void SortBy(TreeListColumn c, int sign)
+        {
+            var sorted = list.OrderBy(n => n.GetValue(c), Comparer<object>.Create((a, b) => sign * Comparer.Default.Compare(a, b))).ToList();
+            list.Clear();
+            list.AddRange(sorted);
+            foreach (var n in list) n.Nodes.SortBy(c, sign);
+        }
         public IEnumerator<TreeListNode> GetEnumerator() { return ((IEnumerable<TreeListNode>)list.ToArray()).GetEnumerator(); }
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
     }
@@ -247,7 +258,9 @@ namespace DevExpress.XtraTreeList.Columns
         public AppearanceObject AppearanceHeader { get; private set; }
         public FormatInfo Format { get; private set; }
         public DevExpress.XtraTreeList.Data.UnboundColumnType UnboundType { get; set; }
-        public SortOrder SortOrder { get; set; }
+        SortOrder sortOrder;
+        /// <summary>Setting an order sorts the nodes of every level by this column's values (ties keep their order).</summary>
+        public SortOrder SortOrder { get { return sortOrder; } set { sortOrder = value; if (value != SortOrder.None && TreeList != null) { TreeList.Nodes.SortBy(this, value == SortOrder.Descending ? -1 : 1); TreeList.OnStructureChanged(); } } }
         public bool AllowIncrementalSearch { get; set; } = true;
         public int SortIndex { get; set; } = -1;
         public Type ColumnType { get; set; }

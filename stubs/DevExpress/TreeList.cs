@@ -357,14 +357,14 @@ namespace DevExpress.XtraTreeList
         public TreeListNode AppendNode(object nodeData, int parentNodeId, int imageIndex, int selectImageIndex, int stateImageIndex)
         { return AppendNode(nodeData, parentNodeId < 0 ? null : FindNodeByID(parentNodeId), imageIndex, selectImageIndex, stateImageIndex); }
         internal void OnNodeAdded(TreeListNode node) { OnStructureChanged(); }
-        internal void OnNodeRemoved(TreeListNode node)
+        internal void OnNodeRemoved(TreeListNode node, TreeListNode heir = null)
         {
             ForEach(node, n =>
             {
                 Selection.Forget(n);
                 if (n == editNode) HideEditor();
             });
-            if (focusedNode != null && (focusedNode == node || focusedNode.HasAsParent(node) || focusedNode.TreeList == null || !Contains(focusedNode))) { var old = focusedNode; focusedNode = null; RaiseFocusChanged(old); }
+            if (focusedNode != null && (focusedNode == node || focusedNode.HasAsParent(node) || focusedNode.TreeList == null || !Contains(focusedNode))) { var old = focusedNode; focusedNode = null; if (heir != null) SetFocusedNode(heir); else RaiseFocusChanged(old); }
             OnStructureChanged();
         }
         bool Contains(TreeListNode n) { for (; n != null; n = n.ParentNode) if (n.ParentNode == null) return Nodes.Contains(n); return false; }

@@ -127,9 +127,8 @@ namespace Microsoft.Office.Interop.Excel
         /// <summary>The folder the host program runs from.</summary>
         public string Path => AppDomain.CurrentDomain.BaseDirectory.TrimEnd(System.IO.Path.DirectorySeparatorChar);
         public string PathSeparator => System.IO.Path.DirectorySeparatorChar.ToString();
-        /// <summary>This model holds worksheets only, so the macro sheet collections are empty (and refuse Add).</summary>
-        public Sheets Excel4MacroSheets => activeWorkbook == null ? null : new Sheets(activeWorkbook, new List<Worksheet>());
-        public Sheets Excel4IntlMacroSheets => Excel4MacroSheets;
+        public Sheets Excel4MacroSheets => activeWorkbook == null ? null : new Sheets(activeWorkbook, null, XlSheetType.xlExcel4MacroSheet);
+        public Sheets Excel4IntlMacroSheets => activeWorkbook == null ? null : new Sheets(activeWorkbook, null, XlSheetType.xlExcel4IntlMacroSheet);
         public int Build => 4760;
         public WorksheetFunction WorksheetFunction { get; } = new WorksheetFunction();
         public Microsoft.Office.Core.CommandBars CommandBars { get; } = new Microsoft.Office.Core.CommandBars();

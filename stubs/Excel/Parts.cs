@@ -177,19 +177,37 @@ namespace Microsoft.Office.Interop.Excel
         }
     }
 
-    /// <summary>Chart sheets do not exist in this model; the type is here for the callers' type tests.</summary>
     public interface _Chart
     {
         string Name { get; set; }
         XlSheetVisibility Visible { get; set; }
     }
 
-    /// <summary>Dialog sheets do not exist in this model; the type is here for the callers' type tests.</summary>
-    public abstract class DialogSheet
+    /// <summary>
+    /// A sheet that holds no cells (chart sheet, dialog sheet): it is not a worksheet, and its place, name and
+    /// visibility are those of the book sheet that keeps its position in the workbook.
+    /// </summary>
+    public abstract class OtherSheet : WorksheetDispatch
     {
-        public abstract string Name { get; set; }
-        public abstract XlSheetVisibility Visible { get; set; }
+        internal readonly Worksheet Inner;
+        internal OtherSheet(Worksheet inner) { Inner = inner; }
+        internal override void SetVisible(XlSheetVisibility v) => Inner.SetVisible(v);
+        public Application Application => Inner.Application;
+        public object Parent => Inner.Parent;
+        public string Name { get => Inner.Name; set => Inner.Name = value; }
+        public int Index => Inner.Index;
+        public new XlSheetVisibility Visible { get => Inner.Visible; set => Inner.SetVisible(value); }
+        public void Activate() => Inner.Activate();
+        public void Select(object Replace = null) => Inner.Activate();
+        public void Delete() => Inner.Delete();
+        public void Move(object Before = null, object After = null) => Inner.Move(Before, After);
+        public void Copy(object Before = null, object After = null) => Inner.Copy(Before, After);
+        public override string ToString() => Name;
     }
+
+    public class Chart : OtherSheet, _Chart { internal Chart(Worksheet inner) : base(inner) { } }
+
+    public class DialogSheet : OtherSheet { internal DialogSheet(Worksheet inner) : base(inner) { } }
 
     /// <summary>Shapes do not exist in this model (hyperlinks sit on cells); the type is here for the callers' casts.</summary>
     public abstract class Shape

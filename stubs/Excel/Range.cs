@@ -215,6 +215,7 @@ namespace Microsoft.Office.Interop.Excel
         private static XLCellValue ParseTyped(string s, IXLCell c)
         {
             CultureInfo cu = CultureInfo.CurrentCulture;
+            if (s.Any(char.IsControl)) return s; // a tab or other control character keeps it text, as in Excel
             string t = s.Trim();
             if (t.Equals("TRUE", StringComparison.OrdinalIgnoreCase)) return true;
             if (t.Equals("FALSE", StringComparison.OrdinalIgnoreCase)) return false;

@@ -289,7 +289,7 @@ namespace Microsoft.Office.Interop.Excel
             int filter = Errors.Missing(Value) ? 23 : Convert.ToInt32(Value);
             bool ValueKind(IXLCell c)
             {
-                XLDataType t = c.DataType;
+                XLDataType t = c.Value.Type; // reading Value calculates a formula first
                 int k = t == XLDataType.Boolean ? 4 : t == XLDataType.Text ? 2 : t == XLDataType.Error ? 16 : 1;
                 return (filter & k) != 0;
             }

@@ -108,7 +108,8 @@ namespace Microsoft.Office.Interop.Excel
         {
             Application = app; Book = book; this.fullName = fullName; Name = name;
             Windows = new Windows(new Window(this));
-            Worksheets = new Sheets(this, null);
+            Worksheets = new Sheets(this, null, XlSheetType.xlWorksheet);
+            Sheets = new Sheets(this, null);
             IXLWorksheet active = book.Worksheets.FirstOrDefault(w => w.TabActive && w.Visibility == XLWorksheetVisibility.Visible)
                 ?? book.Worksheets.FirstOrDefault(w => w.Visibility == XLWorksheetVisibility.Visible);
             activeSheet = active == null ? null : Wrap(active);
@@ -122,8 +123,8 @@ namespace Microsoft.Office.Interop.Excel
         public bool Saved { get; set; } = true;
         public bool MultiUserEditing => false;
         public Sheets Worksheets { get; }
-        public Sheets Sheets => Worksheets;
-        public object ActiveSheet => activeSheet;
+        public Sheets Sheets { get; }
+        public object ActiveSheet => activeSheet?.Facade;
         public Windows Windows { get; }
 
         /// <summary>Excel's default 56-colour palette, turned from RGB into OLE (BGR) colours.</summary>
@@ -198,19 +199,20 @@ namespace Microsoft.Office.Interop.Excel
             if (activeSheet == ws) return;
             Worksheet old = activeSheet;
             activeSheet = ws;
-            if (old != null) Application.OnSheetDeactivate(old);
-            Application.OnSheetActivate(ws);
+            if (old != null) Application.OnSheetDeactivate(old.Facade);
+            Application.OnSheetActivate(ws.Facade);
         }
     }
 
-    /// <summary>A workbook's sheets (all of them, or a fixed selection such as Window.SelectedSheets).</summary>
+    /// <summary>A workbook's sheets (all of them, those of one type, or a fixed selection such as Window.SelectedSheets).</summary>
     public class Sheets : IEnumerable
     {
         private readonly Workbook wb;
         private readonly List<Worksheet> fixedList;
-        internal Sheets(Workbook wb, List<Worksheet> fixedList) { this.wb = wb; this.fixedList = fixedList; }
+        private readonly XlSheetType? only;
+        internal Sheets(Workbook wb, List<Worksheet> fixedList, XlSheetType? only = null) { this.wb = wb; this.fixedList = fixedList; this.only = only; }
 
-        private List<Worksheet> List => fixedList ?? wb.SheetList;
+        private List<Worksheet> List => fixedList ?? wb.SheetList.Where(s => only == null || s.kind == only).ToList();
         public Application Application => wb.Application;
         public object Parent => wb;
         public int Count => List.Count;
@@ -221,37 +223,41 @@ namespace Microsoft.Office.Interop.Excel
         {
             List<Worksheet> l = List;
             if (Index is string name)
-                return l.FirstOrDefault(w => string.Equals(w.Name, name, StringComparison.OrdinalIgnoreCase))
+                return l.FirstOrDefault(w => string.Equals(w.Name, name, StringComparison.OrdinalIgnoreCase))?.Facade
                     ?? throw new COMException("Subscript out of range", unchecked((int)0x8002000B));
             int i = Convert.ToInt32(Index);
             if (i < 1 || i > l.Count) throw new COMException("Subscript out of range", unchecked((int)0x8002000B));
-            return l[i - 1];
+            return l[i - 1].Facade;
         }
 
-        /// <summary>Adds Count worksheets before Before, after After, or before the active sheet; the last one added becomes active.</summary>
+        /// <summary>
+        /// Adds Count sheets of Type (default: this collection's type, else worksheets) before Before, after After, or
+        /// before the active sheet, named as Excel names them (Sheet4, Chart1, Macro1, Dialog1); the last one added becomes active.
+        /// </summary>
         public object Add(object Before = null, object After = null, object Count = null, object Type = null)
         {
-            if (!Errors.Missing(Type) && Convert.ToInt32(Type) != (int)XlSheetType.xlWorksheet)
-                throw Errors.Com("Method 'Add' of object 'Sheets' failed: only worksheets can be added here");
+            XlSheetType kind = Errors.Missing(Type) ? only ?? XlSheetType.xlWorksheet : (XlSheetType)Convert.ToInt32(Type);
+            string prefix = kind == XlSheetType.xlChart ? "Chart" : kind == XlSheetType.xlDialogSheet ? "Dialog" : kind == XlSheetType.xlWorksheet ? "Sheet" : "Macro";
             int n = Errors.Missing(Count) ? 1 : Convert.ToInt32(Count);
             Worksheet added = null;
             for (int k = 0; k < n; k++)
             {
                 int pos;
-                if (Before is Worksheet b) pos = b.Sheet.Position;
-                else if (After is Worksheet a) pos = a.Sheet.Position + 1;
+                if (Worksheet.Of(Before) is Worksheet b) pos = b.Sheet.Position;
+                else if (Worksheet.Of(After) is Worksheet a) pos = a.Sheet.Position + 1;
                 else pos = wb.activeSheet?.Sheet.Position ?? wb.Book.Worksheets.Count + 1;
-                int i = wb.Book.Worksheets.Count + 1;
-                while (wb.Book.Worksheets.Contains("Sheet" + i)) i++;
-                added = wb.Wrap(wb.Book.Worksheets.Add("Sheet" + i, pos));
+                int i = wb.SheetList.Count(s => s.kind == kind) + 1;
+                while (wb.Book.Worksheets.Contains(prefix + i)) i++;
+                added = wb.Wrap(wb.Book.Worksheets.Add(prefix + i, pos));
+                added.kind = kind;
                 wb.Saved = false;
-                wb.Application.OnWorkbookNewSheet(wb, added);
+                wb.Application.OnWorkbookNewSheet(wb, added.Facade);
             }
             added?.Activate();
-            return added;
+            return added?.Facade;
         }
 
-        public IEnumerator GetEnumerator() => List.GetEnumerator();
+        public IEnumerator GetEnumerator() => List.Select(s => s.Facade).GetEnumerator();
     }
 
     public class Windows : IEnumerable

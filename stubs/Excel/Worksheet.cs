@@ -36,13 +36,12 @@ namespace Microsoft.Office.Interop.Excel
     }
 
     /// <summary>
-    /// What late-bound (IDispatch) callers may do that C# members cannot express next to the typed ones on Worksheet:
-    /// set Visible to true/false, and get "Activate" as a property (COM runs the method).
+    /// What late-bound (IDispatch) callers may do that C# members cannot express next to the typed ones on a sheet:
+    /// set Visible to true/false.
     /// </summary>
     public abstract class WorksheetDispatch
     {
         public bool Visible { set { SetVisible(value ? XlSheetVisibility.xlSheetVisible : XlSheetVisibility.xlSheetHidden); } }
-        public object Activate { get { ((Worksheet)this).Activate(); return null; } }
         internal abstract void SetVisible(XlSheetVisibility v);
     }
 
@@ -52,6 +51,9 @@ namespace Microsoft.Office.Interop.Excel
         internal readonly Workbook Book;
         internal readonly IXLWorksheet Sheet;
         internal XlRange selection, activeCell;
+        /// <summary>Worksheet or Excel 4 macro sheet; chart and dialog sheets are shown to callers through their Facade.</summary>
+        internal XlSheetType kind = XlSheetType.xlWorksheet;
+        private object facade;
 
         internal Worksheet(Workbook book, IXLWorksheet sheet)
         {
@@ -63,7 +65,11 @@ namespace Microsoft.Office.Interop.Excel
         public object Parent => Book;
         public string Name { get => Sheet.Name; set { Sheet.Name = value; Book.Saved = false; } }
         public int Index => Sheet.Position;
-        public XlSheetType Type => XlSheetType.xlWorksheet;
+        public XlSheetType Type => kind;
+        /// <summary>What callers get for this sheet: itself, or the Chart/DialogSheet it holds the place of.</summary>
+        internal object Facade => facade ?? (facade = kind == XlSheetType.xlChart ? new Chart(this) : kind == XlSheetType.xlDialogSheet ? new DialogSheet(this) : (object)this);
+        /// <summary>The book sheet behind a sheet object of any type; null for anything else.</summary>
+        internal static Worksheet Of(object sheet) => sheet as Worksheet ?? (sheet as OtherSheet)?.Inner;
 
         public new XlSheetVisibility Visible
         {
@@ -118,7 +124,7 @@ namespace Microsoft.Office.Interop.Excel
         public AutoFilter AutoFilter => AutoFilterMode ? new AutoFilter(this, Sheet.AutoFilter) : null;
         public Sort Sort => new Sort(this);
 
-        public new void Activate()
+        public void Activate()
         {
             if (Sheet.Visibility != XLWorksheetVisibility.Visible) throw Errors.Com("Activate method of Worksheet class failed");
             Book.SetActiveSheet(this);
@@ -141,34 +147,37 @@ namespace Microsoft.Office.Interop.Excel
             }
         }
 
-        /// <summary>Moves the sheet before/after another sheet (of this or another workbook); with neither, into a new workbook.</summary>
+        /// <summary>Moves the sheet before/after another sheet (of this or another workbook); with neither, into a new workbook. The moved sheet becomes active.</summary>
         public void Move(object Before = null, object After = null)
         {
-            Worksheet target = (Before as Worksheet) ?? (After as Worksheet);
+            Worksheet target = Of(Before) ?? Of(After);
             if (target != null && target.Book == Book)
             {
-                int pos = target.Sheet.Position + (Before is Worksheet ? 0 : 1);
+                int pos = target.Sheet.Position + (Of(Before) != null ? 0 : 1);
                 if (pos > Sheet.Position) pos--;
                 Sheet.Position = pos;
                 Book.Saved = false;
+                if (Sheet.Visibility == XLWorksheetVisibility.Visible) Activate();
                 return;
             }
             Copy(Before, After);
             Delete();
         }
 
-        /// <summary>Copies the sheet before/after another sheet (of this or another workbook); with neither, into a new workbook. The copy becomes active.</summary>
+        /// <summary>Copies the sheet before/after another sheet (of this or another workbook); with neither, into a new workbook. A visible copy becomes active.</summary>
         public void Copy(object Before = null, object After = null)
         {
-            Worksheet target = (Before as Worksheet) ?? (After as Worksheet);
+            Worksheet target = Of(Before) ?? Of(After);
             Workbook dest = target?.Book ?? Application.Workbooks.Add(XlWBATemplate.xlWBATWorksheet);
             string name = Name;
             for (int i = 2; dest.Book.Worksheets.Contains(name); i++) name = Name + " (" + i + ")";
-            int pos = target == null ? 1 : target.Sheet.Position + (Before is Worksheet ? 0 : 1);
+            int pos = target == null ? 1 : target.Sheet.Position + (Of(Before) != null ? 0 : 1);
             IXLWorksheet copy = Sheet.CopyTo(dest.Book, name, pos);
             if (target == null) dest.Book.Worksheets.Where(w => w != copy).ToList().ForEach(w => w.Delete());
             dest.Saved = false;
-            dest.Wrap(copy).Activate();
+            Worksheet made = dest.Wrap(copy);
+            made.kind = kind;
+            if (copy.Visibility == XLWorksheetVisibility.Visible) made.Activate();
         }
 
         /// <summary>

@@ -2,7 +2,6 @@ using Microsoft.Win32;
 using AddinExpress.XL;
 using AddinExpress.MSO;
 using AddinExpress.AddIns.FindAndReplace;
-using AddinExpress.AddIns.FindAndReplace.Actions;
 using AddinExpress.Addins.Common;
 using AddinExpress.AddIns.Common;
 using Microsoft.Office.Interop;

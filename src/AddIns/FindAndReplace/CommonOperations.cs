@@ -115,6 +115,7 @@ using AddinExpress.Addins.Common.XL;
 		private Excel._Workbook ExportWB = null;
 		private Excel._Worksheet WS = null;
 		private string sheetName = string.Empty;
+		private TreeListNode sheetNode = null;
 		private List<Excel.Range> IUnionRange = null;
 
 		private int startRow = 2;
@@ -146,27 +147,27 @@ using AddinExpress.Addins.Common.XL;
 				lr.Value2 = "Workbook";
 				lr.Font.Bold = true;
 				lr.HorizontalAlignment = Excel.XlHAlign.xlHAlignCenter;
-				if (lr != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(lr);
+				if (lr != null) AddinExpress.Addins.Common.adxUtils.ReleaseComObject(lr);
 				lr = this.WS.Cells[1, 2] as Excel.Range;
 				lr.Value2 = "Worksheet";
 				lr.Font.Bold = true;
 				lr.HorizontalAlignment = Excel.XlHAlign.xlHAlignCenter;
-				if (lr != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(lr);
+				if (lr != null) AddinExpress.Addins.Common.adxUtils.ReleaseComObject(lr);
 				lr = this.WS.Cells[1, 3] as Excel.Range;
 				lr.Value2 = "Address";
 				lr.Font.Bold = true;
 				lr.HorizontalAlignment = Excel.XlHAlign.xlHAlignCenter;
-				if (lr != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(lr);
+				if (lr != null) AddinExpress.Addins.Common.adxUtils.ReleaseComObject(lr);
 				lr = this.WS.Cells[1, 4] as Excel.Range;
 				lr.Value2 = "Type";
 				lr.Font.Bold = true;
 				lr.HorizontalAlignment = Excel.XlHAlign.xlHAlignCenter;
-				if (lr != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(lr);
+				if (lr != null) AddinExpress.Addins.Common.adxUtils.ReleaseComObject(lr);
 				lr = this.WS.Cells[1, 5] as Excel.Range;
 				lr.Value2 = "Value";
 				lr.Font.Bold = true;
 				lr.HorizontalAlignment = Excel.XlHAlign.xlHAlignCenter;
-				if (lr != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(lr);
+				if (lr != null) AddinExpress.Addins.Common.adxUtils.ReleaseComObject(lr);
 			}
 		}
 
@@ -270,11 +271,11 @@ using AddinExpress.Addins.Common.XL;
 				{
 					if (IUnionRange[i] != null)
 					{
-						System.Runtime.InteropServices.Marshal.ReleaseComObject(IUnionRange[i]);
+						AddinExpress.Addins.Common.adxUtils.ReleaseComObject(IUnionRange[i]);
 					}
 				}
-				if (this.WS != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(this.WS);
-				if (this.WB != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(this.WB);
+				if (this.WS != null) AddinExpress.Addins.Common.adxUtils.ReleaseComObject(this.WS);
+				if (this.WB != null) AddinExpress.Addins.Common.adxUtils.ReleaseComObject(this.WB);
 			}
 			finally
 			{
@@ -312,32 +313,33 @@ using AddinExpress.Addins.Common.XL;
 							Excel.Range lr = null;
 							lr = this.WS.Cells[startRow, 1] as Excel.Range;
 							lr.Value = node.ParentNode.ParentNode.GetValue(0).ToString();
-							if (lr != null)	System.Runtime.InteropServices.Marshal.ReleaseComObject(lr);
+							if (lr != null)	AddinExpress.Addins.Common.adxUtils.ReleaseComObject(lr);
 							lr = this.WS.Cells[startRow, 2] as Excel.Range;
 							lr.Value = node.ParentNode.GetValue(0).ToString();
-							if (lr != null)	System.Runtime.InteropServices.Marshal.ReleaseComObject(lr);
+							if (lr != null)	AddinExpress.Addins.Common.adxUtils.ReleaseComObject(lr);
 							lr = this.WS.Cells[startRow, 3] as Excel.Range;
 							lr.Value = node.GetValue(0).ToString();
-							if (lr != null)	System.Runtime.InteropServices.Marshal.ReleaseComObject(lr);
+							if (lr != null)	AddinExpress.Addins.Common.adxUtils.ReleaseComObject(lr);
 							lr = this.WS.Cells[startRow, 4] as Excel.Range;
 							lr.Value = node.GetValue(1).ToString();
-							if (lr != null)	System.Runtime.InteropServices.Marshal.ReleaseComObject(lr);
+							if (lr != null)	AddinExpress.Addins.Common.adxUtils.ReleaseComObject(lr);
 							lr = this.WS.Cells[startRow, 5] as Excel.Range;
 							string resultsStr = node.GetValue(2).ToString();
 							// A leading apostrophe makes Excel store the text as it is, instead of
 							// reading it as a formula.
 							if (resultsStr.StartsWith("="))	resultsStr = "'" + resultsStr;
 							lr.Value = resultsStr;
-							if (lr != null)	System.Runtime.InteropServices.Marshal.ReleaseComObject(lr);
+							if (lr != null)	AddinExpress.Addins.Common.adxUtils.ReleaseComObject(lr);
 							startRow++;
 							break;
 						case ResultsListAction.Select:
 							this.WB = this.appObj.Workbooks[node.ParentNode.ParentNode.GetValue(0).ToString()] as Excel._Workbook;
-							// One range is built per sheet, and it grows by Union while
-							// consecutive hits come from the same sheet. rangeCounter indexes the
-							// entry for the current sheet.
-							if (sheetName != node.ParentNode.GetValue(0).ToString())
+							// One range is built per sheet node (a workbook's sheet), and it grows by
+							// Union while consecutive hits come from the same sheet. rangeCounter
+							// indexes the entry for the current sheet.
+							if (sheetNode != node.ParentNode)
 							{
+								sheetNode = node.ParentNode;
 								sheetName = node.ParentNode.GetValue(0).ToString();
 								this.WS = this.WB.Worksheets[sheetName] as Excel._Worksheet;
 								rangeCounter++;
@@ -351,45 +353,47 @@ using AddinExpress.Addins.Common.XL;
 						case ResultsListAction.ExportRows:
 						case ResultsListAction.SelectRows:
 							this.WB = this.appObj.Workbooks[node.ParentNode.ParentNode.GetValue(0).ToString()] as Excel._Workbook;
-							if (sheetName != node.ParentNode.GetValue(0).ToString())
+							if (sheetNode != node.ParentNode)
 							{
+								sheetNode = node.ParentNode;
 								sheetName = node.ParentNode.GetValue(0).ToString();
 								this.WS = this.WB.Worksheets[sheetName] as Excel._Worksheet;
 								rangeCounter++;
-								// Each hit adds the block from the cell's xlToLeft end to its
-								// xlDown end.
+								// Each hit adds its row of the data, from the cell's xlToLeft end
+								// to its xlToRight end.
 								IUnionRange.Add(this.WS.get_Range(this.WS.get_Range(node.GetValue(0).ToString(), Type.Missing).
 									get_End(Excel.XlDirection.xlToLeft), this.WS.get_Range(node.GetValue(0).ToString(), Type.Missing).
-									get_End(Excel.XlDirection.xlDown)));
+									get_End(Excel.XlDirection.xlToRight)));
 							}
 							else
 							{
 								IUnionRange[rangeCounter] = adxExcelUtils.Application.Union(IUnionRange[rangeCounter],
 									this.WS.get_Range(this.WS.get_Range(node.GetValue(0).ToString(), Type.Missing).
 									get_End(Excel.XlDirection.xlToLeft), this.WS.get_Range(node.GetValue(0).ToString(), Type.Missing).
-									get_End(Excel.XlDirection.xlDown)));
+									get_End(Excel.XlDirection.xlToRight)));
 							}
 							break;
 						case ResultsListAction.ExportColumns:
 						case ResultsListAction.SelectColumns:
 							this.WB = this.appObj.Workbooks[node.ParentNode.ParentNode.GetValue(0).ToString()] as Excel._Workbook;
-							if (sheetName != node.ParentNode.GetValue(0).ToString())
+							if (sheetNode != node.ParentNode)
 							{
+								sheetNode = node.ParentNode;
 								sheetName = node.ParentNode.GetValue(0).ToString();
 								this.WS = this.WB.Worksheets[sheetName] as Excel._Worksheet;
 								rangeCounter++;
-								// Each hit adds the block from the cell's xlUp end to its
-								// xlToRight end.
+								// Each hit adds its column of the data, from the cell's xlUp end
+								// to its xlDown end.
 								IUnionRange.Add(this.WS.get_Range(this.WS.get_Range(node.GetValue(0).ToString(), Type.Missing).
 									get_End(Excel.XlDirection.xlUp), this.WS.get_Range(node.GetValue(0).ToString(), Type.Missing).
-									get_End(Excel.XlDirection.xlToRight)));
+									get_End(Excel.XlDirection.xlDown)));
 							}
 							else
 							{
 								IUnionRange[rangeCounter] = adxExcelUtils.Application.Union(IUnionRange[rangeCounter],
 									this.WS.get_Range(this.WS.get_Range(node.GetValue(0).ToString(), Type.Missing).
 									get_End(Excel.XlDirection.xlUp), this.WS.get_Range(node.GetValue(0).ToString(), Type.Missing).
-									get_End(Excel.XlDirection.xlToRight)));
+									get_End(Excel.XlDirection.xlDown)));
 							}
 							break;
 					}
@@ -615,7 +619,7 @@ using AddinExpress.Addins.Common.XL;
 					}
 					finally
 					{
-						if (rr != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(rr);
+						if (rr != null) AddinExpress.Addins.Common.adxUtils.ReleaseComObject(rr);
 					}
 				}
 			}
@@ -649,18 +653,18 @@ using AddinExpress.Addins.Common.XL;
 		
 		public override bool CanContinueIteration(TreeListNode node)
 		{
-			// When thr is null, the scan stops at once.
-			if (thr == null || findLogic.progressArgs.Cancel) 
+			// When the licence helper could not be created, the scan stops at once.
+			if (thr.AppObject == null || findLogic.progressArgs.Cancel) 
 				return false;
 			return true;
 		}
 
 		public override void FinalizeOperation()
 		{
-			if (thr != null)
+			if (thr.AppObject != null)
 			{
 				thr.AppObject.Method3();
-				System.Runtime.InteropServices.Marshal.ReleaseComObject(thr.AppObject);
+				AddinExpress.Addins.Common.adxUtils.ReleaseComObject(thr.AppObject);
 			}
 		}
 
@@ -721,8 +725,8 @@ using AddinExpress.Addins.Common.XL;
 			}
 			finally
 			{
-				if (ur != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(ur);
-				if (ur2 != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(ur2);
+				if (ur != null) AddinExpress.Addins.Common.adxUtils.ReleaseComObject(ur);
+				if (ur2 != null) AddinExpress.Addins.Common.adxUtils.ReleaseComObject(ur2);
 			}
 		}
 	}

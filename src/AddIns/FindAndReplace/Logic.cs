@@ -166,10 +166,10 @@ namespace AddinExpress.AddIns.FindAndReplace
             }
             finally
             {
-                if (xlBook != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(xlBook);
-                if (xlSheet != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(xlSheet);
-                if (mrange != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(mrange);
-                if (zone != null) System.Runtime.InteropServices.Marshal.ReleaseComObject(zone);
+                if (xlBook != null) AddinExpress.Addins.Common.adxUtils.ReleaseComObject(xlBook);
+                if (xlSheet != null) AddinExpress.Addins.Common.adxUtils.ReleaseComObject(xlSheet);
+                if (mrange != null) AddinExpress.Addins.Common.adxUtils.ReleaseComObject(mrange);
+                if (zone != null) AddinExpress.Addins.Common.adxUtils.ReleaseComObject(zone);
             }
         }
 
@@ -228,7 +228,7 @@ namespace AddinExpress.AddIns.FindAndReplace
             finally
             {
                 if (links != null)
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(links);
+                    AddinExpress.Addins.Common.adxUtils.ReleaseComObject(links);
             }
         }
 
@@ -278,7 +278,7 @@ namespace AddinExpress.AddIns.FindAndReplace
                 {
                     if (book != null)
                     {
-                        System.Runtime.InteropServices.Marshal.ReleaseComObject(book);
+                        AddinExpress.Addins.Common.adxUtils.ReleaseComObject(book);
                     }
                 }
             }
@@ -434,7 +434,7 @@ namespace AddinExpress.AddIns.FindAndReplace
             finally
             {
                 // Release COM for Excel.Areas
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(areas);
+                AddinExpress.Addins.Common.adxUtils.ReleaseComObject(areas);
             }
             return success;
         }
@@ -456,9 +456,8 @@ namespace AddinExpress.AddIns.FindAndReplace
                         return true;
                     while (i != MaskString.Length)
                     {
-                        // Substring(i) passes the rest of the mask, including any later ";" parts,
-                        // so the ";" is compared as a literal character.
-                        if (CompareWildcard(WildString, MaskString.Substring(i), !MatchCase))
+                        // Each ";" part of the mask is compared on its own.
+                        if (CompareWildcard(WildString, MaskString.Substring(i).Split(';')[0], !MatchCase))
                             return true;
                         while (i!=MaskString.Length && MaskString[i] != ';') 
                             i++;
@@ -499,11 +498,10 @@ namespace AddinExpress.AddIns.FindAndReplace
 
                             if (iMask == Mask.Length)
                                 return true;
-                            while (iWild != WildString.Length)
+                            while (iWild <= WildString.Length)
                             {
-                                // Substring(iWild + 1) always drops at least one character, so "*"
-                                // is never tried against an empty run at this point.
-                                if (CompareWildcard(WildString.Substring(iWild + 1), Mask.Substring(iMask), IgnoreCase))
+                                // "*" is tried against runs of every length, the empty one first.
+                                if (CompareWildcard(WildString.Substring(iWild), Mask.Substring(iMask), IgnoreCase))
                                     return true;
                                 iWild++;
                             }
@@ -625,12 +623,12 @@ namespace AddinExpress.AddIns.FindAndReplace
 
          /// <summary>
          /// Runs every search enabled in FindLoc over the range and adds the hits to Results.
-         /// Returns null if the cell snapshot was cancelled.
+         /// Returns the results so far if the cell snapshot was cancelled.
          /// </summary>
          internal SearchResults DoFindInRange(Excel.Range aRange)
         {
             if (((((int)FindLoc & 1) == 1) || (((int)FindLoc & 2) == 2)) && !GetInfo(progressArgs, aRange))
-                        return null;
+                        return this.Results;
 
             if ((((int)FindLoc & 1) == 1))
             {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using Excel = Microsoft.Office.Interop.Excel;
-using MacroEngine;
 
 namespace AddinExpress.AddIns.FindAndReplace
 {

@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Runtime.InteropServices;
+using Excel = Microsoft.Office.Interop.Excel;
 
 namespace AddinExpress.AddIns.FindAndReplace
 {
@@ -46,7 +47,7 @@ namespace AddinExpress.AddIns.FindAndReplace
             Clear();
             if (fXLApp != null)
             {
-                Marshal.ReleaseComObject(fXLApp);
+                AddinExpress.Addins.Common.adxUtils.ReleaseComObject(fXLApp);
                 fXLApp = null;
             }
         }
