@@ -21,6 +21,8 @@ using AddinExpress.Addins.Common.Localization;
 using DevExpress.UserSkins;
 using DevExpress.LookAndFeel;
 using DevExpress.Skins;
+using Excel = Microsoft.Office.Interop.Excel;
+using Office = Microsoft.Office.Core;
 namespace AddinExpress.AddIns.XLCombineRows {
 
     /// <summary>

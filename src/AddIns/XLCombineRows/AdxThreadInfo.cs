@@ -66,7 +66,7 @@ namespace AddinExpress.AddIns.XLCombineRows
             if (appObject != null)
             {
                 appObject.Method3();
-                Marshal.ReleaseComObject(appObject);
+                adxUtils.ReleaseComObject(appObject);
             }
         }
 

@@ -7,6 +7,7 @@ using AddinExpress.Addins.Common;
 using AddinExpress.Addins.Common.XL;
 using System.Reflection;
 using AddinExpress.AddIns.XLCombineRows.Classes;
+using Excel = Microsoft.Office.Interop.Excel;
 
 namespace AddinExpress.AddIns.XLCombineRows.Actions
 {
@@ -303,6 +304,7 @@ namespace AddinExpress.AddIns.XLCombineRows.Actions
                 Excel.Range rangeTempRowGroupNumber = null;
                 Excel.Range rangefilter = null;
                 Excel.Range rangeTempCombinedColumns = null;
+                bool displayAlerts = adxExcelUtils.Application.DisplayAlerts;
                 try {
                     adxExcelRowBlocks excelRowBlocks = new adxExcelRowBlocks(_actionProcess.SourceSSR.DataRange, MAX_BLOCK_ROWS_COUNT);
             
@@ -351,7 +353,6 @@ namespace AddinExpress.AddIns.XLCombineRows.Actions
                         return;
             
                     string formulaR1C1 = _actionProcess.CreateConcatenationFormulaR1C1(_actionProcess.SourceSSR.DataRange, rangefilter, _actionProcess.SourceSSR.RangeColumns.KeyColumns);
-                    bool displayAlerts = adxExcelUtils.Application.DisplayAlerts;
                     adxExcelUtils.Application.DisplayAlerts = false;
                     adxExcelRowBlocks tempBlockRows = new adxExcelRowBlocks(rangefilter, MAX_BLOCK_ROWS_COUNT);
                     Excel.Range rangeSet = null;
@@ -554,10 +555,10 @@ namespace AddinExpress.AddIns.XLCombineRows.Actions
                             Excel.Range rangeTemp = null;
                             object listObject = null;
                             listObject = adxRangeUtils.GetListObject(_actionProcess.SourceSSR.DataRange);
-                            rangeTemp = adxListObjectUtils.Get_Range(listObject);
                             // The table is widened over the helper column, so sorting the table
                             // also moves the count values with their rows.
                             adxListObjectUtils.Resize(listObject, adxListObjectUtils.GetListRowsCount(listObject), adxListObjectUtils.GetListColumnsCount(listObject) + rangeTempRowsCount.Columns.Count);
+                            rangeTemp = adxListObjectUtils.Get_Range(listObject);
                             if (_actionProcess.CancelProcessing())
                                 return;
             
@@ -600,6 +601,7 @@ namespace AddinExpress.AddIns.XLCombineRows.Actions
                         adxExcelUtils.Application.CutCopyMode = false;
                     }
                 } finally {
+                    adxExcelUtils.Application.DisplayAlerts = displayAlerts;
                     if (rangeTempColumns != null)
                         rangeTempColumns.EntireColumn.Delete(Excel.XlDeleteShiftDirection.xlShiftToLeft);
                     adxUtils.ReleaseComObject(rangeTempColumns);

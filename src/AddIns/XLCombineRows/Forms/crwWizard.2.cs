@@ -17,7 +17,6 @@ namespace AddinExpress.AddIns.XLCombineRows.Forms
   using DevExpress.XtraTreeList.Nodes;
   using Excel = Microsoft.Office.Interop.Excel;
   using AddinExpress.AddIns.XLCombineRows.Actions;
-  using AddinExpress.AddIns.XLCombineRows.ExcelCOM;
   using AddinExpress.AddIns.XLCombineRows.Classes;
   using AddinExpress.Addins.Common;
 

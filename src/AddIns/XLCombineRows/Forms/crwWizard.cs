@@ -15,13 +15,13 @@ using DevExpress.Utils;
 
 using AddinExpress.AddIns.XLCombineRows.Classes;
 using AddinExpress.AddIns.XLCombineRows.Actions;
-using XL = AddinExpress.Addins.Common.XL;
 using Excel = Microsoft.Office.Interop.Excel;
 using AddinExpress.Addins.Common;
 using AddinExpress.Addins.Common.Windows;
 
 namespace AddinExpress.AddIns.XLCombineRows.Forms
 {
+    using XL = AddinExpress.Addins.Common.XL;
 	partial class crwWizard : XtraForm
 	{
         #region Services
@@ -587,9 +587,9 @@ namespace AddinExpress.AddIns.XLCombineRows.Forms
                 {
                         if (e.PrevPage == tsSelectTable)
                         {
-                            if (ActionProcess.SourceSSR.RangeSheet != null)
+                            if (ActionProcess.SourceSSR.RangeWorksheet != null)
                             {
-                                XL.adxWorksheetUtils.Activate(ActionProcess.SourceSSR.RangeSheet);
+                                XL.adxWorksheetUtils.Activate(ActionProcess.SourceSSR.RangeWorksheet);
                             }
                             // RangeChanged is raised only when the typed address differs from the
                             // stored one. Later pages rely on it to rebuild their data.
