@@ -227,6 +227,8 @@ namespace DevExpress.XtraEditors
             return true;
         }
         protected virtual void OnEditValueChanged() { }
+        /// <summary>Sets the value an in-place editor opens with, without raising the value events.</summary>
+        internal void OpenWith(object value) { editValue = value; UpdateView(); }
         /// <summary>Shows the edit value in the inner control.</summary>
         protected virtual void UpdateView() { }
         public virtual string GetDisplayText() { return PropertiesCore.GetDisplayText(editValue); }

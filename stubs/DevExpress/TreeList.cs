@@ -658,7 +658,7 @@ namespace DevExpress.XtraTreeList
             if (row < 0) return;
             MakeNodeVisible(node);
             var editor = item.CreateEditor();
-            editor.EditValue = node.GetValue(column);
+            editor.OpenWith(node.GetValue(column));
             editor.IsModified = false;
             editor.Bounds = CellBounds(node, column, Rows.IndexOf(node));
             editor.KeyDown += Editor_KeyDown;

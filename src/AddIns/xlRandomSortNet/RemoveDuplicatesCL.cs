@@ -533,7 +533,7 @@ namespace AddinExpress.AddIns.xlRandomSortNet {
           if (activeSheet != null) {
             // The ActiveSheet reference is released at once because it was fetched only to test
             // for null.
-            Marshal.ReleaseComObject(activeSheet);
+            adxUtils.ReleaseComObject(activeSheet);
           } else {
             this.EnableButtons(false);
           }
@@ -607,7 +607,7 @@ namespace AddinExpress.AddIns.xlRandomSortNet {
     void IDisposable.Dispose() {
       if (appObject != null) {
         appObject.Method3();
-        Marshal.ReleaseComObject(appObject);
+        adxUtils.ReleaseComObject(appObject);
       }
     }
 

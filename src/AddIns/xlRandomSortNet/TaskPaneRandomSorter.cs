@@ -120,20 +120,20 @@ namespace AddinExpress.AddIns.xlRandomSortNet {
                                                 FValues.Add(AuxRange.Text.ToString());
                                             }
                                             finally {
-                                                Marshal.ReleaseComObject(AuxRange);
+                                                adxUtils.ReleaseComObject(AuxRange);
                                             }
                                         }
                                     }
                                 }
                             }
                             finally {
-                                Marshal.ReleaseComObject(cellRange);
+                                adxUtils.ReleaseComObject(cellRange);
                             }
                         }
                     }
                 }
                 finally {
-                    Marshal.ReleaseComObject(ranges);
+                    adxUtils.ReleaseComObject(ranges);
                 }
             }
         }
@@ -272,6 +272,10 @@ namespace AddinExpress.AddIns.xlRandomSortNet {
             UpdateUsedRangeThr();
         }
 
+        private void OnAfterTaskPaneHide(object sender, ADXAfterTaskPaneHideEventArgs e) {
+            RegistrySave();
+        }
+
         private void OnCloseButtonClick(object sender, ADXCloseButtonClickEventArgs e) {
             AddIn.ChangeButtonsState(false);
         }
@@ -404,7 +408,7 @@ namespace AddinExpress.AddIns.xlRandomSortNet {
                             return;
                         }
                         finally {
-                            Marshal.ReleaseComObject(rangeAutoFilter);
+                            adxUtils.ReleaseComObject(rangeAutoFilter);
                         }
                     }
 
@@ -422,7 +426,7 @@ namespace AddinExpress.AddIns.xlRandomSortNet {
                             }
                         }
                         finally {
-                            Marshal.ReleaseComObject(sheet);
+                            adxUtils.ReleaseComObject(sheet);
                         }
                     }
                     // For selection, the confirmation threshold uses the number of items that will
@@ -493,7 +497,7 @@ namespace AddinExpress.AddIns.xlRandomSortNet {
 
                 }
                 finally {
-                    if (range != null) Marshal.ReleaseComObject(range);
+                    if (range != null) adxUtils.ReleaseComObject(range);
                 }
             }
             catch {
@@ -613,7 +617,7 @@ namespace AddinExpress.AddIns.xlRandomSortNet {
                             }
                             // Export only copies the current area's picks. With several areas,
                             // each area goes to its own new sheet.
-                            if (chSelExport.Checked)
+                            if (idXXX == 100 && chSelExport.Checked)
                                 ExportToSheet(URange);
                         }
                         finally {
@@ -646,11 +650,11 @@ namespace AddinExpress.AddIns.xlRandomSortNet {
                     btnMix.Enabled = true;
                     btnSelect.Enabled = true;
                     #region CheckCOMObject
-                    if (SaveRange != null) Marshal.ReleaseComObject(SaveRange);
-                    if (ICellRange != null) Marshal.ReleaseComObject(ICellRange);
-                    if (ACurrentRange != null) Marshal.ReleaseComObject(ACurrentRange);
-                    if (URange != null) Marshal.ReleaseComObject(URange);
-                    if (IURange != null) Marshal.ReleaseComObject(IURange);
+                    if (SaveRange != null) adxUtils.ReleaseComObject(SaveRange);
+                    if (ICellRange != null) adxUtils.ReleaseComObject(ICellRange);
+                    if (ACurrentRange != null) adxUtils.ReleaseComObject(ACurrentRange);
+                    if (URange != null) adxUtils.ReleaseComObject(URange);
+                    if (IURange != null) adxUtils.ReleaseComObject(IURange);
                     #endregion
                 }
             }
@@ -739,7 +743,7 @@ namespace AddinExpress.AddIns.xlRandomSortNet {
                 }
             }
             finally {
-                 if (rangeArg1 != null) Marshal.ReleaseComObject(rangeArg1);
+                 if (rangeArg1 != null) adxUtils.ReleaseComObject(rangeArg1);
             }
 #endregion
             return AURange;
@@ -792,8 +796,8 @@ namespace AddinExpress.AddIns.xlRandomSortNet {
                     UniqueList.RemoveAt(value);
                 }
                 finally {
-                    if (c1 != null) Marshal.ReleaseComObject(c1);
-                    if (c2 != null) Marshal.ReleaseComObject(c2);
+                    if (c1 != null) adxUtils.ReleaseComObject(c1);
+                    if (c2 != null) adxUtils.ReleaseComObject(c2);
                 }
             }
         }
@@ -826,8 +830,8 @@ namespace AddinExpress.AddIns.xlRandomSortNet {
                     UniqueList.RemoveAt(value);
                 }
                 finally {
-                    if (c1 != null) Marshal.ReleaseComObject(c1);
-                    if (c2 != null) Marshal.ReleaseComObject(c2);
+                    if (c1 != null) adxUtils.ReleaseComObject(c1);
+                    if (c2 != null) adxUtils.ReleaseComObject(c2);
                 }
             }
         }
@@ -865,7 +869,7 @@ namespace AddinExpress.AddIns.xlRandomSortNet {
                     UniqueList.RemoveAt(value);
                 }
                 finally {
-                    if (c1 != null) Marshal.ReleaseComObject(c1);
+                    if (c1 != null) adxUtils.ReleaseComObject(c1);
                 }
             }
         }
@@ -885,7 +889,7 @@ namespace AddinExpress.AddIns.xlRandomSortNet {
                         if (e.Cancel) break;
                         // The previous row's range is released before it is replaced, so only one
                         // range is held at a time.
-                        if (sortRange != null) Marshal.ReleaseComObject(sortRange);
+                        if (sortRange != null) adxUtils.ReleaseComObject(sortRange);
                         sortRange = GetRange(ARange.Cells[i, 1], ARange.Cells[i, adxRangeUtils.ColumnsCount(ARange)], ACurrentRange);
                         // FillFromExcelRange clears ValuesList and refills it with this row's
                         // displayed text, so each row is shuffled only among its own values.
@@ -907,7 +911,7 @@ namespace AddinExpress.AddIns.xlRandomSortNet {
                 if (chEditSort2.Checked) {
                     for (int i = 1; i <= adxRangeUtils.ColumnsCount(ARange); i++) {
                         if (e.Cancel) break;
-                        if (sortRange != null) Marshal.ReleaseComObject(sortRange);
+                        if (sortRange != null) adxUtils.ReleaseComObject(sortRange);
                         sortRange = GetRange(ARange.Cells[1, i], ARange.Cells[adxRangeUtils.RowsCount(ARange), i], ACurrentRange);
                         FillFromExcelRange(sortRange, e);
                         for (int j = 1; j <= adxRangeUtils.RowsCount(ARange); j++) {
@@ -928,7 +932,7 @@ namespace AddinExpress.AddIns.xlRandomSortNet {
                         UniqueList.Add(i);
                         if (e.Cancel) break;
                     }
-                    if (sortRange != null) Marshal.ReleaseComObject(sortRange);
+                    if (sortRange != null) adxUtils.ReleaseComObject(sortRange);
                     sortRange = GetRange(ARange.Cells[1, 1], ARange.Cells[adxRangeUtils.RowsCount(ARange), adxRangeUtils.ColumnsCount(ARange)], ACurrentRange);
                     FillFromExcelRange(sortRange, e);
                     for (int i = 1; i <= adxRangeUtils.RowsCount(ARange); i++) {
@@ -950,7 +954,7 @@ namespace AddinExpress.AddIns.xlRandomSortNet {
                         UniqueList.Add(j);
                         if (e.Cancel) break;
                     }
-                    if (sortRange != null) Marshal.ReleaseComObject(sortRange);
+                    if (sortRange != null) adxUtils.ReleaseComObject(sortRange);
                     sortRange = GetRange(ARange.Cells[1, 1], ARange.Cells[adxRangeUtils.RowsCount(ARange), adxRangeUtils.ColumnsCount(ARange)], ACurrentRange);
                     FillFromExcelRange(sortRange, e);
                     for (int j = 1; j <= adxRangeUtils.ColumnsCount(ARange); j++) {
@@ -988,7 +992,7 @@ namespace AddinExpress.AddIns.xlRandomSortNet {
                 // Only btnMix is re-enabled here. FillRange re-enables both buttons when the whole
                 // run ends.
                 btnMix.Enabled = true;
-                if (sortRange != null) Marshal.ReleaseComObject(sortRange);
+                if (sortRange != null) adxUtils.ReleaseComObject(sortRange);
             }
         }
 
@@ -1029,17 +1033,17 @@ namespace AddinExpress.AddIns.xlRandomSortNet {
                             gotName = true;
                         }
                         finally {
-                            if (getSheet != null) Marshal.ReleaseComObject(getSheet);
+                            if (getSheet != null) adxUtils.ReleaseComObject(getSheet);
                         }    
                     }
                     xlSheet.Paste((ExcelAppObj as Excel.Application).ActiveCell, false);
                 }
                 finally {
                     // Cleanup
-                    Marshal.ReleaseComObject(xlWorkBook);
-                    if (xlSheets != null) Marshal.ReleaseComObject(xlSheets);
-                    if (xlActiveSheet != null) Marshal.ReleaseComObject(xlActiveSheet);
-                    if (xlSheet != null) Marshal.ReleaseComObject(xlSheet);
+                    adxUtils.ReleaseComObject(xlWorkBook);
+                    if (xlSheets != null) adxUtils.ReleaseComObject(xlSheets);
+                    if (xlActiveSheet != null) adxUtils.ReleaseComObject(xlActiveSheet);
+                    if (xlSheet != null) adxUtils.ReleaseComObject(xlSheet);
                 }
             }
         }
@@ -1061,7 +1065,7 @@ namespace AddinExpress.AddIns.xlRandomSortNet {
                     result = (Excel.Range)curSheet.get_Range(cell1, cell2);
                 }
                 finally {
-                    Marshal.ReleaseComObject(curSheet);
+                    adxUtils.ReleaseComObject(curSheet);
                 }
             }
             else return result;
@@ -1080,7 +1084,7 @@ namespace AddinExpress.AddIns.xlRandomSortNet {
                     else result = RangeSel.get_Address(true, true, Excel.XlReferenceStyle.xlR1C1, System.Type.Missing, System.Type.Missing);
                 }
                 finally {
-                    Marshal.ReleaseComObject(RangeSel);
+                    adxUtils.ReleaseComObject(RangeSel);
                 }
             }
             return result;
@@ -1129,7 +1133,7 @@ namespace AddinExpress.AddIns.xlRandomSortNet {
                         rangeSecondRange.Select();
                     }
                     finally {
-                        if (rangeSecondRange != null) Marshal.ReleaseComObject(rangeSecondRange);
+                        if (rangeSecondRange != null) adxUtils.ReleaseComObject(rangeSecondRange);
                     }
                     edit.Text = tempValue;
                 }
@@ -1183,7 +1187,7 @@ namespace AddinExpress.AddIns.xlRandomSortNet {
                                System.Type.Missing, appReferenceStyle, AExternalAddress, System.Type.Missing);
                     }
                     finally {
-                        if (range != null) Marshal.ReleaseComObject(range);
+                        if (range != null) adxUtils.ReleaseComObject(range);
                     }
                 }
             }
@@ -1209,9 +1213,8 @@ namespace AddinExpress.AddIns.xlRandomSortNet {
             }
             else {
                 rngCursor = (adxRangeUtils.GetUsedDataRange(adxRangeUtils.ExpandRange(ARange)));
-                // Outside a table the result is ARange when a used data range exists, and null
-                // otherwise.
-                if (rngCursor != null)
+                // Outside a table the result is ARange when no used data range exists.
+                if (rngCursor == null)
                     rngCursor = ARange;
             }
             return rngCursor;
@@ -1236,8 +1239,8 @@ namespace AddinExpress.AddIns.xlRandomSortNet {
                 WinAPI.ReleaseDC((System.IntPtr)WinAPI.NULL, winDC);
             }
             //---------------------------------------------
-            R.Left = (Ctrl.ClientRectangle.X - R.Left) % (int)xPixelsPerInch;
-            R.Top = (Ctrl.ClientRectangle.Y - R.Top + Ctrl.Height + 5) % (int)yPixelsPerInch;
+            R.Left = (Ctrl.ClientRectangle.X - R.Left) / (int)xPixelsPerInch;
+            R.Top = (Ctrl.ClientRectangle.Y - R.Top + Ctrl.Height + 5) / (int)yPixelsPerInch;
         }
 
         internal string UsedRangeAddress {
@@ -1283,8 +1286,8 @@ namespace AddinExpress.AddIns.xlRandomSortNet {
 
                 }
                 finally {
-                    Marshal.ReleaseComObject(SelectRange);
-                    if (AppSelObj != null) Marshal.ReleaseComObject(AppSelObj);
+                    adxUtils.ReleaseComObject(SelectRange);
+                    if (AppSelObj != null) adxUtils.ReleaseComObject(AppSelObj);
                 }
             }
         }
@@ -1324,8 +1327,8 @@ namespace AddinExpress.AddIns.xlRandomSortNet {
                     }
                 }
                 finally {
-                    Marshal.ReleaseComObject(SelectRange);
-                    if (AppSelObj != null) Marshal.ReleaseComObject(AppSelObj);
+                    adxUtils.ReleaseComObject(SelectRange);
+                    if (AppSelObj != null) adxUtils.ReleaseComObject(AppSelObj);
                 }
             }
         }

@@ -6,11 +6,9 @@ using System.IO;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using AddinExpress.XL;
-using ExcelTemplates;
 using Microsoft.Office.Core;
 using Excel = Microsoft.Office.Interop.Excel;
 using Interop = Microsoft.Office.Interop;
-using AddinExpress.AddIns.Utils;
 using AddinExpress.Addins.Common.XL;
 using AddinExpress.Addins.Common;
 
@@ -129,7 +127,7 @@ namespace AddinExpress.AddIns.xlRandomSortNet {
 	class WinAPI {
 		#region Enums
 		/// <summary>
-		/// Index values for GetDeviceCaps. Cast them to int, because that import takes a plain int.
+		/// Index values for GetDeviceCaps.
 		/// </summary>
 		public enum DeviceCap : int {
 			/// <summary>
@@ -336,10 +334,17 @@ namespace AddinExpress.AddIns.xlRandomSortNet {
 		[DllImport("user32.dll")]
 		static internal extern IntPtr GetDC(IntPtr ptr);
 		[DllImport("gdi32.dll")]
-		static internal extern int GetDeviceCaps(IntPtr hdc, int DeviceCapIndex);
+		static internal extern int GetDeviceCaps(IntPtr hdc, DeviceCap DeviceCapIndex);
+		[DllImport("user32.dll")]
+		static internal extern int ReleaseDC(IntPtr hWnd, IntPtr hDC);
+		[DllImport("user32.dll", CharSet = CharSet.Auto)]
+		static internal extern IntPtr FindWindowEx(IntPtr hwndParent, IntPtr hwndChildAfter, string lpszClass, IntPtr lpszWindow);
+		[DllImport("user32.dll")]
+		static internal extern IntPtr GetFocus();
+		internal const int NULL = 0;
 
 		[DllImport("User32", SetLastError = true, ExactSpelling = true)]
-		static internal extern int GetWindowRect(IntPtr hWnd, out RECT lpRect);
+		static internal extern int GetWindowRect(IntPtr hWnd, ref RECT lpRect);
 
 		/// <summary>
 		/// The high bit of the result is set while the key is down, so a negative value means
