@@ -357,8 +357,8 @@ namespace Microsoft.Office.Interop.Excel
             foreach (IXLRange run in runs)
             {
                 int[] hit = open.FirstOrDefault(o => o[2] == R1(run) - 1 && o[1] == C1(run) && o[3] == C2(run));
-                if (hit != null) hit[2]++;
-                else open.Add(new[] { R1(run), C1(run), R1(run), C2(run) });
+                if (hit != null) hit[2] = R2(run);
+                else open.Add(new[] { R1(run), C1(run), R2(run), C2(run) });
             }
             done.AddRange(open);
             return done.OrderBy(b => b[0]).ThenBy(b => b[1]).Select(b => ws.Sheet.Range(b[0], b[1], b[2], b[3]));

@@ -51,6 +51,9 @@ namespace Microsoft.Office.Interop.Excel
             return wb;
         }
 
+        /// <summary>For late-bound callers that pass the file name only (reflection does not fill optional parameters).</summary>
+        public Workbook Open(string Filename) => Open(Filename, null);
+
         public Workbook Open(string Filename, object UpdateLinks = null, object ReadOnly = null, object Format = null,
             object Password = null, object WriteResPassword = null, object IgnoreReadOnlyRecommended = null, object Origin = null,
             object Delimiter = null, object Editable = null, object Notify = null, object Converter = null, object AddToMru = null,

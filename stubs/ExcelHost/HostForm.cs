@@ -13,7 +13,7 @@ namespace ExcelHost
     public class HostForm : Form, IMessageFilter
     {
         readonly HostSession session;
-        readonly TabControl ribbon = new TabControl { Dock = DockStyle.Top, Height = 110 };
+        readonly TabControl ribbon = new TabControl { Dock = DockStyle.Top, Height = 140 };
         readonly TextBox nameBox = new TextBox { Width = 120 };
         readonly DataGridView grid = new DataGridView
         {
@@ -98,7 +98,7 @@ namespace ExcelHost
                 {
                     ribbon.TabPages.Add(tab.Id, tab.Caption);
                     page = ribbon.TabPages[tab.Id];
-                    page.Controls.Add(new FlowLayoutPanel { Dock = DockStyle.Fill });
+                    page.Controls.Add(new FlowLayoutPanel { Dock = DockStyle.Fill, WrapContents = false, AutoScroll = true });
                 }
                 foreach (ADXRibbonGroup group in tab.Controls.OfType<ADXRibbonGroup>())
                 {

@@ -385,7 +385,7 @@ namespace AddinExpress.AddIns.ValuesConverter
                 }
                 finally
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(workbooks);
+                    adxUtils.ReleaseComObject(workbooks);
                 }
             }
         }
@@ -462,16 +462,16 @@ namespace AddinExpress.AddIns.ValuesConverter
             DimensionUnit ConvertFrom = Current.GetUnitByName(Current._ConvertFromUnit);
             if (ConvertFrom != null)
             {
-                adxRibbonComboBoxFrom.Text = ConvertFrom._Name;
-                adxCommandBarComboBoxFrom.Text = ConvertFrom._Name;
+                adxRibbonComboBoxFrom.Text = Current._ConvertFromUnit;
+                adxCommandBarComboBoxFrom.Text = Current._ConvertFromUnit;
             }
             else
                 adxRibbonComboBoxFrom.Text = "";
             DimensionUnit ConvertTo = Current.GetUnitByName(Current._ConvertToUnit);
             if (ConvertTo != null)
             {
-                adxRibbonComboBoxTo.Text = ConvertTo._Name;
-                adxCommandBarComboBoxTo.Text = ConvertTo._Name;
+                adxRibbonComboBoxTo.Text = Current._ConvertToUnit;
+                adxCommandBarComboBoxTo.Text = Current._ConvertToUnit;
             }
             else
                 adxRibbonComboBoxTo.Text = "";
@@ -610,7 +610,7 @@ namespace AddinExpress.AddIns.ValuesConverter
                                         // A cell whose value cannot be read ends the current
                                         // column, not the whole range; the loop goes on with the
                                         // next column.
-                                        Marshal.ReleaseComObject(Cell);
+                                        adxUtils.ReleaseComObject(Cell);
                                         break;
                                     }
                                     // A value that RecalculateValue cannot convert, or a missing
@@ -625,7 +625,7 @@ namespace AddinExpress.AddIns.ValuesConverter
                                     // Each cell is a separate COM object and is released right
                                     // away so that thousands of cells do not keep Excel references
                                     // alive until garbage collection.
-                                    Marshal.ReleaseComObject(Cell);
+                                    adxUtils.ReleaseComObject(Cell);
                                 }
                             }
                         }

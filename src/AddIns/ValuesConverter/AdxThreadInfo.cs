@@ -76,7 +76,7 @@ namespace AddinExpress.AddIns.ValuesConverter
         // from .NET once it is released.
         if (appObject != null) {
             appObject.Method3();
-            System.Runtime.InteropServices.Marshal.ReleaseComObject(appObject);
+            adxUtils.ReleaseComObject(appObject);
         }
     }
 

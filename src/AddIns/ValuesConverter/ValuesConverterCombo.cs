@@ -354,7 +354,7 @@ namespace AddinExpress.AddIns.ValuesConverter
         }
 
         /// <summary>
-        /// Strips everything but digits, dots and commas from each cell or token before converting,
+        /// Strips everything but digits, dots, commas and minus signs from each cell or token before converting,
         /// then overwrites the cell.
         /// </summary>
         private void barButtonItem2_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
@@ -469,7 +469,7 @@ namespace AddinExpress.AddIns.ValuesConverter
                                                 // as "12". Stripped text skips the "NaN" check.
                                                 if (CAction == AdditionalAction.ConvertAndRemoveLiterals)
                                                 {
-                                                    typedStr_ = RecalculateValue(System.Text.RegularExpressions.Regex.Replace(typedStr_, "[^0-9.,]", ""));
+                                                    typedStr_ = RecalculateValue(System.Text.RegularExpressions.Regex.Replace(typedStr_, "[^0-9.,-]", ""));
                                                 }
                                                 else
                                                 {
@@ -493,7 +493,7 @@ namespace AddinExpress.AddIns.ValuesConverter
                                             {
                                                 // "12kg" is converted as "12". Text with no digits
                                                 // becomes empty and is written back empty.
-                                                sData = RecalculateValue(System.Text.RegularExpressions.Regex.Replace(data.ToString(), "[^0-9.,]", ""));
+                                                sData = RecalculateValue(System.Text.RegularExpressions.Regex.Replace(data.ToString(), "[^0-9.,-]", ""));
                                             }
                                             else
                                             {
@@ -546,7 +546,7 @@ namespace AddinExpress.AddIns.ValuesConverter
                             // done.
                             if (range != null)
                             {
-                                Marshal.ReleaseComObject(range);
+                                AddinExpress.Addins.Common.adxUtils.ReleaseComObject(range);
                             }
                         }// for
                     }
@@ -1177,7 +1177,7 @@ namespace AddinExpress.AddIns.ValuesConverter
                     this.UsedRangeAddress = (variant as Excel.Range).get_AddressLocal(true, true, AddInMod.ExcelApp.ReferenceStyle, true, null);
 
                     (variant as Excel.Range).Select();
-                    Marshal.ReleaseComObject(variant);
+                    AddinExpress.Addins.Common.adxUtils.ReleaseComObject(variant);
                 }
             }
             finally

@@ -830,7 +830,7 @@ namespace AddinExpress.AddIns.ValuesConverter
 
         private string GetXmlDataFolder()
         {
-                string xmlDataFolder = Path.GetDirectoryName(Assembly.GetExecutingAssembly().CodeBase.Replace("file:///", "")) + "\\Xml\\";
+                string xmlDataFolder = Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().CodeBase).LocalPath) + "/Xml/";
             return xmlDataFolder;
         }
 
