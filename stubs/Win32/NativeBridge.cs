@@ -43,6 +43,7 @@ namespace Win32Shim
                 foreach (string lib in new[] { "libuser32.so", "libkernel32.so", "libgdi32.so" })
                     dlopen(Path.Combine(dir, lib), 2); // RTLD_NOW
                 Register();
+                Shell.Install();
             }
         }
 

@@ -161,7 +161,7 @@ public class SplitNamesTests : IDisposable
         Assert.Equal(DialogResult.None, form.DialogResult);
     }
 
-    /// <summary>Help and Support hand an address to the shell (Process.Start, which Mono here refuses); Support's mail is checked.</summary>
+    /// <summary>Help, Support and the logo hand an address to the shell (xdg-open), which takes it without an error.</summary>
     [Fact]
     public void HeaderButtonsShowAboutAndActivationDeclines()
     {
@@ -170,6 +170,8 @@ public class SplitNamesTests : IDisposable
         Ui.When<aboutForm>(f => { about = true; f.Close(); });
         Ui.Find<SimpleButton>(form, "btnAbout").PerformClick();
         Ui.Find<SimpleButton>(form, "btnActivate").PerformClick();
+        foreach (var button in new[] { "btnHelp", "btnSupport", "btnLogo" })
+            Ui.Find<SimpleButton>(form, button).PerformClick();
         Assert.True(about);
         Assert.True(Ui.Find<SimpleButton>(form, "btnActivate").Visible);
         using (var info = new AdxThreadInfo())

@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.Reflection;
 using AdxColThread;
+using Office = Microsoft.Office.Core;
 using AddinExpress.AddIns.Templates;
 
 namespace AddinExpress.AddIns.XLMergeTables {
@@ -67,7 +68,7 @@ namespace AddinExpress.AddIns.XLMergeTables {
 		void IDisposable.Dispose() {
 			if (appObject != null) {
 				appObject.Method3();
-				System.Runtime.InteropServices.Marshal.ReleaseComObject(appObject);
+				AddinExpress.Addins.Common.adxUtils.ReleaseComObject(appObject);
 			}
 		}
 

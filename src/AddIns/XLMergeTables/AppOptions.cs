@@ -1,5 +1,6 @@
 using System;
 using Microsoft.Win32;
+using Excel = Microsoft.Office.Interop.Excel;
 
 namespace AddinExpress.AddIns.XLMergeTables
 {

@@ -249,13 +249,14 @@ namespace AddinExpress.AddIns.XLMergeTables.Actions {
             toStartDialogForm = XL.adxExcelUtils.Application.EnableEvents;
             XL.adxExcelUtils.Application.EnableEvents = false;
             object autoCorrect = null;
+            bool result = false;
             // AutoCorrect.AutoExpandListRange is read late-bound and only from Excel 2003. It is
             // switched off so values written next to a list are not pulled into it by Excel.
             if (XL.adxExcelUtils.Application.appVersion >= XL.ExcelVersion.EXCEL_2003) {
                 autoCorrect = XL.adxExcelUtils.Application.excelApp.GetType()
                     .InvokeMember("AutoCorrect", BindingFlags.GetProperty, null, XL.adxExcelUtils.Application.excelApp, null)
                 ;
-                bool result =
+                result =
                     (bool)
                     autoCorrect.GetType().InvokeMember("AutoExpandListRange", BindingFlags.GetProperty, null, autoCorrect,
                                                        null);
@@ -283,11 +284,11 @@ namespace AddinExpress.AddIns.XLMergeTables.Actions {
                 //finally restore the envireronment
                 if (XL.adxExcelUtils.Application.appVersion >= XL.ExcelVersion.EXCEL_2003) {
                     autoCorrect.GetType().InvokeMember("AutoExpandListRange", BindingFlags.SetProperty, null, autoCorrect,
-                                                       new object[] { false });
+                                                       new object[] { result });
                 }
                 XL.adxExcelUtils.Application.EnableEvents = toStartDialogForm;
 
-                Boolean temp = XL.adxExcelUtils.Application.ClipboardWindowVisible;
+                XL.adxExcelUtils.Application.ClipboardWindowVisible = clipBoardVisible;
 
                 XL.adxExcelUtils.Application.StatusBar = false;
                 XL.adxExcelUtils.Application.ScreenUpdating = true;
@@ -393,7 +394,7 @@ namespace AddinExpress.AddIns.XLMergeTables.Actions {
             string temp7_Address = String.Empty;
             Excel.Range temp_Range = null;
 
-            bool oldAlerts = false;
+            bool oldAlerts = XL.adxExcelUtils.Application.DisplayAlerts;
 
             this.FirstSource.MatchedRowsCount = 0;
             this.FirstSource.AddedNewRowsCount = 0;
@@ -1094,6 +1095,7 @@ namespace AddinExpress.AddIns.XLMergeTables.Actions {
             }
             finally
             {
+                XL.adxExcelUtils.Application.DisplayAlerts = oldAlerts;
                 Excel.Workbook wb1 = null;
                 Excel.Worksheet ws1 = null;
                 Excel.Workbook wb2 = null;

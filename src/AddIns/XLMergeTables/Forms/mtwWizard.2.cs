@@ -20,7 +20,6 @@ using DevExpress.Data;
 using DevExpress.Utils;
 using DevExpress.XtraTab;
 using AddinExpress.AddIns.XLMergeTables.Forms;
-using AddinExpress.AddIns.XLMergeTables.Properties;
 
 namespace AddinExpress.AddIns.XLMergeTables.Forms
 {
@@ -249,7 +248,7 @@ namespace AddinExpress.AddIns.XLMergeTables.Forms
                                 {
                                     nodeWorksheet = ATree.AppendNode(new object[] { ranWorksheet.Name }, nodeWorkbook);
                                     nodeWorksheet.ImageIndex = 1;
-                                    nodeWorkbook.SelectImageIndex = 1;
+                                    nodeWorksheet.SelectImageIndex = 1;
                                 }
 
                             }

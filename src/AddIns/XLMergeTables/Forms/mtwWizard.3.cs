@@ -21,7 +21,7 @@ using DevExpress.XtraTreeList.Menu;
 using AddinExpress.MSO;
 using AddinExpress.XL;
 
-using ObreLia;
+using Excel = Microsoft.Office.Interop.Excel;
 using AddinExpress.Addins.Common.Windows;
 using AddinExpress.Addins.Common;
 using AddinExpress.Addins.Common.XL;

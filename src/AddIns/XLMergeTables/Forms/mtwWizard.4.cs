@@ -90,9 +90,8 @@ namespace AddinExpress.AddIns.XLMergeTables.Forms {
         private void FillPatternColors(Excel.Workbook workbook) {
             int iColor = 0;
             this.arrCellPatternColors.Clear();
-            // The loop reads palette entries 1 to 55; index 56 is not read, so the list holds 55
-            // colours and list position p maps to palette index p + 1.
-            for (int i = 1; i < 56; ++i) { // see Excel color table
+            // The loop reads palette entries 1 to 56, so list position p maps to palette index p + 1.
+            for (int i = 1; i <= 56; ++i) { // see Excel color table
                 // Colors returns a boxed double holding an OLE colour, so it is unboxed as double
                 // before the int cast and then converted with FromOle.
                 iColor = (int)(double)workbook.get_Colors(i);

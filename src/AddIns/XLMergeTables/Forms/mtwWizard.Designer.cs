@@ -1,3 +1,5 @@
+using Excel = Microsoft.Office.Interop.Excel;
+
 namespace AddinExpress.AddIns.XLMergeTables.Forms
 {
     partial class mtwWizard
@@ -107,7 +109,7 @@ namespace AddinExpress.AddIns.XLMergeTables.Forms
             }
             else if (e.Page == tsKeyColumns)
             {
-                cbIgnoreExtraSpaces.Checked = mtwWizard.Options.IgnoreExtraSpaces;
+                cbIgnoreExtraSpaces.Checked = Options.IgnoreExtraSpaces;
 
                 cbFirstRangeHasHeader.Enabled = (!AddinExpress.Addins.Common.XL.adxRangeUtils.HasListObject(ActionProcess.FirstSource.DataRange));
                 cbSecondRangeHasHeader.Enabled = !AddinExpress.Addins.Common.XL.adxRangeUtils.HasListObject(ActionProcess.SecondSource.DataRange) && !(ActionProcess.SecondSource.BaseRange.Areas.Count == 1 && (ActionProcess.SecondSource.BaseRange.Rows.Count == 1));
@@ -189,7 +191,7 @@ namespace AddinExpress.AddIns.XLMergeTables.Forms
                 }
 
                 RefreshDuplicateColorsComboboxItems();
-                cmbUpdatedValuesColor.SelectedIndex = mtwWizard.Options.UpdatedValuesColorIndex - 1;
+                cmbUpdatedValuesColor.SelectedIndex = Options.UpdatedValuesColorIndex - 1;
 
                 //Focus controls selecting
                 e.Page.SelectNextControl(null, true, true, false, true);

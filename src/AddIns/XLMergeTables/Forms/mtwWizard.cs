@@ -4,8 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using Evaluator;
-using Ixnenex.Common.ExcelHelper;
-using ADXMergeTablesXLAddin;
 using Excel = Microsoft.Office.Interop.Excel;
 using AddIns.Templates;
 using AddinExpress.MSO;
