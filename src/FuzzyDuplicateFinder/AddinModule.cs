@@ -370,7 +370,7 @@ namespace AddinExpress.FuzzyDuplicateFinder
                     "MUI Pack " : string.Empty, // MUI 
                     adxExcelUtils.Application.excelCulture.EnglishName,
                     System.Environment.OSVersion.VersionString,
-                    CultureInfo.GetCultureInfo(Win32.GetUserDefaultLCID()).EnglishName)));
+                    CultureInfo.GetCultureInfo(WinAPI.GetUserDefaultLCID()).EnglishName)));
       }
     }
     internal bool IsProtectedView()
@@ -384,7 +384,7 @@ namespace AddinExpress.FuzzyDuplicateFinder
         if (obj != null)
         {
           result = true;
-          Marshal.ReleaseComObject(obj);
+          adxUtils.ReleaseComObject(obj);
         }
       }
       catch
@@ -478,7 +478,7 @@ namespace AddinExpress.FuzzyDuplicateFinder
         }
 
         // Releases the ActiveSheet RCW; this happens only inside the branch where obj is not null.
-        Marshal.ReleaseComObject(obj);
+        adxUtils.ReleaseComObject(obj);
       }
       return result;
     }
@@ -710,7 +710,7 @@ namespace AddinExpress.FuzzyDuplicateFinder
           }
           else
           {
-            Marshal.ReleaseComObject(obj);
+            adxUtils.ReleaseComObject(obj);
           }
         }
         else if (e.LParam == (IntPtr)15)

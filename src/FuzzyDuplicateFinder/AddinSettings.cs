@@ -49,6 +49,7 @@ namespace AddinExpress.FuzzyDuplicateFinder
         // Flags are stored as DWORD 0 or 1, and only 1 means true; the cast throws if the value
         // has another registry type.
         this.firstStart = ((int)this.registryKey.GetValue("firstStart", 1) == 1);
+        this.btnFinderPressed = ((int)this.registryKey.GetValue("btnFinderPressed", 0) == 1);
         this.maxNumberDiffChars = (int)this.registryKey.GetValue("maxNumberDiffChars", 1);
         this.minLengthCmpWords = (int)this.registryKey.GetValue("minLengthCmpWords", 2);
         this.splitCell = ((int)this.registryKey.GetValue("splitCell", 0) == 1);
@@ -79,6 +80,7 @@ namespace AddinExpress.FuzzyDuplicateFinder
         // Convert.ToByte turns the flag into 0 or 1, written as a DWORD to match the int cast in
         // Load.
         this.registryKey.SetValue("firstStart", Convert.ToByte(this.firstStart), RegistryValueKind.DWord);
+        this.registryKey.SetValue("btnFinderPressed", Convert.ToByte(this.btnFinderPressed), RegistryValueKind.DWord);
         this.registryKey.SetValue("maxNumberDiffChars", this.maxNumberDiffChars);
         this.registryKey.SetValue("minLengthCmpWords", this.minLengthCmpWords);
         this.registryKey.SetValue("splitCell", Convert.ToByte(this.splitCell), RegistryValueKind.DWord);

@@ -3,6 +3,9 @@ using System.Runtime.InteropServices;
 using AddinExpress.XL;
 using System.Reflection;
 using System.Windows.Forms;
+using Office = Microsoft.Office.Core;
+
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("AddIns.Tests")]
 
 namespace AddinExpress.FuzzyDuplicateFinder {
     class AdxThreadInfo : IDisposable {
@@ -55,7 +58,7 @@ namespace AddinExpress.FuzzyDuplicateFinder {
         void IDisposable.Dispose() {
             if (appObject != null) {
                 appObject.Method3();
-                Marshal.ReleaseComObject(appObject);
+                AddinExpress.Addins.Common.adxUtils.ReleaseComObject(appObject);
             }
         }
 

@@ -311,7 +311,7 @@ namespace AddinExpress.FuzzyDuplicateFinder
 						}
 						catch { }
 						// The range's COM object is released on every path once the cell is found.
-						Marshal.ReleaseComObject(xlCell);
+						AddinExpress.Addins.Common.adxUtils.ReleaseComObject(xlCell);
 					}
 				}
 			}
@@ -345,7 +345,7 @@ namespace AddinExpress.FuzzyDuplicateFinder
 						}
 					}
 					catch { }
-					Marshal.ReleaseComObject(xlCell);
+					AddinExpress.Addins.Common.adxUtils.ReleaseComObject(xlCell);
 				}
 			}
 			return result;

@@ -272,9 +272,9 @@ namespace AddinExpress.FuzzyDuplicateFinder
 				if (keyNum == (int)Item.Shortcut)
 				{
 					// Select All is left to the tree's own handling. Only the first matching
-					// action runs, so for the shared Ctrl+Z the earlier list entry wins.
+					// action runs.
 					if (Item.Kind == BarItemKind.mkSelectAll) break;
-					owner.DoAction(null, Item.Kind); break;
+					owner.DoAction(this.FocusedNode, Item.Kind); break;
 				}
 			}
 		}
@@ -305,7 +305,7 @@ namespace AddinExpress.FuzzyDuplicateFinder
 						{ }
 						rng.Select();
 						// Releases the COM Range reference so Excel does not hold on to it.
-						Marshal.ReleaseComObject(rng);
+						AddinExpress.Addins.Common.adxUtils.ReleaseComObject(rng);
 					}
 					this.arrowKeyPressed = false;
 				}

@@ -240,10 +240,8 @@ namespace AddinExpress.FuzzyDuplicateFinder
 
 		internal BarItemActions()
 		{
-			// Ctrl+Z is bound twice; the key handler runs only the first match, Set Original
-			// Value.
 			Add(acSetAsRightValue = new BarItemAction(BarItemKind.mkSetAsRightValue, System.Windows.Forms.Shortcut.CtrlQ, Consts.btnSetAsRightValue));
-			Add(acSetOriginalValue = new BarItemAction(BarItemKind.mkSetOriginalValue, System.Windows.Forms.Shortcut.CtrlZ, Consts.btnSetOriginalValue));
+			Add(acSetOriginalValue = new BarItemAction(BarItemKind.mkSetOriginalValue, System.Windows.Forms.Shortcut.None, Consts.btnSetOriginalValue));
 			Add(acUndoChanges = new BarItemAction(BarItemKind.mkUndoChanges, System.Windows.Forms.Shortcut.CtrlZ, Consts.btnUndoChanges));
 			Add(acDeleteNode = new BarItemAction(BarItemKind.mkDeleteItem, System.Windows.Forms.Shortcut.Del, Consts.btnDeleteNode));
 			Add(acExportTo = new BarItemAction(BarItemKind.mkExportTo, System.Windows.Forms.Shortcut.None, Consts.btnExportTo));

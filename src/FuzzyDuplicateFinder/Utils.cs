@@ -45,18 +45,12 @@ namespace AddinExpress.FuzzyDuplicateFinder
 		/// <returns></returns>
 		internal static string A1(int row, int column)
 		{
-            // Always absolute. At most two letters are produced, so column must be 1 to 702 (A to
-            // ZZ).
+            // Always absolute. Letters are built from the last one up: column 28, row 5 gives
+            // "$AB$5"; column 26 gives "$Z$5"; column 703 gives "$AAA$5".
             string s = String.Empty;
-            if (column > 26)
-            {
-                // (column - 1) / 26 is 1 for AA to AZ, hence the extra - 1: column 28 gives 27 /
-                // 26 - 1 = 0, which is 'A'.
-                System.Char c = (char)(65 + (column - 1) / 26 - 1);
-                s = c.ToString(); 
-            }
-            // Column 28, row 5: 27 % 26 = 1 gives 'B', so "$AB$5"; column 26 gives "$Z$5".
-            return '$' + s + (char)(65 + (column - 1) % 26) + '$' + row.ToString();
+            for (int c = column; c > 0; c = (c - 1) / 26)
+                s = (char)(65 + (c - 1) % 26) + s;
+            return '$' + s + '$' + row.ToString();
 		}
 
         /// <summary>
@@ -103,9 +97,9 @@ namespace AddinExpress.FuzzyDuplicateFinder
                         {
                             excelSheet.Activate();
                             yes = true;
-                            Runtime.Marshal.ReleaseComObject(excelSheet);
+                            AddinExpress.Addins.Common.adxUtils.ReleaseComObject(excelSheet);
                         }
-                        Runtime.Marshal.ReleaseComObject(sheets);
+                        AddinExpress.Addins.Common.adxUtils.ReleaseComObject(sheets);
                     }
                     catch { }
                     
@@ -114,7 +108,7 @@ namespace AddinExpress.FuzzyDuplicateFinder
                 {
                     yes = true;
                 }
-                Runtime.Marshal.ReleaseComObject(excelWsheet);
+                AddinExpress.Addins.Common.adxUtils.ReleaseComObject(excelWsheet);
             }
             return yes;
         }
@@ -324,6 +318,8 @@ namespace AddinExpress.FuzzyDuplicateFinder
 		public const string ProductCollection_StateSuffixName = "C";
 		public const string ProductCollection_Name       = "IxneNex.com Add-ins Collection";
 		public const string CompanyNameProduct			= "IxneNex.com ";
+		internal static string CollectionTag				= ProductCollection_StateSuffixName;
+		internal static string AlternateProductName		= ProductCollection_Name;
 		/// <summary>
 		/// Only the file-name part of HelpFile is kept, so a folder written into it is dropped;
 		/// recomputed on each read.
@@ -338,6 +334,8 @@ namespace AddinExpress.FuzzyDuplicateFinder
 	{
 		#region  subclassDelegate  ... see more on http://www.dotnet247.com/247reference/msgs/27/136061.aspx
 		
+		internal const int VK_CONTROL = 0x11;
+
 		internal delegate int HookProc(int code, System.IntPtr wParam, System.IntPtr lParam);
     
 		internal enum HookType : int {

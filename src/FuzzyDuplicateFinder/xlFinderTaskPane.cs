@@ -96,7 +96,7 @@ namespace AddinExpress.FuzzyDuplicateFinder
             }
             set {
                 if (excelApp != null) {
-                    Marshal.ReleaseComObject(excelApp);
+                    adxUtils.ReleaseComObject(excelApp);
                 }
                 excelApp = value;
             }
@@ -110,7 +110,7 @@ namespace AddinExpress.FuzzyDuplicateFinder
             get { return excelWorkBooks; }
             set {
                 if (excelWorkBooks != null) {
-                    Marshal.ReleaseComObject(excelWorkBooks);
+                    adxUtils.ReleaseComObject(excelWorkBooks);
                 }
                 excelWorkBooks = value;
             }
@@ -311,7 +311,7 @@ namespace AddinExpress.FuzzyDuplicateFinder
                 treeList = null;
             }
             fuzzyParams.Dispose();
-            // Assigning null goes through the setters, which call Marshal.ReleaseComObject on the
+            // Assigning null goes through the setters, which call adxUtils.ReleaseComObject on the
             // held references.
             ExcelWorkBooks = null;
             ExcelApp = null;
@@ -331,7 +331,7 @@ namespace AddinExpress.FuzzyDuplicateFinder
 
         private void OnBarItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
         {
-            this.DoAction(null, (BarItemKind)e.Item.Tag);
+            this.DoAction(treeList.FocusedNode, (BarItemKind)e.Item.Tag);
         }
 
         /// <summary>
@@ -483,7 +483,7 @@ namespace AddinExpress.FuzzyDuplicateFinder
                     // the sheet prefix from it.
                     UsedRangeAddress = (sel as Excel.Range).get_AddressLocal(true, true, ExcelApp.ReferenceStyle, true, null);
                     (sel as Excel.Range).Select();
-                    Marshal.ReleaseComObject(sel);
+                    adxUtils.ReleaseComObject(sel);
                 }
             }
             finally
@@ -636,13 +636,13 @@ namespace AddinExpress.FuzzyDuplicateFinder
                     {
                         xlResult = xlSheet.UsedRange;
                     }
-                    Marshal.ReleaseComObject(xlCell);
+                    adxUtils.ReleaseComObject(xlCell);
                 }
-                Marshal.ReleaseComObject(xlAreas);
-                Marshal.ReleaseComObject(xlSheet);
-                Marshal.ReleaseComObject(xlColumns);
-                Marshal.ReleaseComObject(xlRows);
-                Marshal.ReleaseComObject(xlApp);
+                adxUtils.ReleaseComObject(xlAreas);
+                adxUtils.ReleaseComObject(xlSheet);
+                adxUtils.ReleaseComObject(xlColumns);
+                adxUtils.ReleaseComObject(xlRows);
+                adxUtils.ReleaseComObject(xlApp);
             }
             return xlResult;
         }
@@ -658,7 +658,7 @@ namespace AddinExpress.FuzzyDuplicateFinder
             {
                 //local address
                 UsedRangeAddress = xlSelection.get_AddressLocal(true, true, ExcelApp.ReferenceStyle, true, null);
-                Marshal.ReleaseComObject(xlSelection);
+                adxUtils.ReleaseComObject(xlSelection);
             }
         }
 
@@ -705,7 +705,7 @@ namespace AddinExpress.FuzzyDuplicateFinder
                     // When an AutoFilter exists, the user chooses whether to go on. Answering No
                     // stops the search with no message.
                     searchAll = XtraMessageBox.Show(Consts.msgFilterExists, Consts.ProductName, MessageBoxButtons.YesNo, MessageBoxIcon.Information) == System.Windows.Forms.DialogResult.Yes;
-                    Marshal.ReleaseComObject(xlFilterRange);
+                    adxUtils.ReleaseComObject(xlFilterRange);
                 }
                 if (searchAll) {
                     ExcelApp.Cursor = Excel.XlMousePointer.xlDefault;
@@ -739,7 +739,7 @@ namespace AddinExpress.FuzzyDuplicateFinder
                         {
                             XtraMessageBox.Show(Consts.msgNoDuplicates, Consts.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Information);
                         }
-                        Marshal.ReleaseComObject(xlUsedRange);
+                        adxUtils.ReleaseComObject(xlUsedRange);
                     }
                     else
                     {
@@ -753,7 +753,7 @@ namespace AddinExpress.FuzzyDuplicateFinder
             }
             
             if (xlRange != null){
-                Marshal.ReleaseComObject(xlRange);
+                adxUtils.ReleaseComObject(xlRange);
             }
         }
 
@@ -860,10 +860,10 @@ namespace AddinExpress.FuzzyDuplicateFinder
                     }
                 }
                 if (r != null){
-                    Marshal.ReleaseComObject(r);
+                    adxUtils.ReleaseComObject(r);
                 }
             }
-            Marshal.ReleaseComObject(areas);
+            adxUtils.ReleaseComObject(areas);
             return result;
         }
 
@@ -1281,10 +1281,10 @@ namespace AddinExpress.FuzzyDuplicateFinder
                 }
                 string lValue = (string)node.GetValue(ciCurrentValue);
 
-                // With case sensitivity off, the strict comparison is used. With it on, only
+                // With case sensitivity on, the strict comparison is used. With it off, only
                 // differences other than case count.
                 bool isChange = lValue.ToLower() != value.ToLower();
-                if (!fuzzyParams.CaseSensitive) {
+                if (fuzzyParams.CaseSensitive) {
                     isChange = lValue != value;
                 }
 
@@ -1558,18 +1558,18 @@ namespace AddinExpress.FuzzyDuplicateFinder
                                         shRow++;
                                     }
                                 } else {
-                                    (xlSheet.Cells[shRow, 1] as Excel.Range).Value = (string)node.GetValue(ciCurrentValue);
+                                    (xlSheet.Cells[shRow, 1] as Excel.Range).Value = (string)node.ParentNode.GetValue(ciCurrentValue);
                                     (xlSheet.Cells[shRow, 2] as Excel.Range).Value = (string)node.GetValue(ciCurrentValue);
                                     (xlSheet.Cells[shRow, 3] as Excel.Range).Value = (string)node.GetValue(ciRightValue);
                                     (xlSheet.Cells[shRow, 4] as Excel.Range).Value = (string)node.GetValue(ciAddress);
                                 }
                             }
                         }
-                        Marshal.ReleaseComObject(xlSheet);
+                        adxUtils.ReleaseComObject(xlSheet);
                     }
-                    Marshal.ReleaseComObject(xlSheets);
+                    adxUtils.ReleaseComObject(xlSheets);
                 }
-                Marshal.ReleaseComObject(xlBook);
+                adxUtils.ReleaseComObject(xlBook);
             }
         }
 
