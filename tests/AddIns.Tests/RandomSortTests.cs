@@ -190,6 +190,8 @@ public class RandomSortTests : IDisposable
         pane.edSecondRange.PerformClick(null);
         Assert.Equal("$A$1:$C$11", offered);
         Assert.Equal("$B$2:$C$4", pane.edSecondRange.Text);
+        ws.Range["A2:B5"].Select();
+        Assert.Equal("$A$2:$B$5", pane.edSecondRange.Text);
         Assert.Equal("$H$20", pane.AutoExpandRange(ws.Range["H20"]).Address);
     }
 

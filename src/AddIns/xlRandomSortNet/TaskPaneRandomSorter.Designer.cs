@@ -214,6 +214,13 @@ namespace AddinExpress.AddIns.xlRandomSortNet {
             this.ADXAfterCellEdit += new AddinExpress.XL.ADXAfterCellEditEventHandler(this.OnAfterCellEdit);
             this.ADXCloseButtonClick += new AddinExpress.XL.ADXCloseButtonClickEventHandler(this.OnCloseButtonClick);
             this.ResumeLayout(false);
+
+            // The range box and the buttons follow Excel: the sheet, book and selection events refresh them.
+            var app = (Microsoft.Office.Interop.Excel.Application)AddIn.ExcelApp;
+            app.SheetActivate += this.OnExcelSheetActivate;
+            app.SheetDeactivate += this.OnExcelSheetDeactivate;
+            app.WorkbookActivate += this.OnExcelWorkbookActivate;
+            app.SheetSelectionChange += this.OnExcelSheetSelectionChange;
         }
 
         private static void Radio(CheckEdit check, string name, string caption, int group, int top, System.EventHandler changed) {

@@ -585,7 +585,7 @@ namespace AddinExpress.AddIns.xlWorkbookManager {
           ret = (books.Count > 0);
         }
         finally {
-          Marshal.ReleaseComObject(books);
+          adxUtils.ReleaseComObject(books);
         }
       }
       return ret;
@@ -599,7 +599,7 @@ namespace AddinExpress.AddIns.xlWorkbookManager {
           ret = books.Count;
         }
         finally {
-          Marshal.ReleaseComObject(books);
+          adxUtils.ReleaseComObject(books);
         }
       }
       return ret;
@@ -636,7 +636,7 @@ namespace AddinExpress.AddIns.xlWorkbookManager {
               WorkBookActiveName = selWork.Name;
             }
             finally {
-              Marshal.ReleaseComObject(selWork);
+              adxUtils.ReleaseComObject(selWork);
             }
           }
           object selSheet = ((Excel._Application)this.ExcelAppObj).ActiveSheet;
@@ -646,7 +646,7 @@ namespace AddinExpress.AddIns.xlWorkbookManager {
                 System.Reflection.BindingFlags.GetProperty, null, selSheet, null);
             }
             finally {
-              Marshal.ReleaseComObject(selSheet);
+              adxUtils.ReleaseComObject(selSheet);
             }
           }
           //
@@ -663,7 +663,7 @@ namespace AddinExpress.AddIns.xlWorkbookManager {
                   GetWorkBookSheets(book);
                 }
                 finally {
-                  Marshal.ReleaseComObject(book);
+                  adxUtils.ReleaseComObject(book);
                 }
             }
           }
@@ -790,13 +790,13 @@ namespace AddinExpress.AddIns.xlWorkbookManager {
                     }
                   }
                   finally {
-                    Marshal.ReleaseComObject(Sheet);
+                    adxUtils.ReleaseComObject(Sheet);
                   }
                 }
               }
             }
             finally {
-              Marshal.ReleaseComObject(listWS);
+              adxUtils.ReleaseComObject(listWS);
             }
           }
           workBook.ExpandAll();
@@ -844,13 +844,13 @@ namespace AddinExpress.AddIns.xlWorkbookManager {
                 this.mnuOpen.AddItem(btn);
               }
               finally {
-                Marshal.ReleaseComObject(Rfile);
+                adxUtils.ReleaseComObject(Rfile);
               }
             }
           }
         }
         finally {
-          Marshal.ReleaseComObject(rFiles);
+          adxUtils.ReleaseComObject(rFiles);
         }
       }
       // The first template found reuses the placeholder item at mnuNew index 6. Later templates
@@ -923,7 +923,7 @@ namespace AddinExpress.AddIns.xlWorkbookManager {
               GetAppContents(null, false);
             }
             finally {
-              Marshal.ReleaseComObject(books);
+              adxUtils.ReleaseComObject(books);
             }
           }
         }
@@ -1022,9 +1022,9 @@ namespace AddinExpress.AddIns.xlWorkbookManager {
         }
         finally {
           if (NewWorkbook != null) {
-            Marshal.ReleaseComObject(NewWorkbook);
+            adxUtils.ReleaseComObject(NewWorkbook);
           }
-          Marshal.ReleaseComObject(wbooks);
+          adxUtils.ReleaseComObject(wbooks);
           trLeft.Focus();
         }
       }
@@ -1070,9 +1070,9 @@ namespace AddinExpress.AddIns.xlWorkbookManager {
                             }
                             finally {
                               if (OldSheetW != null) {
-                                Marshal.ReleaseComObject(OldSheetW);
+                                adxUtils.ReleaseComObject(OldSheetW);
                               }
-                              Marshal.ReleaseComObject(listWS_3);
+                              adxUtils.ReleaseComObject(listWS_3);
                             }
                           }
                           break;
@@ -1103,15 +1103,15 @@ namespace AddinExpress.AddIns.xlWorkbookManager {
                             }
                             finally {
                               if (OldSheetC != null) {
-                                Marshal.ReleaseComObject(OldSheetC);
+                                adxUtils.ReleaseComObject(OldSheetC);
                               }
                               if (Dialog_ChartWizard != null) {
-                                Marshal.ReleaseComObject(Dialog_ChartWizard);
+                                adxUtils.ReleaseComObject(Dialog_ChartWizard);
                               }
                               if (listDialogs != null) {
-                                Marshal.ReleaseComObject(listDialogs);
+                                adxUtils.ReleaseComObject(listDialogs);
                               }
-                              Marshal.ReleaseComObject(listWS_1);
+                              adxUtils.ReleaseComObject(listWS_1);
                             }
                           }
                           break;
@@ -1129,9 +1129,9 @@ namespace AddinExpress.AddIns.xlWorkbookManager {
                             }
                             finally {
                               if (OldSheetM != null) {
-                                Marshal.ReleaseComObject(OldSheetM);
+                                adxUtils.ReleaseComObject(OldSheetM);
                               }
-                              Marshal.ReleaseComObject(listWS_2);
+                              adxUtils.ReleaseComObject(listWS_2);
                             }
                           }
                           break;
@@ -1148,9 +1148,9 @@ namespace AddinExpress.AddIns.xlWorkbookManager {
                             }
                             finally {
                               if (OldSheetMi != null) {
-                                Marshal.ReleaseComObject(OldSheetMi);
+                                adxUtils.ReleaseComObject(OldSheetMi);
                               }
-                              Marshal.ReleaseComObject(listWS_4);
+                              adxUtils.ReleaseComObject(listWS_4);
                             }
                           }
                           break;
@@ -1168,9 +1168,9 @@ namespace AddinExpress.AddIns.xlWorkbookManager {
                             }
                             finally {
                               if (OldSheetD != null) {
-                                Marshal.ReleaseComObject(OldSheetD);
+                                adxUtils.ReleaseComObject(OldSheetD);
                               }
-                              Marshal.ReleaseComObject(listWS_5);
+                              adxUtils.ReleaseComObject(listWS_5);
                             }
                           }
                           break;
@@ -1178,19 +1178,19 @@ namespace AddinExpress.AddIns.xlWorkbookManager {
                     }
                     finally {
                       if (cursheet != null) {
-                        Marshal.ReleaseComObject(cursheet);
+                        adxUtils.ReleaseComObject(cursheet);
                       }
-                      Marshal.ReleaseComObject(listWS);
+                      adxUtils.ReleaseComObject(listWS);
                     }
                   }
                 }
                 finally {
-                  Marshal.ReleaseComObject(activebook);
+                  adxUtils.ReleaseComObject(activebook);
                 }
               }
             }
             finally {
-              Marshal.ReleaseComObject(wbooks);
+              adxUtils.ReleaseComObject(wbooks);
             }
           }
         }
@@ -1303,9 +1303,9 @@ namespace AddinExpress.AddIns.xlWorkbookManager {
                             }
                             finally {
                               if (cursheet != null) {
-                                Marshal.ReleaseComObject(cursheet);
+                                adxUtils.ReleaseComObject(cursheet);
                               }
-                              Marshal.ReleaseComObject(listWS);
+                              adxUtils.ReleaseComObject(listWS);
                             }
                           }
                         }
@@ -1354,9 +1354,9 @@ namespace AddinExpress.AddIns.xlWorkbookManager {
                         }
                         finally {
                           if (cursheet != null) {
-                            Marshal.ReleaseComObject(cursheet);
+                            adxUtils.ReleaseComObject(cursheet);
                           }
-                          Marshal.ReleaseComObject(listWS);
+                          adxUtils.ReleaseComObject(listWS);
                         }
                       }
                     }
@@ -1381,9 +1381,9 @@ namespace AddinExpress.AddIns.xlWorkbookManager {
                           }
                           finally {
                             if (cursheet != null) {
-                              Marshal.ReleaseComObject(cursheet);
+                              adxUtils.ReleaseComObject(cursheet);
                             }
-                            Marshal.ReleaseComObject(listWS);
+                            adxUtils.ReleaseComObject(listWS);
                           }
                         }
                       }
@@ -1414,9 +1414,9 @@ namespace AddinExpress.AddIns.xlWorkbookManager {
                           }
                           finally {
                             if (cursheet != null) {
-                              Marshal.ReleaseComObject(cursheet);
+                              adxUtils.ReleaseComObject(cursheet);
                             }
-                            Marshal.ReleaseComObject(listWS);
+                            adxUtils.ReleaseComObject(listWS);
                           }
                         }
                       }
@@ -1437,9 +1437,9 @@ namespace AddinExpress.AddIns.xlWorkbookManager {
                           }
                           finally {
                             if (cursheet != null) {
-                              Marshal.ReleaseComObject(cursheet);
+                              adxUtils.ReleaseComObject(cursheet);
                             }
-                            Marshal.ReleaseComObject(listWS);
+                            adxUtils.ReleaseComObject(listWS);
                           }
                         }
                       }
@@ -1478,9 +1478,9 @@ namespace AddinExpress.AddIns.xlWorkbookManager {
                           }
                           finally {
                             if (cursheet != null) {
-                              Marshal.ReleaseComObject(cursheet);
+                              adxUtils.ReleaseComObject(cursheet);
                             }
-                            Marshal.ReleaseComObject(listWS);
+                            adxUtils.ReleaseComObject(listWS);
                           }
                         }
                       }
@@ -1500,9 +1500,9 @@ namespace AddinExpress.AddIns.xlWorkbookManager {
                           }
                           finally {
                             if (cursheet != null) {
-                              Marshal.ReleaseComObject(cursheet);
+                              adxUtils.ReleaseComObject(cursheet);
                             }
-                            Marshal.ReleaseComObject(listWS);
+                            adxUtils.ReleaseComObject(listWS);
                           }
                         }
                       }
@@ -1523,9 +1523,9 @@ namespace AddinExpress.AddIns.xlWorkbookManager {
         }
         finally {
           if (currentWorkbook != null) {
-            Marshal.ReleaseComObject(currentWorkbook);
+            adxUtils.ReleaseComObject(currentWorkbook);
           }
-          Marshal.ReleaseComObject(listwb);
+          adxUtils.ReleaseComObject(listwb);
         }
       }
       finally {
@@ -1782,18 +1782,18 @@ namespace AddinExpress.AddIns.xlWorkbookManager {
               }
               finally {
                 if (cursheet != null) {
-                  Marshal.ReleaseComObject(cursheet);
+                  adxUtils.ReleaseComObject(cursheet);
                 }
                 if (ActiveSheet != null) {
-                  Marshal.ReleaseComObject(ActiveSheet);
+                  adxUtils.ReleaseComObject(ActiveSheet);
                 }
                 if (ListSh != null) {
-                  Marshal.ReleaseComObject(ListSh);
+                  adxUtils.ReleaseComObject(ListSh);
                 }
                 if (WBI != null) {
-                  Marshal.ReleaseComObject(WBI);
+                  adxUtils.ReleaseComObject(WBI);
                 }
-                Marshal.ReleaseComObject(listWB);
+                adxUtils.ReleaseComObject(listWB);
               }
             }
           }
@@ -1801,13 +1801,13 @@ namespace AddinExpress.AddIns.xlWorkbookManager {
           // by name and activated again.
           Act_Workbook = ((Excel._Application)this.ExcelAppObj).Workbooks.get_Item(ActiveWorkbookName);
           Act_Sheet = Act_Workbook.Sheets.get_Item(ActiveSheetName);
-          Act_Sheet.GetType().InvokeMember("Activate", System.Reflection.BindingFlags.GetProperty, null, Act_Sheet, null);
+          Act_Sheet.GetType().InvokeMember("Activate", System.Reflection.BindingFlags.InvokeMethod, null, Act_Sheet, null);
         }
         finally {
           if (Act_Sheet != null) {
-            Marshal.ReleaseComObject(Act_Sheet);
+            adxUtils.ReleaseComObject(Act_Sheet);
           }
-          Marshal.ReleaseComObject(Act_Workbook);
+          adxUtils.ReleaseComObject(Act_Workbook);
           ((Excel._Application)this.ExcelAppObj).ScreenUpdating = true;
         }
       }
@@ -1928,9 +1928,9 @@ namespace AddinExpress.AddIns.xlWorkbookManager {
           }
           finally {
             if (wCavasDialog != null) {
-              Marshal.ReleaseComObject(wCavasDialog);
+              adxUtils.ReleaseComObject(wCavasDialog);
             }
-            Marshal.ReleaseComObject(wdlgs);
+            adxUtils.ReleaseComObject(wdlgs);
           }
         }
         this.trLeft.Focus();
@@ -1958,9 +1958,9 @@ namespace AddinExpress.AddIns.xlWorkbookManager {
               }
               finally {
                 this.AddIn.adxExcelEvents.WorkbookAfterSave += new AddinExpress.MSO.ADXExcelWorkbookAfterSave_EventHandler(this.AddIn.adxExcelEvents_WorkbookAfterSave);
-                Marshal.ReleaseComObject(listwb);
+                adxUtils.ReleaseComObject(listwb);
                 if (wBook != null) {
-                  Marshal.ReleaseComObject(wBook);
+                  adxUtils.ReleaseComObject(wBook);
                 }
               }
             }
@@ -2035,9 +2035,9 @@ namespace AddinExpress.AddIns.xlWorkbookManager {
           }
           finally {
             if (wCavasDialog != null) {
-              Marshal.ReleaseComObject(wCavasDialog);
+              adxUtils.ReleaseComObject(wCavasDialog);
             }
-            Marshal.ReleaseComObject(wdlgs);
+            adxUtils.ReleaseComObject(wdlgs);
             this.trLeft.Focus();
           }
         }
@@ -2061,9 +2061,9 @@ namespace AddinExpress.AddIns.xlWorkbookManager {
           }
           finally {
             if (wCavasDialog != null) {
-              Marshal.ReleaseComObject(wCavasDialog);
+              adxUtils.ReleaseComObject(wCavasDialog);
             }
-            Marshal.ReleaseComObject(wdlgs);
+            adxUtils.ReleaseComObject(wdlgs);
             this.trLeft.Focus();
           }
         }
@@ -2098,9 +2098,9 @@ namespace AddinExpress.AddIns.xlWorkbookManager {
           }
           finally {
             if (wCavasDialog != null) {
-              Marshal.ReleaseComObject(wCavasDialog);
+              adxUtils.ReleaseComObject(wCavasDialog);
             }
-            Marshal.ReleaseComObject(wdlgs);
+            adxUtils.ReleaseComObject(wdlgs);
           }
         }
       }
@@ -2209,15 +2209,15 @@ namespace AddinExpress.AddIns.xlWorkbookManager {
         }
         finally {
           if (thisSheet != null) {
-            Marshal.ReleaseComObject(thisSheet);
+            adxUtils.ReleaseComObject(thisSheet);
           }
           if (thisSheets != null) {
-            Marshal.ReleaseComObject(thisSheets);
+            adxUtils.ReleaseComObject(thisSheets);
           }
           if (WorkBook != null) {
-            Marshal.ReleaseComObject(WorkBook);
+            adxUtils.ReleaseComObject(WorkBook);
           }
-          Marshal.ReleaseComObject(WorkBooks);
+          adxUtils.ReleaseComObject(WorkBooks);
         }
       }
     }
@@ -2292,7 +2292,7 @@ namespace AddinExpress.AddIns.xlWorkbookManager {
           GetAppContents(null, true);
           dosort = false;
           this.AddIn.ExcelApp.ScreenUpdating = true;
-          Marshal.ReleaseComObject(xlworkbooks);
+          adxUtils.ReleaseComObject(xlworkbooks);
         }
       }
 
@@ -2367,36 +2367,40 @@ namespace AddinExpress.AddIns.xlWorkbookManager {
           }
 
           // After the copy or move, the target workbook's active sheet is set to very hidden. This
-          // relies on the moved or copied sheet having become the active one.
+          // relies on the moved or copied sheet having become the active one. The source of a copy
+          // is set back to very hidden too.
           if (dragNode.Tag == this.HiddenVery) {
             newActiveSheet = targetWorkbook.ActiveSheet;
             newActiveSheet.GetType().InvokeMember("Visible", System.Reflection.BindingFlags.SetProperty, null, newActiveSheet,
               new object[] { Excel.XlSheetVisibility.xlSheetVeryHidden });
+            if ((e.KeyState & 8) == 8)
+              OldSheet.GetType().InvokeMember("Visible", System.Reflection.BindingFlags.SetProperty, null, OldSheet,
+                new object[] { Excel.XlSheetVisibility.xlSheetVeryHidden });
           }
         }
         finally {
           if (newActiveSheet != null) {
-            Marshal.ReleaseComObject(newActiveSheet);
+            adxUtils.ReleaseComObject(newActiveSheet);
           }
           if (refSheet != null) {
-            Marshal.ReleaseComObject(refSheet);
+            adxUtils.ReleaseComObject(refSheet);
           }
           if (refbSheet != null) {
-            Marshal.ReleaseComObject(refbSheet);
+            adxUtils.ReleaseComObject(refbSheet);
           }
           if (OldSheet != null) {
-            Marshal.ReleaseComObject(OldSheet);
+            adxUtils.ReleaseComObject(OldSheet);
           }
           if (targetSheets != null) {
-            Marshal.ReleaseComObject(targetSheets);
+            adxUtils.ReleaseComObject(targetSheets);
           }
           if (thisSheets != null) {
-            Marshal.ReleaseComObject(thisSheets);
+            adxUtils.ReleaseComObject(thisSheets);
           }
           if (targetWorkbook != null) {
-            Marshal.ReleaseComObject(targetWorkbook);
+            adxUtils.ReleaseComObject(targetWorkbook);
           }
-          Marshal.ReleaseComObject(thisWorkbook);
+          adxUtils.ReleaseComObject(thisWorkbook);
         }
       }
     }
@@ -2431,11 +2435,12 @@ namespace AddinExpress.AddIns.xlWorkbookManager {
         }
         if (e.PtClient.Y < (trLeft.CalcHitInfo(e.PtClient).Bounds.Top + trLeft.CalcHitInfo(e.PtClient).Bounds.Bottom) / 2) {
           e.ImageIndex = 0;
-          CursorType = 1;
+          CursorType = 2;
         }
       }
       // The cast relies on the enum order: 0 = AsChild, 1 = Above, 2 = Below. A workbook target
-      // gives AsChild and a sheet target gives Above.
+      // gives AsChild; the lower half of a sheet row gives Above (the target is above the dropped
+      // sheet, which lands after it), the upper half Below (it lands before it).
       dropTarget = (ADXExcelTaskPane1.DropTarget)CursorType;
     }
 
@@ -2578,15 +2583,15 @@ namespace AddinExpress.AddIns.xlWorkbookManager {
               }
               finally {
                 if (curSheet != null) {
-                  Marshal.ReleaseComObject(curSheet);
+                  adxUtils.ReleaseComObject(curSheet);
                 }
                 if (wsheets != null) {
-                  Marshal.ReleaseComObject(wsheets);
+                  adxUtils.ReleaseComObject(wsheets);
                 }
                 if (book != null) {
-                  Marshal.ReleaseComObject(book);
+                  adxUtils.ReleaseComObject(book);
                 }
-                Marshal.ReleaseComObject(listwb);
+                adxUtils.ReleaseComObject(listwb);
               }
             }
           }
@@ -2629,9 +2634,9 @@ namespace AddinExpress.AddIns.xlWorkbookManager {
           finally {
             GetAppContents(null, false);
             if (wBook != null) {
-              Marshal.ReleaseComObject(wBook);
+              adxUtils.ReleaseComObject(wBook);
             }
-            Marshal.ReleaseComObject(listwb);
+            adxUtils.ReleaseComObject(listwb);
           }
         }
       }else

@@ -211,6 +211,7 @@ namespace AddinExpress.AddIns.xlWorkbookManager
             // 
             // KeyShortcut
             // 
+            this.KeyShortcut.ShortcutText = "Ctrl+S";
             this.KeyShortcut.SupportedApps = AddinExpress.MSO.ADXOfficeHostApp.ohaExcel;
             this.KeyShortcut.Action += new AddinExpress.MSO.ADXAction_EventHandler(this.KeyShortcut_Action);
             // 
@@ -379,7 +380,7 @@ namespace AddinExpress.AddIns.xlWorkbookManager
                   result = true;
                   // The returned window is only tested for presence, so the reference is released
                   // at once.
-                  Marshal.ReleaseComObject(objApp);
+                  adxUtils.ReleaseComObject(objApp);
               }
           }
           catch
@@ -573,7 +574,7 @@ namespace AddinExpress.AddIns.xlWorkbookManager
                 {
                     // The workbook reference taken from Parent is released even if the tree lookup
                     // throws.
-                    Marshal.ReleaseComObject(AWorkbook);
+                    adxUtils.ReleaseComObject(AWorkbook);
                 }
             }
         }
@@ -813,7 +814,7 @@ namespace AddinExpress.AddIns.xlWorkbookManager
                     {
                         // The active workbook reference is released whether or not the save
                         // succeeds.
-                        Marshal.ReleaseComObject(Book);
+                        adxUtils.ReleaseComObject(Book);
                     }
                 }    
 

@@ -1,5 +1,6 @@
 using System;
 using AdxColThread;
+using Office = Microsoft.Office.Core;
 using AddinExpress.Addins.Common.XL;
 using AddinExpress.Addins.Common;
 
@@ -66,7 +67,7 @@ namespace AddinExpress.AddIns.xlWorkbookManager
               appObject.Method3();
               // Dispose leaves the field set, so a second Dispose call would reach Method3 on a
               // released object.
-              System.Runtime.InteropServices.Marshal.ReleaseComObject(appObject);
+              adxUtils.ReleaseComObject(appObject);
             }
         }
 
