@@ -686,7 +686,7 @@ namespace AddinExpress.AddIns.xlRandomFill
         {
           // Releases the Workbooks RCW at once, so Excel is not kept alive by an unreleased
           // reference.
-          Marshal.ReleaseComObject(wbks);
+          adxUtils.ReleaseComObject(wbks);
         }
       }
     }

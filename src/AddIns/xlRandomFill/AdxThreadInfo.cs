@@ -85,7 +85,7 @@ namespace AddinExpress.AddIns.xlRandomFill
         {
             if (appObject == null) return;
             appObject.Method3();
-            Marshal.ReleaseComObject(appObject);
+            adxUtils.ReleaseComObject(appObject);
         }
 
         /// <summary>

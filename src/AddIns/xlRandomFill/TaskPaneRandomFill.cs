@@ -1426,6 +1426,7 @@ namespace AddinExpress.AddIns.xlRandomFill
 			MyReg.isUniqueValuesInteger = chbUniqueValuesInt.Checked;
 			MyReg.isUniqueValuesReal = chbUniqueValuesReal.Checked;
 			MyReg.isUniqueValuesDate = chbUniqueValuesDate.Checked;
+			MyReg.isUniqueValuesBool = chbUniqueValuesBool.Checked;
 			MyReg.rbLength = rbLength.Checked;
 			MyReg.rbMask = rbMask.Checked;
 			MyReg.edLengthValue = Convert.ToInt32(edLength.Value);
@@ -1464,8 +1465,8 @@ namespace AddinExpress.AddIns.xlRandomFill
 			MyReg.comboBoxEdit1Index = comboBoxEdit1.SelectedIndex;
 		}
 		/// <summary>
-		/// Saved mask and character-set lists are added to the designer's default items. Entries
-		/// that match a default are not removed and can appear twice.
+		/// A saved mask list replaces the designer's default items (it holds them already); saved
+		/// character sets are added to the drop-down.
 		/// </summary>
 		private void RegistryLoad()
 		{
@@ -1502,6 +1503,7 @@ namespace AddinExpress.AddIns.xlRandomFill
 			edMask.Text = MyReg.edMaskValue;
 			if (MyReg.edMaskList != null)
 			{
+				edMask.Properties.Items.Clear();
 				edMask.Properties.Items.AddRange(MyReg.edMaskList);
 			}
 			if (MyReg.edCustomCharSetList != null)
@@ -1579,8 +1581,8 @@ namespace AddinExpress.AddIns.xlRandomFill
 				WinAPI.ReleaseDC(IntPtr.Zero, AHDC);
 			}
 
-			R.Left = (Ctrl.ClientRectangle.X - R.Left) % (int) VDpiX;
-			R.Top = (Ctrl.ClientRectangle.Y - R.Top + Ctrl.Height + 5) % (int) VDpiY;
+			R.Left = (Ctrl.ClientRectangle.X - R.Left) / (int) VDpiX;
+			R.Top = (Ctrl.ClientRectangle.Y - R.Top + Ctrl.Height + 5) / (int) VDpiY;
 		}
 
 		/// <summary>
@@ -1645,7 +1647,7 @@ namespace AddinExpress.AddIns.xlRandomFill
 					{
 						if (FRange != null)
 						{
-							Marshal.ReleaseComObject(FRange);
+							adxUtils.ReleaseComObject(FRange);
 						}
 					}
 				}
@@ -1667,8 +1669,8 @@ namespace AddinExpress.AddIns.xlRandomFill
 			string tmp1 = edSecondRaneAddress.Text;
 			string dialogMessageText = string.Empty;
 			Excel.XlReferenceStyle VReferenceStyle = AddIn.ExcelApp.ReferenceStyle;
-			// rangeCustomList only switches the prompt text. It is cleared after a successful
-			// selection so the next plain selection shows "Select Range".
+			// rangeCustomList, set by DoAddToCustomList, switches the prompt text. It is cleared
+			// only after a successful selection, which tells that caller the dialog was not cancelled.
 			if(rangeCustomList == true)
 			{
 				dialogMessageText = "Select the cells you want to add to the new custom list, maximum 400 cells. \r\n Besides cells in text format, you can add cells containing numbers and dates.";
@@ -1698,7 +1700,7 @@ namespace AddinExpress.AddIns.xlRandomFill
 							}
 							finally
 							{
-								Marshal.ReleaseComObject(ws);
+								adxUtils.ReleaseComObject(ws);
 							}
 						}
 						VRange.Select();	
@@ -1708,7 +1710,7 @@ namespace AddinExpress.AddIns.xlRandomFill
 					{
 						if (VRange != null)
 						{
-							Marshal.ReleaseComObject(VRange);
+							adxUtils.ReleaseComObject(VRange);
 						}
 						rangeCustomList = false;
 					}
@@ -1774,7 +1776,7 @@ namespace AddinExpress.AddIns.xlRandomFill
 						}
 						finally
 						{
-							Marshal.ReleaseComObject(FR);
+							adxUtils.ReleaseComObject(FR);
 						}
 					}
 					if ((adxRangeUtils.CellsCount(InRange) > 10000) && (MessageBox.Show("You selected more than 10 000 cells. It may take a few minutes to fill them with random values. Do you want to proceed?", "Random Fill for Excel", MessageBoxButtons.OKCancel, MessageBoxIcon.Information) == DialogResult.Cancel))
@@ -1786,7 +1788,7 @@ namespace AddinExpress.AddIns.xlRandomFill
 				{
 					if (InRange != null)
 					{
-						Marshal.ReleaseComObject(InRange);
+						adxUtils.ReleaseComObject(InRange);
 					}
 				}
 			}
@@ -1812,7 +1814,7 @@ namespace AddinExpress.AddIns.xlRandomFill
 			{
 				if (r != null)
 				{
-					Marshal.ReleaseComObject(r);
+					adxUtils.ReleaseComObject(r);
 				}
 			}
 		}
@@ -2024,7 +2026,7 @@ namespace AddinExpress.AddIns.xlRandomFill
 		/// <summary>
 		/// This returns an OLE Automation date between the bounds. A whole day is chosen with Next,
 		/// a random fraction is added, and the draw repeats until the result lies inside the
-		/// original, non-truncated bounds. The bounds can be given in either order.
+		/// bounds, the whole last day included. The bounds can be given in either order.
 		/// </summary>
 		private double rndRangeDate(double AFrom, double ATo)
 		{
@@ -2040,7 +2042,7 @@ namespace AddinExpress.AddIns.xlRandomFill
 			if (AFrom > ATo)
 			{
 				Result = MyRND.Next(Convert.ToInt32(Math.Truncate(AFrom)) - Convert.ToInt32(Math.Truncate(ATo)) + 1) + Convert.ToInt32(Math.Truncate(ATo)) + MyRND.NextDoublePositive();
-				while ((Result < ATo) || (Result > AFrom))
+				while ((Result < ATo) || (Result >= Math.Truncate(AFrom) + 1))
 				{
 					Result = MyRND.Next(Convert.ToInt32(Math.Truncate(AFrom)) - Convert.ToInt32(Math.Truncate(ATo)) + 1) + Convert.ToInt32(Math.Truncate(ATo)) + MyRND.NextDoublePositive();
 				}
@@ -2048,7 +2050,7 @@ namespace AddinExpress.AddIns.xlRandomFill
 			else
 			{
 				Result = MyRND.Next(Convert.ToInt32(Math.Truncate(ATo)) - Convert.ToInt32(Math.Truncate(AFrom)) + 1) + Convert.ToInt32(Math.Truncate(AFrom)) + MyRND.NextDoublePositive();
-				while ((Result > ATo) || (Result < AFrom))
+				while ((Result >= Math.Truncate(ATo) + 1) || (Result < AFrom))
 				{
 					Result = MyRND.Next(Convert.ToInt32(Math.Truncate(ATo)) - Convert.ToInt32(Math.Truncate(AFrom)) + 1) + Convert.ToInt32(Math.Truncate(AFrom)) + MyRND.NextDoublePositive();
 				}
@@ -2283,7 +2285,7 @@ namespace AddinExpress.AddIns.xlRandomFill
 											}
 											finally
 											{
-												Marshal.ReleaseComObject(AR);
+												adxUtils.ReleaseComObject(AR);
 											}
 										}
 									}
@@ -2291,14 +2293,14 @@ namespace AddinExpress.AddIns.xlRandomFill
 							}
 							finally
 							{
-								Marshal.ReleaseComObject(ACell);
+								adxUtils.ReleaseComObject(ACell);
 							}
 						}
 					}
 				}
 				finally
 				{
-					Marshal.ReleaseComObject(TheAreas);
+					adxUtils.ReleaseComObject(TheAreas);
 				}
 			}
 		}
@@ -2316,7 +2318,7 @@ namespace AddinExpress.AddIns.xlRandomFill
 				}
 				finally
 				{
-					Marshal.ReleaseComObject(WSheet);
+					adxUtils.ReleaseComObject(WSheet);
 				}
 			}
 			return Result;
@@ -2341,7 +2343,7 @@ namespace AddinExpress.AddIns.xlRandomFill
 				}
 				finally
 				{
-					Marshal.ReleaseComObject(R);
+					adxUtils.ReleaseComObject(R);
 				}
 			}
 			return Result;
@@ -2780,23 +2782,23 @@ namespace AddinExpress.AddIns.xlRandomFill
 
 					if (InRange != null)
 					{
-						Marshal.ReleaseComObject(InRange);
+						adxUtils.ReleaseComObject(InRange);
 					}
 					if (OutRange != null)
 					{
-						Marshal.ReleaseComObject(OutRange);
+						adxUtils.ReleaseComObject(OutRange);
 					}
 					if (InRangeArea != null)
 					{
-						Marshal.ReleaseComObject(InRangeArea);
+						adxUtils.ReleaseComObject(InRangeArea);
 					}
 					if (AR != null)
 					{
-						Marshal.ReleaseComObject(AR);
+						adxUtils.ReleaseComObject(AR);
 					}
 					if (ReturnRange != null)
 					{
-						Marshal.ReleaseComObject(ReturnRange);
+						adxUtils.ReleaseComObject(ReturnRange);
 					}
 				}
 			}
@@ -2866,7 +2868,9 @@ namespace AddinExpress.AddIns.xlRandomFill
 			Excel.Range OutRange1 = null;
 			try
 			{
+				rangeCustomList = true;
 				edSecondRange_ButtonClick(edSecondRange, null);
+				if (rangeCustomList) { rangeCustomList = false; return; }
 				int i = 0;
 				OutRange = adxRangeUtils.RangeByAddress(edSecondRange.Text);
 				OutRange1 = OutRange.Cells;
@@ -2878,7 +2882,7 @@ namespace AddinExpress.AddIns.xlRandomFill
 					{
 						if (InRange != null)
 						{
-							Marshal.ReleaseComObject(InRange);
+							adxUtils.ReleaseComObject(InRange);
 						}
 						InRange = an[a];
 						Excel.Range InRange2 = InRange.Rows;
@@ -2911,7 +2915,7 @@ namespace AddinExpress.AddIns.xlRandomFill
 								{
 									if (InRange3 != null)
 									{
-										Marshal.ReleaseComObject(InRange3);
+										adxUtils.ReleaseComObject(InRange3);
 									}
 								}
 							}
@@ -2920,7 +2924,7 @@ namespace AddinExpress.AddIns.xlRandomFill
 						{
 							if (InRange2 != null)
 							{
-								Marshal.ReleaseComObject(InRange2);
+								adxUtils.ReleaseComObject(InRange2);
 							}
 						}
 					}
@@ -2929,7 +2933,7 @@ namespace AddinExpress.AddIns.xlRandomFill
 				{
 					if (an != null)
 					{
-						Marshal.ReleaseComObject(an);
+						adxUtils.ReleaseComObject(an);
 					}
 				}
 				try
@@ -2952,15 +2956,15 @@ namespace AddinExpress.AddIns.xlRandomFill
 			{
 				if (OutRange != null)
 				{
-					Marshal.ReleaseComObject(OutRange);
+					adxUtils.ReleaseComObject(OutRange);
 				}
 				if (InRange != null)
 				{
-					Marshal.ReleaseComObject(InRange);
+					adxUtils.ReleaseComObject(InRange);
 				}
 				if (OutRange1 != null)
 				{
-					Marshal.ReleaseComObject(OutRange1);
+					adxUtils.ReleaseComObject(OutRange1);
 				}
 			}
 		}
@@ -3074,7 +3078,7 @@ namespace AddinExpress.AddIns.xlRandomFill
 			{
 				if (sheetsList != null)
 				{
-					Marshal.ReleaseComObject(sheetsList);
+					adxUtils.ReleaseComObject(sheetsList);
 				}		
 			}
 		}
@@ -3087,8 +3091,8 @@ namespace AddinExpress.AddIns.xlRandomFill
 		private void DoCreateWSheets()
 		{
 			// All chosen items are validated before any sheet is created, so an invalid name never
-			// leaves a partly created set of sheets. The check covers the 31-character limit and /
-			// \ ? * [ ].
+			// leaves a partly created set of sheets. The check covers the 31-character limit and :
+			// / \ ? * [ ].
 			bool Warn = false;
 			DevExpress.XtraTreeList.Nodes.TreeListNode Node = null;
 			for (int i = 0; i <= trCList.Nodes.Count - 1; i++)
@@ -3107,7 +3111,7 @@ namespace AddinExpress.AddIns.xlRandomFill
 							// sheets are created.
 							break;
 						}
-						if ((FItem.Contains("/")) || (FItem.Contains("\\")) || (FItem.Contains("?")) || (FItem.Contains("*")) || (FItem.Contains("[")) || (FItem.Contains("]")))
+						if ((FItem.Contains(":")) || (FItem.Contains("/")) || (FItem.Contains("\\")) || (FItem.Contains("?")) || (FItem.Contains("*")) || (FItem.Contains("[")) || (FItem.Contains("]")))
 						{
 							Warn = true;
 							break;
@@ -3127,7 +3131,7 @@ namespace AddinExpress.AddIns.xlRandomFill
 								Warn = true;
 								break;
 							}
-							if ((FItem.Contains("/")) || (FItem.Contains("\\")) || (FItem.Contains("?")) || (FItem.Contains("*")) || (FItem.Contains("[")) || (FItem.Contains("]")))
+							if ((FItem.Contains(":")) || (FItem.Contains("/")) || (FItem.Contains("\\")) || (FItem.Contains("?")) || (FItem.Contains("*")) || (FItem.Contains("[")) || (FItem.Contains("]")))
 							{
 								Warn = true;
 								break;
@@ -3174,7 +3178,7 @@ namespace AddinExpress.AddIns.xlRandomFill
 														}
 														finally
 														{
-															Marshal.ReleaseComObject(AWS);
+															adxUtils.ReleaseComObject(AWS);
 														}
 													}
 												}
@@ -3195,7 +3199,7 @@ namespace AddinExpress.AddIns.xlRandomFill
 															}
 															finally
 															{
-																Marshal.ReleaseComObject(AWS);
+																adxUtils.ReleaseComObject(AWS);
 															}
 														}
 													}
@@ -3205,19 +3209,19 @@ namespace AddinExpress.AddIns.xlRandomFill
 									}
 									finally
 									{
-										Marshal.ReleaseComObject(AWSheets);
+										adxUtils.ReleaseComObject(AWSheets);
 									}
 								}
 							}
 							finally
 							{
-								Marshal.ReleaseComObject(AS);
+								adxUtils.ReleaseComObject(AS);
 							}
 						}
 					}
 					finally
 					{
-						Marshal.ReleaseComObject(WB);
+						adxUtils.ReleaseComObject(WB);
 					}
 				}
 			}
@@ -3339,7 +3343,7 @@ namespace AddinExpress.AddIns.xlRandomFill
 		/// </summary>
 		private void GenerateStringEnabled()
 		{
-			btnString.Enabled = chbAZ.Checked || chbAZ_Shift.Checked || (chbCustom.Checked && (edCustomCharSet.Text.Length > 0)) || chbDigits.Checked || chbSpace.Checked || chbSymbol.Checked;
+			btnString.Enabled = chbAZ.Checked || chbAZ_Shift.Checked || (chbCustom.Checked && (edCustomCharSet.Text.Length > 0)) || chbDigits.Checked || chbSpace.Checked || chbSymbol.Checked || chbHexadecimal.Checked;
 		}
 
 		private void CheckedChangedStrings(object sender, EventArgs e)
