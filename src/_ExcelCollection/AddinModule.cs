@@ -8,6 +8,8 @@ using AddinExpress.MSO;
 using AddinExpress.XL;
 using AddinExpress.Addins.Common.XL;
 using AddinExpress.Addins.Common;
+using Excel = Microsoft.Office.Interop.Excel;
+using Office = Microsoft.Office.Core;
 
 using System.ComponentModel;
 

@@ -11,6 +11,7 @@ namespace _ExcelCollection
     using System.Collections.Generic;
     using System.Globalization;
     using Templates = AddinExpress.AddIns.Templates;
+    using Office = Microsoft.Office.Core;
     #endregion
 
     public class adxRegistry
