@@ -218,6 +218,8 @@ namespace ExcelHost
                 foreach (object sh in book.Sheets)
                 {
                     dynamic sheet = sh;
+                    if (sheet.Visible != Excel.XlSheetVisibility.xlSheetVisible)
+                        continue; // Excel shows no tab for a hidden sheet
                     var item = new ToolStripButton((string)sheet.Name) { Checked = sh == session.App.ActiveSheet };
                     item.Click += (s, e) => sheet.Activate();
                     sheetTabs.Items.Add(item);
