@@ -54,7 +54,6 @@ namespace AddinExpress.MSO
         public int Width { get; set; }
         public object Tag { get; set; }
         public int AfterID { get; set; }
-        public int BeforeID { get; set; }
         public ADXOlExplorerItemTypes OlExplorerItemTypes { get; set; }
         public ADXOlInspectorItemTypes OlInspectorItemTypes { get; set; }
 

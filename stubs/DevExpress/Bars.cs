@@ -60,7 +60,6 @@ namespace DevExpress.XtraBars
         public string Caption { get { return Item.Caption; } }
         public object Data { get; set; }
         public bool CanVisible { get { return visible && Item.Visibility != BarItemVisibility.Never && Item.Visibility != BarItemVisibility.OnlyInCustomizing; } }
-        public void Focus() { }
     }
 
     public class BarItemLinkCollection : IEnumerable
@@ -97,9 +96,7 @@ namespace DevExpress.XtraBars
         public BarItemVisibility Visibility { get { return visibility; } set { visibility = value; OnChanged(); } }
         public Image Glyph { get { return glyph; } set { glyph = value; OnChanged(); } }
         public Image GlyphDisabled { get; set; }
-        public Image LargeGlyph { get; set; }
         public int ImageIndex { get; set; } = -1;
-        public int LargeImageIndex { get; set; } = -1;
         public int Id { get; set; }
         public string Name { get; set; } = "";
         public object Tag { get; set; }
@@ -135,7 +132,6 @@ namespace DevExpress.XtraBars
         public BarButtonStyle ButtonStyle { get; set; }
         public object DropDownControl { get; set; }
         public bool ActAsDropDown { get; set; }
-        public bool DropDownEnabled { get; set; } = true;
         public int GroupIndex { get; set; }
         public bool AllowAllUp { get; set; }
         public event ItemClickEventHandler DownChanged;
@@ -190,7 +186,6 @@ namespace DevExpress.XtraBars
     public class BarStaticItem : BarItem
     {
         public bool AutoSize { get; set; }
-        public StringAlignment TextAlignment { get; set; }
     }
 
     public class BarSubItem : BarItem
@@ -227,7 +222,6 @@ namespace DevExpress.XtraBars
         public bool DrawDragBorder { get; set; } = true;
         public bool MultiLine { get; set; }
         public bool UseWholeRow { get; set; }
-        public bool AllowDelete { get; set; }
         public bool RotateWhenVertical { get; set; } = true;
     }
 
@@ -247,7 +241,6 @@ namespace DevExpress.XtraBars
         public int DockCol { get; set; }
         public int DockRow { get; set; }
         public Point FloatLocation { get; set; }
-        public Size FloatSize { get; set; }
         public BarDockStyle DockStyle { get { return dockStyle; } set { dockStyle = value; Manager?.OnItemChanged(); } }
         public StandaloneBarDockControl StandaloneBarDockControl { get { return standalone; } set { standalone = value; Manager?.OnItemChanged(); } }
         public bool Visible { get { return visible; } set { visible = value; Manager?.OnItemChanged(); } }
@@ -296,17 +289,11 @@ namespace DevExpress.XtraBars
         public Control Form { get; set; }
         public int MaxItemId { get; set; }
         public object Images { get; set; }
-        public object LargeImages { get; set; }
         public bool AllowCustomization { get; set; } = true;
         public bool AllowMoveBarOnToolbar { get; set; } = true;
         public bool AllowQuickCustomization { get; set; } = true;
-        public bool AllowShowToolbarsPopup { get; set; } = true;
-        public bool ShowScreenTipsInToolbars { get; set; } = true;
-        public bool ShowShortcutInScreenTips { get; set; } = true;
-        public Bar MainMenu { get; set; }
         public Bar StatusBar { get; set; }
         public ToolTipController ToolTipController { get; set; }
-        public DevExpress.LookAndFeel.UserLookAndFeel GetController() { return DevExpress.LookAndFeel.UserLookAndFeel.Default; }
         public event ItemClickEventHandler ItemClick;
         internal void RaiseItemClick(ItemClickEventArgs e) { ItemClick?.Invoke(this, e); }
         public void BeginInit() { initCount++; }
@@ -377,7 +364,6 @@ namespace DevExpress.XtraBars
     public class StandaloneBarDockControl : BarDockControl
     {
         public bool AutoSizeInLayoutControl { get; set; }
-        public bool IsVertical { get; set; }
     }
 
     /// <summary>Builds ToolStrip items for bar item links.</summary>

@@ -37,7 +37,6 @@ namespace DevExpress.XtraEditors.Controls
         public bool Enabled { get { return enabled; } set { enabled = value; OnChanged(); } }
         public bool Visible { get { return visible; } set { visible = value; OnChanged(); } }
         public bool IsLeft { get; set; }
-        public bool IsDefaultButton { get; set; }
         public ImageLocation ImageLocation { get; set; }
         public Image Image { get; set; }
         public KeyShortcut Shortcut { get; set; }
@@ -139,7 +138,6 @@ namespace DevExpress.XtraEditors.Controls
         public bool Handled { get; set; }
     }
 
-    public delegate void ConvertEditValueEventHandler(object sender, ConvertEditValueEventArgs e);
     public class ConvertEditValueEventArgs : EventArgs
     {
         public ConvertEditValueEventArgs(object value) { Value = value; }

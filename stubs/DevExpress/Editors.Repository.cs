@@ -15,8 +15,6 @@ namespace DevExpress.XtraEditors.Mask
     {
         public string EditMask { get; set; } = "";
         public MaskType MaskType { get; set; }
-        public bool UseMaskAsDisplayFormat { get; set; }
-        public bool IgnoreMaskBlank { get; set; } = true;
     }
 }
 
@@ -43,7 +41,6 @@ namespace DevExpress.XtraEditors.Repository
         public bool ReadOnly { get { return readOnly; } set { readOnly = value; OnPropertiesChanged(); } }
         public bool AutoHeight { get; set; } = true;
         public string Name { get; set; } = "";
-        public string NullText { get; set; } = "";
         public BorderStyles BorderStyle { get; set; }
         public object Tag { get; set; }
         public EditValueChangedFiringMode EditValueChangedFiringMode { get; set; }
@@ -65,7 +62,6 @@ namespace DevExpress.XtraEditors.Repository
         public int MaxLength { get { return maxLength; } set { maxLength = value; OnPropertiesChanged(); } }
         public char PasswordChar { get { return passwordChar; } set { passwordChar = value; OnPropertiesChanged(); } }
         public CharacterCasing CharacterCasing { get; set; }
-        public bool ValidateOnEnterKey { get; set; }
         public override BaseEdit CreateEditor() { var e = new TextEdit(); e.UseProperties(this); return e; }
     }
 
@@ -92,7 +88,6 @@ namespace DevExpress.XtraEditors.Repository
 
     public class RepositoryItemPopupBase : RepositoryItemButtonEdit
     {
-        public bool ShowPopupShadow { get; set; } = true;
         public bool ShowDropDown { get; set; } = true;
         public event CloseUpEventHandler CloseUp;
         public event EventHandler Popup;
@@ -112,9 +107,6 @@ namespace DevExpress.XtraEditors.Repository
         public bool ImmediatePopup { get; set; }
         public bool AutoComplete { get; set; } = true;
         public bool Sorted { get; set; }
-        public bool CycleOnDblClick { get; set; } = true;
-        public bool UseCtrlScroll { get; set; }
-        public HighlightStyle HighlightedItemStyle { get; set; }
         public override string EditorTypeName { get { return "ComboBoxEdit"; } }
         public event ListBoxDrawItemEventHandler DrawItem;
         public event EventHandler SelectedIndexChanged;
@@ -129,7 +121,6 @@ namespace DevExpress.XtraEditors.Repository
     {
         protected override ComboBoxItemCollection CreateItems() { return new ImageComboBoxItemCollection(); }
         public new ImageComboBoxItemCollection Items { get { return (ImageComboBoxItemCollection)base.Items; } }
-        public object SmallImages { get; set; }
         public override string EditorTypeName { get { return "ImageComboBoxEdit"; } }
         public override string GetDisplayText(object editValue) { var i = Items.GetItem(editValue); return i != null ? i.Description : base.GetDisplayText(editValue); }
         public override BaseEdit CreateEditor() { var e = new ImageComboBoxEdit(); e.UseProperties(this); return e; }
@@ -164,17 +155,12 @@ namespace DevExpress.XtraEditors.Repository
         public DateTime MaxValue { get { return maxValue; } set { maxValue = value; OnPropertiesChanged(); } }
         public DefaultBoolean AllowNullInput { get; set; } = DefaultBoolean.Default;
         public RepositoryItemTimeEdit VistaTimeProperties { get; } = new RepositoryItemTimeEdit();
-        public DefaultBoolean VistaDisplayMode { get; set; }
-        public bool VistaEditTime { get; set; }
         public override string EditorTypeName { get { return "DateEdit"; } }
         public override BaseEdit CreateEditor() { var e = new DateEdit(); e.UseProperties(this); return e; }
     }
 
     public class RepositoryItemColorEdit : RepositoryItemPopupBase
     {
-        public bool ShowSystemColors { get; set; } = true;
-        public bool ShowWebColors { get; set; } = true;
-        public bool StoreColorAsInteger { get; set; }
         public override string EditorTypeName { get { return "ColorEdit"; } }
         public override BaseEdit CreateEditor() { var e = new ColorEdit(); e.UseProperties(this); return e; }
     }
@@ -187,11 +173,9 @@ namespace DevExpress.XtraEditors.Repository
         public int RadioGroupIndex { get { return radioGroupIndex; } set { radioGroupIndex = value; OnPropertiesChanged(); } }
         public StyleIndeterminate NullStyle { get; set; }
         public bool AutoWidth { get; set; }
-        public bool AllowGrayed { get; set; }
         public object ValueChecked { get; set; } = true;
         public object ValueUnchecked { get; set; } = false;
         public object ValueGrayed { get; set; }
-        public HorzAlignment GlyphAlignment { get; set; }
         public override string EditorTypeName { get { return "CheckEdit"; } }
         public event EventHandler CheckedChanged;
         public event EventHandler CheckStateChanged;
@@ -206,29 +190,23 @@ namespace DevExpress.XtraEditors.Repository
         public int Maximum { get { return maximum; } set { maximum = value; OnPropertiesChanged(); } }
         public int Step { get { return step; } set { step = value; OnPropertiesChanged(); } }
         public bool ShowTitle { get; set; }
-        public bool PercentView { get; set; } = true;
-        public DevExpress.XtraEditors.Controls.BorderStyles ProgressViewStyle { get; set; }
         public override string EditorTypeName { get { return "ProgressBarControl"; } }
     }
 
     public class RepositoryItemMarqueeProgressBar : RepositoryItemProgressBar
     {
-        public int MarqueeAnimationSpeed { get; set; } = 100;
     }
 
     public class RepositoryItemPictureEdit : RepositoryItem
     {
         PictureSizeMode sizeMode;
         public PictureSizeMode SizeMode { get { return sizeMode; } set { sizeMode = value; OnPropertiesChanged(); } }
-        public bool ShowMenu { get; set; } = true;
-        public ContentAlignment PictureAlignment { get; set; } = ContentAlignment.MiddleCenter;
         public override string EditorTypeName { get { return "PictureEdit"; } }
     }
 
     public class RepositoryItemHyperLinkEdit : RepositoryItemButtonEdit
     {
         public Color LinkColor { get; set; } = Color.Blue;
-        public bool SingleClick { get; set; } = true;
         public string Caption { get; set; } = "";
         public event OpenLinkEventHandler OpenLink;
         internal void RaiseOpenLink(object sender, OpenLinkEventArgs e) { OpenLink?.Invoke(sender, e); }

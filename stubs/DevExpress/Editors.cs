@@ -14,7 +14,6 @@ namespace DevExpress.XtraEditors
     public enum ImageLocation { Default, TopCenter, TopLeft, TopRight, MiddleCenter, MiddleLeft, MiddleRight, BottomCenter, BottomLeft, BottomRight }
     public enum LabelAutoSizeMode { Default, None, Horizontal, Vertical }
     public enum PopupCloseMode { Normal, Cancel, Immediate, ButtonClick, CloseUpKey }
-    public enum HighlightStyle { Default, Standard, Skinned }
 
     public delegate void ListBoxDrawItemEventHandler(object sender, ListBoxDrawItemEventArgs e);
     public class ListBoxDrawItemEventArgs : EventArgs
@@ -37,7 +36,6 @@ namespace DevExpress.XtraEditors
         public UserLookAndFeel LookAndFeel { get; private set; }
         public Image BackgroundImageStore { get; set; }
         public ImageLayout BackgroundImageLayoutStore { get; set; }
-        public bool AllowFormSkin { get; set; } = true;
     }
 
     public class XtraUserControl : UserControl
@@ -60,8 +58,6 @@ namespace DevExpress.XtraEditors
         public AppearanceObject Appearance { get; private set; }
         public UserLookAndFeel LookAndFeel { get; private set; }
         public bool AllowHtmlString { get; set; }
-        public bool LineVisible { get; set; }
-        public Locations LineLocation { get; set; }
         public new LabelAutoSizeMode AutoSizeMode
         {
             get { return autoSizeMode; }
@@ -82,7 +78,6 @@ namespace DevExpress.XtraEditors
             get { return borderStyle; }
             set { borderStyle = value; base.BorderStyle = value == BorderStyles.NoBorder ? System.Windows.Forms.BorderStyle.None : System.Windows.Forms.BorderStyle.FixedSingle; }
         }
-        public bool ContentImageAlignment { get; set; }
         public void BeginInit() { }
         public void EndInit() { }
     }
@@ -194,7 +189,6 @@ namespace DevExpress.XtraEditors
         public UserLookAndFeel LookAndFeel { get { return PropertiesCore.LookAndFeel; } }
         public bool EnterMoveNextControl { get; set; }
         public object MenuManager { get; set; }
-        public string ErrorText { get; set; }
         public bool IsModified { get; set; }
         public bool ReadOnly { get { return PropertiesCore.ReadOnly; } set { PropertiesCore.ReadOnly = value; } }
         public bool AutoSizeInLayoutControl { get; set; }
@@ -232,7 +226,6 @@ namespace DevExpress.XtraEditors
         /// <summary>Shows the edit value in the inner control.</summary>
         protected virtual void UpdateView() { }
         public virtual string GetDisplayText() { return PropertiesCore.GetDisplayText(editValue); }
-        public virtual bool DoValidate() { return true; }
         public virtual void SelectAll() { }
         public virtual void Reset() { EditValue = null; }
         public virtual void BeginInit() { }
@@ -277,7 +270,6 @@ namespace DevExpress.XtraEditors
             if (!SetEditValue(box.Text, false)) return;
             OnTextChanged(EventArgs.Empty);
         }
-        protected virtual bool TextIsEditValue { get { return true; } }
         protected override void UpdateView()
         {
             string t = GetDisplayText();
@@ -293,7 +285,6 @@ namespace DevExpress.XtraEditors
         public int SelectionLength { get { return box.SelectionLength; } set { box.SelectionLength = value; } }
         public string SelectedText { get { return box.SelectedText; } set { box.SelectedText = value; } }
         public override void SelectAll() { box.SelectAll(); }
-        public void DeselectAll() { box.SelectionLength = 0; }
         public override bool EditorContainsFocus { get { return box.Focused || ContainsFocus; } }
         protected override void OnPropertiesChanged()
         {
@@ -467,7 +458,6 @@ namespace DevExpress.XtraEditors
             TextRenderer.DrawText(e.Graphics, Convert.ToString(list.Items[e.Index]), e.Font, e.Bounds, e.ForeColor, TextFormatFlags.VerticalCenter | TextFormatFlags.Left);
         }
         public void ClosePopup() { ClosePopup(PopupCloseMode.Normal); }
-        public void CancelPopup() { ClosePopup(PopupCloseMode.Cancel); }
         void ClosePopup(PopupCloseMode mode)
         {
             if (!IsPopupOpen) return;
@@ -787,7 +777,6 @@ namespace DevExpress.XtraEditors
         public UserLookAndFeel LookAndFeel { get; } = new UserLookAndFeel(null);
         public AppearanceObject Appearance { get; } = new AppearanceObject();
         public void CheckAll() { for (int i = 0; i < Items.Count; i++) SetItemChecked(i, true); }
-        public void UnCheckAll() { for (int i = 0; i < Items.Count; i++) SetItemChecked(i, false); }
     }
 
     /// <summary>Message boxes: shown with the WinForms MessageBox.</summary>

@@ -25,7 +25,6 @@ namespace DevExpress.XtraTreeList.Nodes
         public TreeListNodes Nodes { get; private set; }
         public TreeListNodes Owner { get { return owner; } }
         public TreeListNode ParentNode { get { return owner?.ParentNode; } }
-        public TreeListNode RootNode { get { var n = this; while (n.ParentNode != null) n = n.ParentNode; return n; } }
         public int Level { get { int l = 0; for (var p = ParentNode; p != null; p = p.ParentNode) l++; return l; } }
         bool hasChildren;
         /// <summary>True when the node has children or was marked as having some (its expand button shows).</summary>
@@ -34,10 +33,6 @@ namespace DevExpress.XtraTreeList.Nodes
         public object Data { get; set; }
         public TreeListNode FirstNode { get { return Nodes.FirstNode; } }
         public TreeListNode LastNode { get { return Nodes.LastNode; } }
-        public TreeListNode NextNode { get { int i = owner == null ? -1 : owner.IndexOf(this); return i >= 0 && i + 1 < owner.Count ? owner[i + 1] : null; } }
-        public TreeListNode PrevNode { get { int i = owner == null ? -1 : owner.IndexOf(this); return i > 0 ? owner[i - 1] : null; } }
-        public TreeListNode NextVisibleNode { get { return TreeList?.NextVisible(this, 1); } }
-        public TreeListNode PrevVisibleNode { get { return TreeList?.NextVisible(this, -1); } }
         public int ImageIndex { get { return imageIndex; } set { imageIndex = value; Changed(); } }
         public int SelectImageIndex { get { return selectImageIndex; } set { selectImageIndex = value; Changed(); } }
         public int StateImageIndex { get { return stateImageIndex; } set { stateImageIndex = value; Changed(); } }
@@ -201,11 +196,6 @@ namespace DevExpress.XtraTreeList.Nodes.Operations
             try { Visit(operation, nodes, false); }
             finally { operation.FinalizeOperation(); }
         }
-        public void DoVisibleNodesOperation(TreeListOperation operation)
-        {
-            try { foreach (var n in treeList.VisibleNodes()) { if (!operation.CanContinueIteration(n)) break; operation.Execute(n); } }
-            finally { operation.FinalizeOperation(); }
-        }
         static bool Visit(TreeListOperation op, DevExpress.XtraTreeList.Nodes.TreeListNodes nodes, bool deep)
         {
             foreach (var n in nodes)
@@ -251,7 +241,6 @@ namespace DevExpress.XtraTreeList.Columns
         public bool Visible { get { return visible; } set { visible = value; if (value && visibleIndex < 0) visibleIndex = TreeList == null ? 0 : TreeList.Columns.Count; TreeList?.OnColumnsChanged(); } }
         public int Width { get { return width; } set { width = Math.Max(1, value); TreeList?.OnColumnsChanged(); } }
         public int MinWidth { get; set; } = 20;
-        public int VisibleWidth { get { return TreeList == null ? width : TreeList.ColumnWidth(this); } }
         public DevExpress.XtraEditors.Repository.RepositoryItem ColumnEdit { get; set; }
         public OptionsColumn OptionsColumn { get; private set; }
         public AppearanceObject AppearanceCell { get; private set; }
@@ -262,11 +251,8 @@ namespace DevExpress.XtraTreeList.Columns
         /// <summary>Setting an order sorts the nodes of every level by this column's values (ties keep their order).</summary>
         public SortOrder SortOrder { get { return sortOrder; } set { sortOrder = value; if (value != SortOrder.None && TreeList != null) { TreeList.Nodes.SortBy(this, value == SortOrder.Descending ? -1 : 1); TreeList.OnStructureChanged(); } } }
         public bool AllowIncrementalSearch { get; set; } = true;
-        public int SortIndex { get; set; } = -1;
-        public Type ColumnType { get; set; }
         public object Tag { get; set; }
         public string ToolTip { get; set; }
-        public void BestFit() { }
         public override string ToString() { return caption; }
     }
 

@@ -30,12 +30,9 @@ namespace DevExpress.XtraTreeList
         public bool ShowVertLines { get; set; } = true;
         public bool ShowPreview { get; set; }
         public bool ShowFocusedFrame { get; set; } = true;
-        public bool ShowSummaryFooter { get; set; }
         public bool AutoWidth { get; set; } = true;
         public bool AutoCalcPreviewLineCount { get; set; }
         public bool EnableAppearanceEvenRow { get; set; }
-        public bool EnableAppearanceOddRow { get; set; }
-        public bool ShowAutoFilterRow { get; set; }
         public bool ShowIndentAsRowStyle { get; set; }
     }
     public class TreeListOptionsBehavior
@@ -47,14 +44,7 @@ namespace DevExpress.XtraTreeList
         public bool AutoMoveRowFocus { get; set; }
         public bool EnableFiltering { get; set; }
         public bool DragNodes { get; set; }
-        public bool AllowIndeterminateCheckState { get; set; }
-        public bool AutoChangeParent { get; set; } = true;
-        public bool ExpandNodesOnIncrementalSearch { get; set; }
         public bool CloseEditorOnLostFocus { get; set; } = true;
-        public bool ResizeNodes { get; set; } = true;
-        public bool AutoPopulateColumns { get; set; } = true;
-        public bool KeepSelectedOnClick { get; set; } = true;
-        public bool CanCloneNodesOnDrop { get; set; }
         public bool PopulateServiceColumns { get; set; }
     }
     public class TreeListOptionsSelection
@@ -70,7 +60,6 @@ namespace DevExpress.XtraTreeList
         public bool EnableColumnMenu { get; set; } = true;
         public bool EnableFooterMenu { get; set; } = true;
     }
-    public class TreeListOptionsPrint { public bool PrintTree { get; set; } = true; }
 
     public class TreeListAppearanceCollection
     {
@@ -79,14 +68,8 @@ namespace DevExpress.XtraTreeList
         public AppearanceObject SelectedRow { get; } = new AppearanceObject();
         public AppearanceObject HideSelectionRow { get; } = new AppearanceObject();
         public AppearanceObject Row { get; } = new AppearanceObject();
-        public AppearanceObject EvenRow { get; } = new AppearanceObject();
-        public AppearanceObject OddRow { get; } = new AppearanceObject();
         public AppearanceObject HeaderPanel { get; } = new AppearanceObject();
         public AppearanceObject Empty { get; } = new AppearanceObject();
-        public AppearanceObject TreeLine { get; } = new AppearanceObject();
-        public AppearanceObject Preview { get; } = new AppearanceObject();
-        public AppearanceObject HorzLine { get; } = new AppearanceObject();
-        public AppearanceObject VertLine { get; } = new AppearanceObject();
     }
 
     /// <summary>The selected nodes.</summary>
@@ -208,7 +191,6 @@ namespace DevExpress.XtraTreeList
     {
         public CustomDrawNodeIndentEventArgs(GraphicsCache cache, Rectangle bounds, AppearanceObject appearance, TreeListNode node) : base(cache, bounds, appearance) { Node = node; }
         public TreeListNode Node { get; private set; }
-        public bool IsNodeIndent { get { return true; } }
     }
     public delegate void GetCustomNodeCellStyleEventHandler(object sender, GetCustomNodeCellStyleEventArgs e);
     public class GetCustomNodeCellStyleEventArgs : NodeEventArgs
@@ -288,15 +270,10 @@ namespace DevExpress.XtraTreeList
         public TreeListOptionsBehavior OptionsBehavior { get; } = new TreeListOptionsBehavior();
         public TreeListOptionsSelection OptionsSelection { get; } = new TreeListOptionsSelection();
         public TreeListOptionsMenu OptionsMenu { get; } = new TreeListOptionsMenu();
-        public TreeListOptionsPrint OptionsPrint { get; } = new TreeListOptionsPrint();
         public TreeListAppearanceCollection Appearance { get; } = new TreeListAppearanceCollection();
         public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.UserLookAndFeel(null);
         public object StateImageList { get; set; }
         public object SelectImageList { get; set; }
-        public object ColumnsImageList { get; set; }
-        public string KeyFieldName { get; set; } = "";
-        public string ParentFieldName { get; set; } = "";
-        public object RootValue { get; set; }
         public TreeLineStyle TreeLineStyle { get; set; }
         public int TreeLevelWidth { get; set; } = 18;
         public int RowHeight { get; set; } = -1;
@@ -315,7 +292,6 @@ namespace DevExpress.XtraTreeList
         public event NodeEventHandler AfterExpand;
         public event BeforeCollapseEventHandler BeforeCollapse;
         public event NodeEventHandler AfterCollapse;
-        public event NodeEventHandler NodeChanged;
         public event CellValueChangedEventHandler CellValueChanging;
         public event CellValueChangedEventHandler CellValueChanged;
         public event CancelEventHandler ShowingEditor;
@@ -329,7 +305,6 @@ namespace DevExpress.XtraTreeList
         public event FilterNodeEventHandler FilterNode;
         public event CalcNodeDragImageIndexEventHandler CalcNodeDragImageIndex;
         public event GetStateImageEventHandler GetStateImage;
-        public event GetStateImageEventHandler GetSelectImage;
         public event EventHandler SelectionChanged;
 
         // ---- nodes ----
@@ -381,31 +356,23 @@ namespace DevExpress.XtraTreeList
             Walk(Nodes, n => { if (Equals(n.GetValue(col), cellValue)) found = n; return found == null; });
             return found;
         }
-        public TreeListNode FindNodeByKeyID(object keyID) { return FindNodeByFieldValue(KeyFieldName, keyID); }
         static bool Walk(TreeListNodes nodes, Func<TreeListNode, bool> f)
         {
             foreach (TreeListNode n in nodes) { if (!f(n) || !Walk(n.Nodes, f)) return false; }
             return true;
         }
         public int GetNodeIndex(TreeListNode node) { return node?.Owner == null ? -1 : node.Owner.IndexOf(node); }
-        public void SetNodeIndex(TreeListNode node, int index) { var o = node.Owner; if (o == null) return; o.Remove(node); o.InsertNode(index, node); }
         public TreeListNode MoveNode(TreeListNode node, TreeListNode destinationNode) { node.Owner?.Remove(node); (destinationNode == null ? Nodes : destinationNode.Nodes).InsertNode(int.MaxValue, node); return node; }
         public void ExpandAll() { BeginUpdate(); try { foreach (TreeListNode n in Nodes) n.ExpandAll(); } finally { EndUpdate(); } }
         public void CollapseAll() { BeginUpdate(); try { foreach (TreeListNode n in Nodes) n.CollapseAll(); } finally { EndUpdate(); } }
         public void CheckAll() { foreach (TreeListNode n in Nodes) n.CheckAll(); }
         public void UncheckAll() { foreach (TreeListNode n in Nodes) n.UncheckAll(); }
-        public object GetDataRecordByNode(TreeListNode node) { return node?.Tag; }
         public void FilterNodes()
         {
             Walk(Nodes, n => { var e = new FilterNodeEventArgs(n); FilterNode?.Invoke(this, e); if (!e.Handled) n.Visible = true; return true; });
             OnStructureChanged();
         }
-        public void RefreshNode(TreeListNode node) { Invalidate(); }
-        public void InvalidateNode(TreeListNode node) { Invalidate(); }
         public void InvalidateCell(TreeListNode node, TreeListColumn column) { Invalidate(); }
-        public void LayoutChanged() { OnStructureChanged(); }
-        public void ForceInitialize() { }
-        public void BestFitColumns() { }
 
         // ---- update ----
         public void BeginUpdate() { updateCount++; }
@@ -416,11 +383,8 @@ namespace DevExpress.XtraTreeList
         public void EndSort() { EndUpdate(); }
         public void BeginInit() { BeginUpdate(); }
         public void EndInit() { EndUpdate(); }
-        public void BeginDataUpdate() { BeginUpdate(); }
-        public void EndDataUpdate() { EndUpdate(); }
         /// <summary>-1 tells the tree to count its rows again.</summary>
         protected int RowCount { get { return Rows.Count; } set { rows = null; } }
-        public int VisibleNodesCount { get { return Rows.Count; } }
         /// <summary>Rows are counted again; a hidden focused node hands the focus to its shown parent; a tree with rows and no focused node focuses its first row.</summary>
         internal void OnStructureChanged()
         {
@@ -465,7 +429,6 @@ namespace DevExpress.XtraTreeList
         internal IEnumerable<TreeListNode> VisibleNodes() { return Rows.ToArray(); }
         internal TreeListNode NextVisible(TreeListNode node, int step) { int i = Rows.IndexOf(node) + step; return i >= 0 && i < Rows.Count ? Rows[i] : null; }
         public TreeListNode GetNodeByVisibleIndex(int index) { return index >= 0 && index < Rows.Count ? Rows[index] : null; }
-        public int GetVisibleIndexByNode(TreeListNode node) { return Rows.IndexOf(node); }
         public int TopVisibleNodeIndex { get { return topRow; } set { topRow = Math.Max(0, Math.Min(value, Math.Max(0, Rows.Count - VisibleRowCount))); UpdateScroll(); Invalidate(); } }
 
         // ---- geometry ----
@@ -606,8 +569,6 @@ namespace DevExpress.XtraTreeList
             Invalidate();
         }
         public void SelectAll() { if (OptionsSelection.MultiSelect) Selection.SelectAll(); }
-        public void SelectNode(TreeListNode node) { Selection.Add(node); }
-        public void UnselectNode(TreeListNode node) { Selection.Remove(node); }
         public void MoveFirst() { FocusedNode = GetNodeByVisibleIndex(0); }
         public void MoveLast() { FocusedNode = GetNodeByVisibleIndex(Rows.Count - 1); }
         public void MoveNext() { var n = focusedNode == null ? GetNodeByVisibleIndex(0) : NextVisible(focusedNode, 1); if (n != null) FocusedNode = n; }
@@ -947,7 +908,6 @@ namespace DevExpress.XtraTreeList
         public BaseContainerValidateEditorEventArgs(object value) { Value = value; Valid = true; }
         public object Value { get; set; }
         public bool Valid { get; set; }
-        public string ErrorText { get; set; }
     }
 }
 
@@ -992,23 +952,9 @@ namespace DevExpress.XtraTreeList.Data
     public enum UnboundColumnType { Bound, Integer, Decimal, DateTime, String, Boolean, Object }
 }
 
-namespace DevExpress.XtraTreeList.Menu
-{
-    public enum TreeListMenuType { Column, Footer, Node, User }
-}
+// Namespaces the add-ins import but take nothing from: a namespace is seen only through a type in it.
+namespace DevExpress.XtraTreeList.Menu { internal static class NamespaceDoc { } }
 
-namespace DevExpress.XtraTreeList.Registrator
-{
-    public class TreeListViewInfoRegistrator { }
-}
+namespace DevExpress.XtraTreeList.Registrator { internal static class NamespaceDoc { } }
 
-namespace DevExpress.XtraTreeList.StyleFormatConditions
-{
-    public class StyleFormatCondition
-    {
-        public AppearanceObject Appearance { get; } = new AppearanceObject();
-        public object Value1 { get; set; }
-        public object Value2 { get; set; }
-        public DevExpress.XtraTreeList.Columns.TreeListColumn Column { get; set; }
-    }
-}
+namespace DevExpress.XtraTreeList.StyleFormatConditions { internal static class NamespaceDoc { } }

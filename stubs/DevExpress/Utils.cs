@@ -13,7 +13,6 @@ namespace DevExpress.Utils
     public enum Trimming { Default, None, Character, Word, EllipsisCharacter, EllipsisWord, EllipsisPath }
     public enum DefaultBoolean { True, False, Default }
     public enum FormatType { None, Numeric, DateTime, Custom }
-    public enum Locations { Default, Left, Top, Right, Bottom }
 
     public class AppearanceOptions
     {
@@ -83,7 +82,6 @@ namespace DevExpress.Utils
         public GraphicsCache(PaintEventArgs e) { Graphics = e.Graphics; }
         public Graphics Graphics { get; private set; }
         public Brush GetSolidBrush(Color color) { return new SolidBrush(color); }
-        public Pen GetPen(Color color) { return new Pen(color); }
         public void FillRectangle(Brush brush, Rectangle r) { Graphics.FillRectangle(brush, r); }
         public void FillRectangle(Color color, Rectangle r) { using (var b = new SolidBrush(color)) Graphics.FillRectangle(b, r); }
         public void DrawRectangle(Pen pen, Rectangle r) { Graphics.DrawRectangle(pen, r); }
@@ -141,20 +139,11 @@ namespace DevExpress.Utils
         readonly ToolTip tip = new ToolTip();
         public ToolTipController() { }
         public ToolTipController(IContainer container) { container?.Add(this); }
-        public static ToolTipController DefaultController { get; } = new ToolTipController();
         public int InitialDelay { get { return tip.InitialDelay; } set { tip.InitialDelay = value; } }
         public int AutoPopDelay { get { return tip.AutoPopDelay; } set { tip.AutoPopDelay = value; } }
-        public bool Rounded { get; set; }
-        public bool ShowBeak { get; set; }
-        public bool AllowHtmlText { get; set; }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
         public void SetToolTip(Control control, string text) { tip.SetToolTip(control, text); }
         public string GetToolTip(Control control) { return tip.GetToolTip(control); }
-        public void SetSuperTip(Control control, SuperToolTip superTip) { tip.SetToolTip(control, superTip?.ToString()); }
-        public void SetTitle(Control control, string title) { tip.ToolTipTitle = title; }
-        public void ShowHint(string text, Control control, Point screenPoint) { tip.Show(text, control, control.PointToClient(screenPoint)); }
-        public void ShowHint(string text, Point screenPoint) { }
-        public void HideHint() { }
         protected override void Dispose(bool disposing) { if (disposing) tip.Dispose(); base.Dispose(disposing); }
     }
 }
@@ -201,7 +190,6 @@ namespace DevExpress.LookAndFeel
         {
             this.style = style; UseWindowsXPTheme = useWindowsXPTheme; useDefault = useDefaultLookAndFeel; this.skinName = skinName; OnStyleChanged();
         }
-        public void SetDefaultStyle() { useDefault = true; OnStyleChanged(); }
         public void Assign(UserLookAndFeel source) { SetStyle(source.style, source.UseWindowsXPTheme, source.useDefault, source.skinName); }
         protected virtual void OnStyleChanged() { StyleChanged?.Invoke(this, EventArgs.Empty); }
     }
@@ -217,23 +205,19 @@ namespace DevExpress.LookAndFeel
 
 namespace DevExpress.Skins
 {
-    /// <summary>Keeps the skin assemblies registered and the names of the skins they hold.</summary>
+    /// <summary>Keeps the skin assemblies registered.</summary>
     public class SkinManager
     {
         public static SkinManager Default { get; } = new SkinManager();
-        public static bool AllowFormSkins { get; private set; }
-        public static void EnableFormSkins() { AllowFormSkins = true; }
-        public static void DisableFormSkins() { AllowFormSkins = false; }
+        public static void EnableFormSkins() { }
         public System.Collections.Generic.List<Assembly> RegisteredAssemblies { get; } = new System.Collections.Generic.List<Assembly>();
         public void RegisterAssembly(Assembly assembly) { if (!RegisteredAssemblies.Contains(assembly)) RegisteredAssemblies.Add(assembly); }
-        public Skin GetSkin(string category, string skinName) { return new Skin(skinName); }
     }
 
     public class Skin
     {
         public Skin(string name) { Name = name; }
         public string Name { get; private set; }
-        public Color GetSystemColor(Color color) { return color; }
     }
 
     public static class CommonSkins
@@ -244,16 +228,9 @@ namespace DevExpress.Skins
 
 namespace DevExpress.UserSkins
 {
-    /// <summary>The skin library type: names the skins it brings.</summary>
-    public class IxnenexSP
-    {
-        public static readonly string[] SkinNames = { "Ixnenex_Blue1", "Ixnenex_Gray1", "Ixnenex_Black1" };
-        public static void Register() { DevExpress.Skins.SkinManager.Default.RegisterAssembly(typeof(IxnenexSP).Assembly); }
-    }
+    /// <summary>The skin library type: its assembly is the one registered with the skin manager.</summary>
+    public class IxnenexSP { }
 }
 
-namespace DevExpress.Data
-{
-    public enum ColumnSortOrder { None, Ascending, Descending }
-    public enum UnboundColumnType { Bound, Integer, Decimal, DateTime, String, Boolean, Object }
-}
+// A namespace the add-ins import but take nothing from: it is seen only through a type in it.
+namespace DevExpress.Data { internal static class NamespaceDoc { } }

@@ -55,12 +55,6 @@ namespace Microsoft.Office.Interop.Excel
             customLists.RemoveAt(ListNum - 1);
         }
 
-        public int GetCustomListNum(object ListArray)
-        {
-            string[] items = ((IEnumerable)ListArray).Cast<object>().Select(o => Convert.ToString(o)).ToArray();
-            return customLists.FindIndex(l => l.SequenceEqual(items)) + 1;
-        }
-
         // ---- ConvertFormula ----------------------------------------------------------------------------------------
 
         private static readonly Regex A1Token = new Regex(@"(?<![A-Za-z0-9_.""])(\$?)([A-Za-z]{1,3})(\$?)(\d+)(?![A-Za-z0-9_(])");

@@ -10,7 +10,6 @@ namespace Microsoft.Office.Interop.Excel
     public delegate void AppEvents_SheetDeactivateEventHandler(object Sh);
     public delegate void AppEvents_SheetSelectionChangeEventHandler(object Sh, XlRange Target);
     public delegate void AppEvents_SheetChangeEventHandler(object Sh, XlRange Target);
-    public delegate void AppEvents_SheetBeforeDoubleClickEventHandler(object Sh, XlRange Target, ref bool Cancel);
     public delegate void AppEvents_WindowActivateEventHandler(Workbook Wb, Window Wn);
     public delegate void AppEvents_WindowDeactivateEventHandler(Workbook Wb, Window Wn);
     public delegate void AppEvents_WindowResizeEventHandler(Workbook Wb, Window Wn);
@@ -182,7 +181,6 @@ namespace Microsoft.Office.Interop.Excel
         public event AppEvents_SheetDeactivateEventHandler SheetDeactivate;
         public event AppEvents_SheetSelectionChangeEventHandler SheetSelectionChange;
         public event AppEvents_SheetChangeEventHandler SheetChange;
-        public event AppEvents_SheetBeforeDoubleClickEventHandler SheetBeforeDoubleClick;
         public event AppEvents_WindowActivateEventHandler WindowActivate;
         public event AppEvents_WindowDeactivateEventHandler WindowDeactivate;
         public event AppEvents_WindowResizeEventHandler WindowResize;
@@ -198,13 +196,6 @@ namespace Microsoft.Office.Interop.Excel
         internal void OnSheetDeactivate(object sh) { if (EnableEvents) SheetDeactivate?.Invoke(sh); }
         internal void OnSheetSelectionChange(object sh, XlRange target) { if (EnableEvents) SheetSelectionChange?.Invoke(sh, target); }
         internal void OnSheetChange(object sh, XlRange target) { if (EnableEvents) SheetChange?.Invoke(sh, target); }
-        /// <summary>Raised by the host on a double click; returns whether a handler cancelled the default action.</summary>
-        public bool RaiseSheetBeforeDoubleClick(object sh, XlRange target)
-        {
-            bool cancel = false;
-            if (EnableEvents) SheetBeforeDoubleClick?.Invoke(sh, target, ref cancel);
-            return cancel;
-        }
         internal void OnWindowResize(Workbook wb, Window wn) { if (EnableEvents) WindowResize?.Invoke(wb, wn); }
         internal void OnNewWorkbook(Workbook wb) { if (EnableEvents) NewWorkbook?.Invoke(wb); }
         internal void OnWorkbookOpen(Workbook wb) { if (EnableEvents) WorkbookOpen?.Invoke(wb); }

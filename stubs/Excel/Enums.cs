@@ -27,7 +27,6 @@ namespace Microsoft.Office.Interop.Excel
         xlHAlignCenter = -4108, xlHAlignCenterAcrossSelection = 7, xlHAlignDistributed = -4117, xlHAlignFill = 5,
         xlHAlignGeneral = 1, xlHAlignJustify = -4130, xlHAlignLeft = -4131, xlHAlignRight = -4152
     }
-    public enum XlVAlign { xlVAlignBottom = -4107, xlVAlignCenter = -4108, xlVAlignDistributed = -4117, xlVAlignJustify = -4130, xlVAlignTop = -4160 }
     public enum XlPasteType
     {
         xlPasteAll = -4104, xlPasteFormulas = -4123, xlPasteValues = -4163, xlPasteFormats = -4122, xlPasteComments = -4144,
@@ -42,7 +41,6 @@ namespace Microsoft.Office.Interop.Excel
     public enum XlYesNoGuess { xlGuess = 0, xlYes = 1, xlNo = 2 }
     public enum XlSortOrientation { xlSortColumns = 1, xlSortRows = 2 }
     public enum XlSortMethod { xlPinYin = 1, xlStroke = 2 }
-    public enum XlSortType { xlSortValues = 1, xlSortLabels = 2 }
     public enum XlSortDataOption { xlSortNormal = 0, xlSortTextAsNumbers = 1 }
     public enum XlAutoFillType { xlFillDefault = 0, xlFillCopy = 1, xlFillSeries = 2, xlFillFormats = 3, xlFillValues = 4 }
     public enum XlColorIndex { xlColorIndexAutomatic = -4105, xlColorIndexNone = -4142 }
@@ -53,5 +51,4 @@ namespace Microsoft.Office.Interop.Excel
     }
     public enum XlSaveAsAccessMode { xlNoChange = 1, xlShared = 2, xlExclusive = 3 }
     public enum XlSaveConflictResolution { xlUserResolution = 1, xlLocalSessionChanges = 2, xlOtherSessionChanges = 3 }
-    public enum XlFileFormat { xlWorkbookNormal = -4143, xlOpenXMLWorkbook = 51, xlWorkbookDefault = 51, xlCSV = 6 }
 }

@@ -92,16 +92,13 @@ namespace Microsoft.Office.Interop.Excel
     /// <summary>Worksheet.Sort: the sort fields Excel keeps for its Sort dialog.</summary>
     public class Sort
     {
-        internal Sort(Worksheet ws) { SortFields = new SortFields(ws); }
+        internal Sort() { SortFields = new SortFields(); }
         public SortFields SortFields { get; }
     }
 
-    /// <summary>The stand-in sorts at once and keeps no fields, so the list is empty; Clear empties it.</summary>
+    /// <summary>The stand-in sorts at once and keeps no fields, so Clear has nothing to empty.</summary>
     public class SortFields
     {
-        private readonly Worksheet ws;
-        internal SortFields(Worksheet ws) { this.ws = ws; }
-        public int Count => 0;
         public void Clear() { }
     }
 }

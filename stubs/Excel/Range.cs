@@ -238,7 +238,6 @@ namespace Microsoft.Office.Interop.Excel
         }
 
         public object Value { get => Read(c => FromCellValue(c.Value, false)); set => Write(value, SetCell); }
-        public object get_Value(object RangeValueDataType = null) => Value;
         public void set_Value(object RangeValueDataType, object value) => Value = value;
         public object Value2 { get => Read(c => FromCellValue(c.Value, true)); set => Write(value, SetCell); }
 
@@ -266,7 +265,6 @@ namespace Microsoft.Office.Interop.Excel
                 : v is bool b ? (b ? "TRUE" : "FALSE") : (c.Style.IncludeQuotePrefix ? "'" : "") + Convert.ToString(v, CultureInfo.InvariantCulture);
         }
         public object Formula { get => Read(c => FormulaOf(c, false)); set => Write(value, SetCell); }
-        public object FormulaLocal { get => Formula; set => Formula = value; }
         public object FormulaR1C1
         {
             get => Read(c => FormulaOf(c, true));
@@ -455,7 +453,6 @@ namespace Microsoft.Office.Interop.Excel
             Comment.Set(c, Errors.Missing(Text) ? "" : Convert.ToString(Text));
             return new Comment(ws, c);
         }
-        public void ClearComments() { foreach (IXLRange a in areas) a.Clear(XLClearOptions.Comments); }
 
         public override string ToString() => "System.__ComObject";
     }

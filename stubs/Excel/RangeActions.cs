@@ -22,7 +22,6 @@ namespace Microsoft.Office.Interop.Excel
                 foreach (IXLRange a in areas) a.Style.NumberFormat.Format = f == "General" ? "" : f;
             }
         }
-        public object NumberFormatLocal { get => NumberFormat; set => NumberFormat = value; }
 
         private static readonly Dictionary<int, string> BuiltIn = new Dictionary<int, string>
         {
@@ -148,7 +147,6 @@ namespace Microsoft.Office.Interop.Excel
             Changed();
             return true;
         }
-        public object ClearFormats() { foreach (IXLRange a in areas) a.Clear(XLClearOptions.AllFormats); return true; }
         private void UnMergeIn(IXLRange a) { foreach (IXLRange m in ws.Sheet.MergedRanges.Where(m => m.Intersects(a)).ToList()) m.Unmerge(); }
 
         /// <summary>Deletes whole rows/columns, or shifts cells up/left (by default up when the range is wider than tall).</summary>
@@ -228,8 +226,6 @@ namespace Microsoft.Office.Interop.Excel
         }
 
         // ---- navigation ---------------------------------------------------------------------------------------
-
-        private bool Filled(int r, int c) => !ws.Sheet.Cell(r, c).IsEmpty(XLCellsUsedOptions.Contents);
 
         /// <summary>Ctrl+arrow from the first cell: to the edge of the filled block, or to the next filled cell, or to the sheet's edge.</summary>
         public Range get_End(XlDirection Direction)
@@ -385,7 +381,6 @@ namespace Microsoft.Office.Interop.Excel
             return FindFrom(After as Range, lastFind.Previous);
         }
         public Range FindNext(object After = null) => lastFind == null ? null : FindFrom(After as Range, false);
-        public Range FindPrevious(object After = null) => lastFind == null ? null : FindFrom(After as Range, true);
 
         private Range FindFrom(Range after, bool previous)
         {
@@ -502,7 +497,6 @@ namespace Microsoft.Office.Interop.Excel
             }
         }
 
-        public object Show() => true;
         public object Calculate() { ws.Sheet.RecalculateAllFormulas(); return true; }
     }
 

@@ -149,7 +149,6 @@ namespace Microsoft.Office.Interop.Excel
             for (int i = 1; i <= 56; i++) all.SetValue((double)colors[i - 1], i);
             return all;
         }
-        public void set_Colors(object Index, object value) => colors[Convert.ToInt32(Index) - 1] = Convert.ToInt32(value);
 
         internal Worksheet Wrap(IXLWorksheet ws)
         {

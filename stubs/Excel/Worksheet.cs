@@ -122,7 +122,7 @@ namespace Microsoft.Office.Interop.Excel
         public bool TransitionExpEval { get; set; }
         /// <summary>The sheet's AutoFilter, or null when it has none.</summary>
         public AutoFilter AutoFilter => AutoFilterMode ? new AutoFilter(this, Sheet.AutoFilter) : null;
-        public Sort Sort => new Sort(this);
+        public Sort Sort => new Sort();
 
         public void Activate()
         {

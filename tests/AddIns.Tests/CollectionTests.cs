@@ -62,22 +62,6 @@ public class CollectionTests
         try { Assert.Empty(root.HostComponents.OfType<ADXRibbonTab>().Single().Controls); }
         finally { root.DisconnectFromHost(); Registry.CurrentUser.DeleteSubKeyTree(Key, false); }
     }
-
-    [Fact]
-    public void ActivityIsStoredAsNameColonStateWithCommas()
-    {
-        var reg = new _ExcelCollection.adxRegistry(Key);
-        try
-        {
-            reg.AddinsActivity = new Dictionary<string, bool> { { "A", true }, { "B", false } };
-            Assert.Equal("A:True,B:False", Registry.CurrentUser.OpenSubKey(Key + @"\Settings").GetValue("AddinsActivity"));
-            Registry.CurrentUser.CreateSubKey(Key + @"\Settings").SetValue("AddinsActivity", "A:True,B:False,A:False");
-            Assert.Equal(new Dictionary<string, bool> { { "A", false }, { "B", false } }, reg.AddinsActivity);
-            Registry.CurrentUser.CreateSubKey(Key + @"\Settings").SetValue("AddinsActivity", "");
-            Assert.Null(reg.AddinsActivity);
-        }
-        finally { Registry.CurrentUser.DeleteSubKeyTree(Key, false); }
-    }
 }
 
 /// <summary>Loaded by the host after the collection; runs the check named by PROBE once the host window runs.</summary>

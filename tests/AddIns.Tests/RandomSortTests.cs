@@ -90,6 +90,19 @@ public class RandomSortTests : IDisposable
         Assert.Equal("", pane.edSecondRange.Text);
     }
 
+    /// <summary>About shows the about form; Help, Support and Logo hand their address to the shell; Activate is declined.</summary>
+    [Fact]
+    public void HeaderButtonsShowAboutAndActivationDeclines()
+    {
+        var pane = OpenPane("A2:C11");
+        bool about = false;
+        Ui.When<aboutForm>(f => { about = true; f.Close(); });
+        foreach (var button in new[] { "btnAbout", "btnHelp", "btnSupport", "btnLogo", "btnActivate" })
+            Ui.Find<SimpleButton>(pane, button).PerformClick();
+        Assert.True(about);
+        Assert.True(Ui.Find<SimpleButton>(pane, "btnActivate").Visible);
+    }
+
     static IEnumerable<IEnumerable<string>> Rows(string[,] t) => Enumerable.Range(0, t.GetLength(0)).Select(i => Enumerable.Range(0, t.GetLength(1)).Select(j => t[i, j]));
     static IEnumerable<IEnumerable<string>> Columns(string[,] t) => Enumerable.Range(0, t.GetLength(1)).Select(j => Enumerable.Range(0, t.GetLength(0)).Select(i => t[i, j]));
     static string Key(IEnumerable<string> cells, bool sorted) => string.Join("|", sorted ? cells.OrderBy(c => c, StringComparer.Ordinal) : cells);

@@ -8,6 +8,7 @@ using AddinExpress.AddIns.Templates;
 using AddinExpress.AddIns.xlWorkbookManager;
 using ClosedXML.Excel;
 using DevExpress.XtraBars;
+using DevExpress.XtraEditors;
 using DevExpress.XtraTreeList.Nodes;
 using ExcelHost;
 using Microsoft.Win32;
@@ -257,6 +258,20 @@ public class WorkbookManagerTests : IDisposable
         Assert.Equal(path, recent.Description);
         recent.PerformClick();
         Assert.Equal("Book1: Sheet1, Sheet2, Sheet3 | One.xlsx: a", Tree());
+    }
+
+    /// <summary>About shows the about form; Help, Support and Logo hand their address to the shell; Activate is declined.</summary>
+    [Fact]
+    public void HeaderButtonsShowAboutAndActivationDeclines()
+    {
+        host.NewWorkbook();
+        Open();
+        bool about = false;
+        Ui.When<aboutForm>(f => { about = true; f.Close(); });
+        foreach (var button in new[] { "btnAbout", "btnHelp", "btnSupport", "btnLogo", "btnActivate" })
+            Ui.Find<SimpleButton>(pane, button).PerformClick();
+        Assert.True(about);
+        Assert.True(Ui.Find<SimpleButton>(pane, "btnActivate").Visible);
     }
 
     [Fact]

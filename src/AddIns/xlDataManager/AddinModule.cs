@@ -416,9 +416,9 @@ namespace AddinExpress.AddIns.xlDataManager {
       get { return fUsedRangeAddress; }
       set {
         fUsedRangeAddress = value;
-        // Keeps only the part after the last '!', so "Sheet1!$A$1:$B$3" becomes "$A$1:$B$3". An
+        // Keeps only the part after the first '!', so "Sheet1!$A$1:$B$3" becomes "$A$1:$B$3". An
         // index of 0 or -1 leaves the text unchanged.
-        int n = fUsedRangeAddress.LastIndexOf('!');
+        int n = fUsedRangeAddress.IndexOf('!');
         if (n > 0)  fUsedRangeAddress = fUsedRangeAddress.Remove(0, n + 1);
 
         // The pane may not exist yet; the stored address is kept here so it can be read later.

@@ -629,7 +629,7 @@ namespace AddinExpress.AddIns.xlDataManager {
       }
       set {
         fUsedRangeAddress = value;
-        int pos = fUsedRangeAddress.LastIndexOf('!');
+        int pos = fUsedRangeAddress.IndexOf('!');
         if (pos > 0) {
           fUsedRangeAddress = fUsedRangeAddress.Remove(0, pos + 1);
         }
