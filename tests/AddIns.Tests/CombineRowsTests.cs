@@ -12,6 +12,7 @@ using DevExpress.XtraTreeList.Nodes;
 using ExcelHost;
 using Microsoft.Win32;
 using Xunit;
+using static Ui;
 using Excel = Microsoft.Office.Interop.Excel;
 
 public class CombineRowsTests : IDisposable
@@ -52,9 +53,8 @@ public class CombineRowsTests : IDisposable
             Enumerable.Range(1, range.Columns.Count).Select(c => Convert.ToString(((Excel.Range)range.Cells[r, c]).Value2)))));
     }
 
-    static T F<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
 
-    static void Click(object form, string button) => F<SimpleButton>(form, button).PerformClick();
+    static void Click(object form, string button) => Field<SimpleButton>(form, button).PerformClick();
 
     /// <summary>Clicks the tick of the row named <paramref name="name"/>, as the user does.</summary>
     static void Tick(TreeList tree, string name)
@@ -85,21 +85,21 @@ public class CombineRowsTests : IDisposable
         if (pick != null)
             PickTable(wizard, pick);
         Click(wizard, "btnNext");
-        F<CheckEdit>(wizard, "cbDataRangeHasHeader").Checked = header;
+        Field<CheckEdit>(wizard, "cbDataRangeHasHeader").Checked = header;
         foreach (string key in keys)
-            Tick(F<TreeList>(wizard, "tblKeyColumns"), key);
-        F<CheckEdit>(wizard, "cbIgnoreEmptyValuesSSR").Checked = ignoreEmpty;
+            Tick(Field<TreeList>(wizard, "tblKeyColumns"), key);
+        Field<CheckEdit>(wizard, "cbIgnoreEmptyValuesSSR").Checked = ignoreEmpty;
         Click(wizard, "btnNext");
-        TreeList tree = F<TreeList>(wizard, "tblCombineColumns");
+        TreeList tree = Field<TreeList>(wizard, "tblCombineColumns");
         for (int i = 0; i < combined.Length; i++)
         {
             Tick(tree, combined[i]);
             PickDelimiter(tree, delimiters[i]);
         }
-        F<CheckEdit>(wizard, "cbMergeUniqueValues").Checked = unique;
-        F<CheckEdit>(wizard, "cbMergeNonEmptyValues").Checked = skipEmpty;
+        Field<CheckEdit>(wizard, "cbMergeUniqueValues").Checked = unique;
+        Field<CheckEdit>(wizard, "cbMergeNonEmptyValues").Checked = skipEmpty;
         Click(wizard, "btnFinish");
-        Assert.Equal("Finish", F<DevExpress.XtraTab.XtraTabControl>(wizard, "pcMain").SelectedTabPage.Text);
+        Assert.Equal("Finish", Field<DevExpress.XtraTab.XtraTabControl>(wizard, "pcMain").SelectedTabPage.Text);
         beforeRun?.Invoke(wizard);
         wizard.ActionProcess.Run();
         wizard.Close();
@@ -119,7 +119,7 @@ public class CombineRowsTests : IDisposable
             Ui.Find<Button>(box, "OK").PerformClick();
         };
         timer.Start();
-        F<ButtonEdit>(wizard, "edSourceRange").PerformClick(null);
+        Field<ButtonEdit>(wizard, "edSourceRange").PerformClick(null);
     }
 
     crwWizard OpenWizard(string cell)
@@ -228,11 +228,11 @@ public class CombineRowsTests : IDisposable
             Click(wizard, "btnNext");
             Click(wizard, "btnNext");
             foreach (string key in keys.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
-                Tick(F<TreeList>(wizard, "tblKeyColumns"), key);
+                Tick(Field<TreeList>(wizard, "tblKeyColumns"), key);
             Click(wizard, "btnNext");
             if (combined != null)
                 Click(wizard, "btnFinish");
-            Assert.Equal(page, F<DevExpress.XtraTab.XtraTabControl>(wizard, "pcMain").SelectedTabPage.Text);
+            Assert.Equal(page, Field<DevExpress.XtraTab.XtraTabControl>(wizard, "pcMain").SelectedTabPage.Text);
             Assert.Equal(new[] { message }, Ui.Messages);
         }
     }
@@ -244,11 +244,8 @@ public class CombineRowsTests : IDisposable
     [Fact]
     public void RibbonButtonStopsAtTheLicenceGate()
     {
-        using (Form excel = new Form())
+        using (Ui.ExcelInFront())
         {
-            Win32Shim.NativeBridge.MainWindow = excel;
-            excel.Show();
-            excel.Activate();
             bool trialShown = false;
             Ui.When<trialForm>(form => { trialShown = true; form.Close(); });
             host.Click("IXNENEX.ADDINS.CRW.RIBBON.ADVANCED_WIZARD");
@@ -270,11 +267,11 @@ public class CombineRowsTests : IDisposable
             wizard.Show();
             bool about = false;
             Ui.When<aboutForm>(form => { about = true; form.Close(); });
-            F<DevExpress.XtraBars.BarButtonItem>(wizard, "btnAbout").PerformClick();
+            Field<DevExpress.XtraBars.BarButtonItem>(wizard, "btnAbout").PerformClick();
             Click(wizard, "btnEnterCode");
             Click(wizard, "btnNext");
             Assert.True(about);
-            Assert.Equal("Welcome", F<DevExpress.XtraTab.XtraTabControl>(wizard, "pcMain").SelectedTabPage.Text);
+            Assert.Equal("Welcome", Field<DevExpress.XtraTab.XtraTabControl>(wizard, "pcMain").SelectedTabPage.Text);
         }
     }
 }

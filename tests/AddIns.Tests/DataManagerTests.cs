@@ -10,6 +10,7 @@ using DevExpress.XtraEditors;
 using ExcelHost;
 using Microsoft.Win32;
 using Xunit;
+using static Ui;
 using Excel = Microsoft.Office.Interop.Excel;
 
 public class DataManagerTests : IDisposable
@@ -31,10 +32,7 @@ public class DataManagerTests : IDisposable
         Registry.CurrentUser.DeleteSubKeyTree(module.RegistryKey, false);
     }
 
-    static T F<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
 
-    static object Call(object o, string name, params object[] args) =>
-        o.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, args);
 
     /// <summary>Opens a book with the texts in A1 down (the sheet protected if asked) and connects the module.</summary>
     void Book(bool protect, params string[] cells)
@@ -56,7 +54,7 @@ public class DataManagerTests : IDisposable
     {
         if (ws == null) Book(false, cells);
         Call(module, "ShowPanel");
-        return (DataManagerPane)F<AddinExpress.XL.ADXExcelTaskPanesManager>(module, "xlTaskPanesManager").Items[0].TaskPaneInstance;
+        return (DataManagerPane)Field<AddinExpress.XL.ADXExcelTaskPanesManager>(module, "xlTaskPanesManager").Items[0].TaskPaneInstance;
     }
 
     /// <summary>Ticks exactly the named options of the pane, types the range and clicks the group's Run button.</summary>
@@ -96,21 +94,21 @@ public class DataManagerTests : IDisposable
     {
         var pane = Pane("x", "a1b2,c$");
         ((Excel.Range)ws.Cells[1, 1]).Value2 = "a\0b";
-        F<ComboBoxEdit>(pane, "cbCustomCharacters").Text = "$";
+        Field<ComboBoxEdit>(pane, "cbCustomCharacters").Text = "$";
         Run(pane, 3, "A1:A2", "chRemoveNonPrintingCharacters", "chRemoveDigitalCharacters", "chRemoveCustomCharacters");
         Assert.Equal(new[] { "ab", "ab,c" }, new[] { Cell(1), Cell(2) });
         Assert.Equal(new[] { "4 values were removed." }, Ui.Messages);
-        Assert.Equal("$", F<ComboBoxEdit>(pane, "cbCustomCharacters").Properties.Items[0]);
+        Assert.Equal("$", Field<ComboBoxEdit>(pane, "cbCustomCharacters").Properties.Items[0]);
     }
 
     [Fact]
     public void ConvertTurnsTextToNumbersAndReplacesCharacters()
     {
         var pane = Pane("1 234", "a,b;c", "line1\nline2");
-        F<ComboBoxEdit>(pane, "cbCharSet").Text = ",;";
-        F<ComboBoxEdit>(pane, "cbChar1").Text = "-";
-        F<ComboBoxEdit>(pane, "cbChar2").Text = "/";
-        F<ComboBoxEdit>(pane, "cbChar2").Text = "//";
+        Field<ComboBoxEdit>(pane, "cbCharSet").Text = ",;";
+        Field<ComboBoxEdit>(pane, "cbChar1").Text = "-";
+        Field<ComboBoxEdit>(pane, "cbChar2").Text = "/";
+        Field<ComboBoxEdit>(pane, "cbChar2").Text = "//";
         Run(pane, 4, "A1:A3", "chTextToNumber", "chCharSetToSymbol", "chCarriageReturnToSymbol");
         Assert.Equal(1234d, ((Excel.Range)ws.Cells[1, 1]).Value2);
         Assert.Equal(new[] { "a-b-c", "line1/line2" }, new[] { Cell(2), Cell(3) });
@@ -154,14 +152,14 @@ public class DataManagerTests : IDisposable
     public void OptionsAreSavedAndComeBack()
     {
         var pane = Pane("a");
-        F<ComboBoxEdit>(pane, "cbCustomCharacters").Text = "#";
+        Field<ComboBoxEdit>(pane, "cbCustomCharacters").Text = "#";
         Run(pane, 3, "A1", "chRemoveLetterCharacters", "chRemoveCustomCharacters");
         Call(module, "ShowPanel");
         Assert.False(pane.Visible);
         var again = new DataManagerPane();
         again.LoadSettings();
         Assert.Equal(new[] { "chRemoveCustomCharacters", "chRemoveLetterCharacters" }, Checks(again).Where(c => c.Checked).Select(c => c.Name).OrderBy(n => n));
-        Assert.Equal("#", F<ComboBoxEdit>(again, "cbCustomCharacters").Properties.Items[0]);
+        Assert.Equal("#", Field<ComboBoxEdit>(again, "cbCustomCharacters").Properties.Items[0]);
     }
 
     /// <summary>About shows the collection's about form; Activate asks the licence helper, which declines, so the Run buttons stay locked.</summary>
@@ -175,7 +173,7 @@ public class DataManagerTests : IDisposable
         Assert.True(about);
         Ui.Find<SimpleButton>(pane, "btnActivate").PerformClick();
         Assert.True(Ui.Find<SimpleButton>(pane, "btnActivate").Visible);
-        Assert.False(F<SimpleButton>(pane, "btnRun1").Enabled);
+        Assert.False(Field<SimpleButton>(pane, "btnRun1").Enabled);
     }
 
     [Fact]
@@ -186,7 +184,7 @@ public class DataManagerTests : IDisposable
         Ui.When<trialForm>(form => { trialShown = !Ui.Find<Button>(form, "btnContinue").Enabled; form.Close(); });
         host.Click("adxRibbonButton_a24d62270ce74d3182fbb077930340c8");
         Assert.True(trialShown);
-        Assert.Null(F<AddinExpress.XL.ADXExcelTaskPanesManager>(module, "xlTaskPanesManager").Items[0].TaskPaneInstance);
+        Assert.Null(Field<AddinExpress.XL.ADXExcelTaskPanesManager>(module, "xlTaskPanesManager").Items[0].TaskPaneInstance);
     }
 
     /// <summary>Stop ends the whole run, not only the current area.</summary>

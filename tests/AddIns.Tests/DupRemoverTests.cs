@@ -11,6 +11,7 @@ using DuplicateRemover.Engine;
 using ExcelHost;
 using Microsoft.Win32;
 using Xunit;
+using static Ui;
 using Excel = Microsoft.Office.Interop.Excel;
 
 public class DupRemoverTests : IDisposable
@@ -51,15 +52,14 @@ public class DupRemoverTests : IDisposable
             Enumerable.Range(1, range.Columns.Count).Select(c => Convert.ToString(((Excel.Range)range.Cells[r, c]).Value2)))));
     }
 
-    static T F<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
 
     static void Choose(object form, string radioButtons, object value)
     {
-        object group = F<object>(form, radioButtons);
+        object group = Field<object>(form, radioButtons);
         group.GetType().GetProperty("Value").SetValue(group, value);
     }
 
-    static void Click(object form, string button) => F<SimpleButton>(form, button).PerformClick();
+    static void Click(object form, string button) => Field<SimpleButton>(form, button).PerformClick();
 
     /// <summary>
     /// Drives the wizard from the table selected on the sheet: the licence helper refuses, so the
@@ -75,11 +75,11 @@ public class DupRemoverTests : IDisposable
         wizard.GetType().GetMethod("ConnectButtonHandlers", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(wizard, null);
         wizard.Show();
         Click(wizard, "btnNext");
-        F<CheckEdit>(wizard, table2 == null ? "rbSearchSingleRange" : "rbSearchCompareTwoLists").Checked = true;
+        Field<CheckEdit>(wizard, table2 == null ? "rbSearchSingleRange" : "rbSearchCompareTwoLists").Checked = true;
         Click(wizard, "btnNext");
         if (table2 != null)
         {
-            F<ButtonEdit>(wizard, "edSecondRangeCTR").Text = table2;
+            Field<ButtonEdit>(wizard, "edSecondRangeCTR").Text = table2;
             Click(wizard, "btnNext");
         }
         Choose(wizard, table2 == null ? "FindDataTypeSSR_RadioButtons" : "FindDataTypeCTR_RadioButtons", find);
@@ -87,9 +87,9 @@ public class DupRemoverTests : IDisposable
         Click(wizard, "btnNext");
         Choose(wizard, "ProcessAction_RadioButtons", action);
         Choose(wizard, "CopyOption_RadioButtons", copy);
-        F<ButtonEdit>(wizard, "edCopyDestRange").Text = dest;
+        Field<ButtonEdit>(wizard, "edCopyDestRange").Text = dest;
         Click(wizard, "btnFinish");
-        Assert.Equal("Finish", F<DevExpress.XtraTab.XtraTabControl>(wizard, "pcMain").SelectedTabPage.Text);
+        Assert.Equal("Finish", Field<DevExpress.XtraTab.XtraTabControl>(wizard, "pcMain").SelectedTabPage.Text);
         wizard.ActionProcess.Run();
         wizard.Close();
         return wizard;
@@ -103,11 +103,8 @@ public class DupRemoverTests : IDisposable
     [InlineData("IXNENEX.DRE.RIBBON.QUICK_REMOVER")]
     public void CommandsStopAtTheLicenceGate(string ribbonId)
     {
-        using (Form excel = new Form())
+        using (Ui.ExcelInFront())
         {
-            Win32Shim.NativeBridge.MainWindow = excel;
-            excel.Show();
-            excel.Activate();
             bool trialShown = false;
             Ui.When<trialForm>(form => { trialShown = !Ui.Find<Button>(form, "btnContinue").Enabled; form.Close(); });
             host.Click(ribbonId);
@@ -129,11 +126,11 @@ public class DupRemoverTests : IDisposable
             wizard.Show();
             bool about = false;
             Ui.When<aboutForm>(form => { about = true; form.Close(); });
-            F<DevExpress.XtraBars.BarButtonItem>(wizard, "btnAbout").PerformClick();
+            Field<DevExpress.XtraBars.BarButtonItem>(wizard, "btnAbout").PerformClick();
             Click(wizard, "btnEnterCode");
             Click(wizard, "btnNext");
             Assert.True(about);
-            Assert.Equal("Welcome", F<DevExpress.XtraTab.XtraTabControl>(wizard, "pcMain").SelectedTabPage.Text);
+            Assert.Equal("Welcome", Field<DevExpress.XtraTab.XtraTabControl>(wizard, "pcMain").SelectedTabPage.Text);
         }
     }
 

@@ -11,6 +11,7 @@ using DevExpress.XtraTreeList.Nodes;
 using ExcelHost;
 using Microsoft.Win32;
 using Xunit;
+using static Ui;
 using Excel = Microsoft.Office.Interop.Excel;
 
 public class FindAndReplaceTests : IDisposable
@@ -50,7 +51,6 @@ public class FindAndReplaceTests : IDisposable
         }
     }
 
-    static T F<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
     static void Call(object o, string name) => o.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, null);
 
     string Cell(Excel.Workbook book, string address) => Convert.ToString(((Excel.Worksheet)book.Worksheets[1]).Range[address].Value2);
@@ -59,9 +59,9 @@ public class FindAndReplaceTests : IDisposable
     FindPanel OpenPane()
     {
         Call(module, "ShowFindPanel");
-        FindTaskPane pane = (FindTaskPane)F<ADXExcelTaskPanesCollectionItem>(module, "adxExcelTaskPanesCollectionItem1").TaskPaneInstance;
+        FindTaskPane pane = (FindTaskPane)Field<ADXExcelTaskPanesCollectionItem>(module, "adxExcelTaskPanesCollectionItem1").TaskPaneInstance;
         Assert.True(pane.Visible);
-        return F<FindPanel>(pane, "findPanel");
+        return Field<FindPanel>(pane, "findPanel");
     }
 
     /// <summary>
@@ -70,23 +70,23 @@ public class FindAndReplaceTests : IDisposable
     /// </summary>
     TreeList Find(FindPanel panel, string mask, bool entireCell = false, bool matchCase = false, params string[] lookIn)
     {
-        F<ComboBoxEdit>(panel, "cbFind").Text = mask;
-        F<CheckEdit>(panel, "chEntireCell").Checked = entireCell;
-        F<CheckEdit>(panel, "chMatchCase").Checked = matchCase;
+        Field<ComboBoxEdit>(panel, "cbFind").Text = mask;
+        Field<CheckEdit>(panel, "chEntireCell").Checked = entireCell;
+        Field<CheckEdit>(panel, "chMatchCase").Checked = matchCase;
         foreach (string box in new[] { "rbValue", "rbFormula", "rbComment", "rbHyperlink" })
-            F<CheckEdit>(panel, box).Checked = lookIn.Length == 0 ? box == "rbValue" : lookIn.Contains(box);
-        F<CheckEdit>(panel, "rbSelection").Checked = false;
-        F<CheckEdit>(panel, "rbSelectAll").Checked = true;
+            Field<CheckEdit>(panel, box).Checked = lookIn.Length == 0 ? box == "rbValue" : lookIn.Contains(box);
+        Field<CheckEdit>(panel, "rbSelection").Checked = false;
+        Field<CheckEdit>(panel, "rbSelectAll").Checked = true;
         Call(panel, "SetSearchOptions");
-        Logic logic = F<Logic>(panel, "logic");
+        Logic logic = Field<Logic>(panel, "logic");
         logic.ClearResults();
-        foreach (TreeListNode sheet in F<TreeList>(panel, "tlSearchIn").Nodes.SelectMany(b => b.Nodes).Where(n => n.Checked))
+        foreach (TreeListNode sheet in Field<TreeList>(panel, "tlSearchIn").Nodes.SelectMany(b => b.Nodes).Where(n => n.Checked))
         {
             Excel._Worksheet ws = (Excel._Worksheet)host.App.Workbooks[sheet.ParentNode.GetValue(0).ToString()].Worksheets[sheet.GetValue(0).ToString()];
             ProgressForm.DialogExecuteThread(e => { logic.progressArgs = e; logic.DoFindInRange(ws.UsedRange); }, false, null);
         }
         panel.BuildResultsTree();
-        return F<TreeList>(panel, "tlResults");
+        return Field<TreeList>(panel, "tlResults");
     }
 
     /// <summary>The hits of the results tree: "book/sheet/address/type/value".</summary>
@@ -106,7 +106,7 @@ public class FindAndReplaceTests : IDisposable
         if (ribbon) host.Click("IXNENEX.FAR.RIBBON.FIND_AND_REPLACE");
         else host.Press("Ctrl+F");
         Assert.True(trialShown);
-        Assert.Null(F<ADXExcelTaskPanesCollectionItem>(module, "adxExcelTaskPanesCollectionItem1").TaskPaneInstance);
+        Assert.Null(Field<ADXExcelTaskPanesCollectionItem>(module, "adxExcelTaskPanesCollectionItem1").TaskPaneInstance);
     }
 
     /// <summary>Find all sends each sheet to the licence helper, which grants no range: the search stops with the error.</summary>
@@ -114,19 +114,19 @@ public class FindAndReplaceTests : IDisposable
     public void FindAllStopsAtTheLicenceHelper()
     {
         FindPanel panel = OpenPane();
-        F<ComboBoxEdit>(panel, "cbFind").Text = "apple";
+        Field<ComboBoxEdit>(panel, "cbFind").Text = "apple";
         Ui.Pump(() => true);
         Ui.Messages.Clear();
         Click(panel, "btnFindAll");
         Assert.Single(Ui.Messages);
-        Assert.Empty(F<TreeList>(panel, "tlResults").Nodes);
+        Assert.Empty(Field<TreeList>(panel, "tlResults").Nodes);
     }
 
     [Fact]
     public void FindAllListsHitsPerWorkbookAndSheet()
     {
         FindPanel panel = OpenPane();
-        Assert.Equal("Book1/Sheet1 Book1/Sheet2 Book1/Sheet3 Book2/Sheet1 Book2/Sheet2 Book2/Sheet3", string.Join(" ", F<TreeList>(panel, "tlSearchIn").Nodes
+        Assert.Equal("Book1/Sheet1 Book1/Sheet2 Book1/Sheet3 Book2/Sheet1 Book2/Sheet2 Book2/Sheet3", string.Join(" ", Field<TreeList>(panel, "tlSearchIn").Nodes
             .SelectMany(b => b.Nodes.Select(s => b.GetValue(0) + "/" + s.GetValue(0)))));
         TreeList results = Find(panel, "*apple;ab*", true, false, "rbValue", "rbFormula");
         Assert.Equal(new[] { "Book1/Sheet1/$A$1/Value/apple", "Book1/Sheet1/$B$1/Value/abc", "Book1/Sheet1/$B$2/Value/ab",
@@ -141,7 +141,7 @@ public class FindAndReplaceTests : IDisposable
     {
         FindPanel panel = OpenPane();
         TreeList results = Find(panel, "apple");
-        F<ComboBoxEdit>(panel, "cbFind").Text = "pie";
+        Field<ComboBoxEdit>(panel, "cbFind").Text = "pie";
         Click(panel, "btnFindInResults");
         Assert.Equal(new[] { "Book1/Sheet1/$A$2/Value/Apple pie" }, Hits(results));
     }
@@ -153,7 +153,7 @@ public class FindAndReplaceTests : IDisposable
         TreeList results = Find(panel, "APPLE");
         TreeListNode pine = results.Nodes[1].Nodes[0].Nodes[0];
         results.Selection.Set(pine);
-        F<ComboBoxEdit>(panel, "cbReplace").Text = "pear";
+        Field<ComboBoxEdit>(panel, "cbReplace").Text = "pear";
         Click(panel, "btnReplace");
         Assert.Equal("pinepear", Cell(book2, "A1"));
         Assert.Equal("apple", Cell(book1, "A1"));
@@ -172,7 +172,7 @@ public class FindAndReplaceTests : IDisposable
         Assert.Equal("Workbook|Worksheet|Address|Type|Value", string.Join("|", "ABCDE".Select(c => Cell(export, c + "1"))));
         Assert.Equal("Book2|Sheet1|$A$1|Value|pineapple", string.Join("|", "ABCDE".Select(c => Cell(export, c + "4"))));
         results.Selection.Set(results.Nodes[0].Nodes[0]);
-        F<CheckEdit>(panel, "chHighlighted").Checked = true;
+        Field<CheckEdit>(panel, "chHighlighted").Checked = true;
         Click(panel, "btnExportRows");
         Excel.Workbook rows = host.App.ActiveWorkbook;
         Assert.Equal("Results for Sheet1", ((Excel._Worksheet)rows.Worksheets[1]).Name);
@@ -189,7 +189,7 @@ public class FindAndReplaceTests : IDisposable
         FindPanel panel = OpenPane();
         TreeList results = Find(panel, "apple");
         results.Selection.Set(results.Nodes[0].Nodes[0]);
-        F<CheckEdit>(panel, "chHighlighted").Checked = true;
+        Field<CheckEdit>(panel, "chHighlighted").Checked = true;
         Click(panel, button);
         Assert.Equal("Book1", host.App.ActiveWorkbook.Name);
         Assert.Equal(selection, ((Excel.Range)host.App.Selection).Address);
@@ -236,12 +236,12 @@ public class FindAndReplaceTests : IDisposable
         panel.Parent.Hide();
         using (RegistryKey key = Registry.CurrentUser.OpenSubKey(Key + @"\Settings"))
             Assert.Equal(new[] { "apple" }, (string[])key.GetValue("ListFind"));
-        F<CheckEdit>(panel, "chMatchCase").Checked = false;
-        F<CheckEdit>(panel, "rbComment").Checked = false;
+        Field<CheckEdit>(panel, "chMatchCase").Checked = false;
+        Field<CheckEdit>(panel, "rbComment").Checked = false;
         Assert.Same(panel, OpenPane());
-        Assert.True(F<CheckEdit>(panel, "chMatchCase").Checked);
-        Assert.True(F<CheckEdit>(panel, "rbComment").Checked);
-        Assert.Equal("apple", F<ComboBoxEdit>(panel, "cbFind").Properties.Items[0]);
+        Assert.True(Field<CheckEdit>(panel, "chMatchCase").Checked);
+        Assert.True(Field<CheckEdit>(panel, "rbComment").Checked);
+        Assert.Equal("apple", Field<ComboBoxEdit>(panel, "cbFind").Properties.Items[0]);
     }
 
     /// <summary>The matching rules: wildcards only with Entire cell, several masks, "~", case.</summary>

@@ -11,6 +11,7 @@ using DevExpress.XtraTreeList.Nodes;
 using ExcelHost;
 using Microsoft.Win32;
 using Xunit;
+using static Ui;
 using Excel = Microsoft.Office.Interop.Excel;
 
 public class FuzzyDuplicateFinderTests : IDisposable
@@ -33,7 +34,6 @@ public class FuzzyDuplicateFinderTests : IDisposable
         Registry.CurrentUser.DeleteSubKeyTree(module.RegistryKey, false);
     }
 
-    static T F<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
 
     /// <summary>Opens a book with the texts in A1 down and connects the module as Excel does.</summary>
     void Book(params string[] cells)
@@ -53,7 +53,7 @@ public class FuzzyDuplicateFinderTests : IDisposable
     xlFinderTaskPane Pane(params string[] cells)
     {
         Book(cells);
-        ADXExcelTaskPanesCollectionItem item = F<ADXExcelTaskPanesManager>(module, "adxExcelTaskPanesManager").Items[0];
+        ADXExcelTaskPanesCollectionItem item = Field<ADXExcelTaskPanesManager>(module, "adxExcelTaskPanesManager").Items[0];
         typeof(ADXExcelTaskPanesCollectionItem).InvokeMember("CreateTaskPane", BindingFlags.Instance | BindingFlags.InvokeMethod | BindingFlags.NonPublic, null, item, null);
         var pane = (xlFinderTaskPane)item.TaskPaneInstance;
         pane.InitControls(null);
@@ -63,23 +63,23 @@ public class FuzzyDuplicateFinderTests : IDisposable
         return pane;
     }
 
-    static FuzzyFinderTreeList Tree(xlFinderTaskPane pane) => F<FuzzyFinderTreeList>(pane, "treeList");
+    static FuzzyFinderTreeList Tree(xlFinderTaskPane pane) => Field<FuzzyFinderTreeList>(pane, "treeList");
 
     /// <summary>Types the range and the options and clicks Search; returns the groups as "name: values (addresses)".</summary>
     static string[] Search(xlFinderTaskPane pane, string range, int maxDiff = 1, int minLength = 2, string delimiters = null)
     {
-        F<DevExpress.XtraEditors.ButtonEdit>(pane, "ebUsedRange").Text = range;
+        Field<DevExpress.XtraEditors.ButtonEdit>(pane, "ebUsedRange").Text = range;
         pane.spMaxNumberDiff.Value = maxDiff;
         pane.spMinLength.Value = minLength;
         pane.checkSplitCell.Checked = delimiters != null;
         if (delimiters != null) pane.cbDelimiters.Text = delimiters;
-        F<DevExpress.XtraEditors.SimpleButton>(pane, "btnSearchTypos").PerformClick();
+        Field<DevExpress.XtraEditors.SimpleButton>(pane, "btnSearchTypos").PerformClick();
         return Tree(pane).Nodes.Cast<TreeListNode>().Select(g => g.GetValue(0) + ": " +
             string.Join(", ", g.Nodes.Cast<TreeListNode>().Select(n => n.GetValue(0) + " " + n.GetValue(3)))).ToArray();
     }
 
     static void Key(Control c, Keys keys) => typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { new KeyEventArgs(keys) });
-    static void Click(xlFinderTaskPane pane, string button) => F<DevExpress.XtraEditors.SimpleButton>(pane, button).PerformClick();
+    static void Click(xlFinderTaskPane pane, string button) => Field<DevExpress.XtraEditors.SimpleButton>(pane, button).PerformClick();
     string Cell(string address) => Convert.ToString(ws.Range[address].Value2);
 
     /// <summary>Focuses the node alone, as a click on its row does.</summary>
@@ -90,7 +90,7 @@ public class FuzzyDuplicateFinderTests : IDisposable
     {
         var pane = Pane("Colour", "Color", "Colour", "Apple", "Aplpe", "Banana", "x");
         Assert.Equal(new[] { "Apple: Aplpe $A$5, Apple $A$4", "Colour: Color $A$2, Colour $A$1, Colour $A$3" }, Search(pane, "A1:A7"));
-        Assert.False(F<DevExpress.XtraEditors.SimpleButton>(pane, "btnSearchTypos").Enabled);
+        Assert.False(Field<DevExpress.XtraEditors.SimpleButton>(pane, "btnSearchTypos").Enabled);
         Assert.Equal("$A$1:$A$7", ((Excel.Range)host.App.Selection).Address);
     }
 
@@ -115,7 +115,7 @@ public class FuzzyDuplicateFinderTests : IDisposable
         Focus(tree, tree.Nodes[0].Nodes[1]);
         Key(tree, Keys.Control | Keys.Q);
         Assert.Equal(new object[] { "Apple", "" }, tree.Nodes[0].Nodes.Cast<TreeListNode>().Select(n => n.GetValue(1)));
-        Assert.True(F<DevExpress.XtraEditors.SimpleButton>(pane, "btnApplyChanges").Enabled);
+        Assert.True(Field<DevExpress.XtraEditors.SimpleButton>(pane, "btnApplyChanges").Enabled);
         Assert.Throws<System.Runtime.InteropServices.COMException>(() => Click(pane, "btnApplyChanges"));
         Assert.Equal(new[] { "Colour", "Color", "Apple", "Aplpe" }, new[] { Cell("A1"), Cell("A2"), Cell("A3"), Cell("A4") });
     }
@@ -139,7 +139,7 @@ public class FuzzyDuplicateFinderTests : IDisposable
             Enumerable.Range(1, 2).SelectMany(r => Enumerable.Range(1, 4).Select(c => Convert.ToString(((Excel.Range)sheet.Cells[r, c]).Value2))));
         Click(pane, "btnNewSearch");
         Assert.Equal(0, tree.Nodes.Count);
-        Assert.True(F<DevExpress.XtraEditors.SimpleButton>(pane, "btnSearchTypos").Enabled);
+        Assert.True(Field<DevExpress.XtraEditors.SimpleButton>(pane, "btnSearchTypos").Enabled);
     }
 
     /// <summary>Ctrl+Z runs the undo of the applied changes, which asks first.</summary>
@@ -181,7 +181,7 @@ public class FuzzyDuplicateFinderTests : IDisposable
         Ui.When<trialForm>(f => { trialShown = !Ui.Find<Button>(f, "btnContinue").Enabled; f.Close(); });
         host.Click("adxRibbonButton_cdcd00b7d6c941a9b81e8cb6bbca8e98");
         Assert.True(trialShown);
-        Assert.Null(F<ADXExcelTaskPanesManager>(module, "adxExcelTaskPanesManager").Items[0].TaskPaneInstance);
+        Assert.Null(Field<ADXExcelTaskPanesManager>(module, "adxExcelTaskPanesManager").Items[0].TaskPaneInstance);
     }
 
     /// <summary>

@@ -10,6 +10,7 @@ using DevExpress.XtraEditors;
 using ExcelHost;
 using Microsoft.Win32;
 using Xunit;
+using static Ui;
 using Excel = Microsoft.Office.Interop.Excel;
 
 public class MergeCellsTests : IDisposable
@@ -50,10 +51,7 @@ public class MergeCellsTests : IDisposable
     static string Read(Excel.Worksheet ws) => string.Join("|", Enumerable.Range(1, 9)
         .Select(i => Convert.ToString(((Excel.Range)ws.Cells[(i - 1) / 3 + 1, (i - 1) % 3 + 1]).Value2)));
 
-    static T F<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
 
-    static object Call(object o, string name, params object[] args) =>
-        o.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, args);
 
     /// <summary>Opens the wizard as StartForm does once the licence check has passed, and acts on it while it is shown.</summary>
     static void Wizard(Action<mainForm> act)
@@ -92,9 +90,9 @@ public class MergeCellsTests : IDisposable
         ws.Range[selection].Select();
         Wizard(f =>
         {
-            Assert.False(F<DialogTemplate>(f, "dialogTemplate1").EnableOkButton);
-            F<CheckEdit>(f, "chMerge").Checked = true;
-            F<CheckEdit>(f, "chBackUpWorksheet").Checked = true;
+            Assert.False(Field<DialogTemplate>(f, "dialogTemplate1").EnableOkButton);
+            Field<CheckEdit>(f, "chMerge").Checked = true;
+            Field<CheckEdit>(f, "chBackUpWorksheet").Checked = true;
             Call(f, "btnOk_Click", null, EventArgs.Empty);
         });
         Assert.Equal("trial expired.", Ui.Messages.Last());
@@ -122,22 +120,22 @@ public class MergeCellsTests : IDisposable
         Wizard(f =>
         {
             Assert.Equal("\n", Call(f, "GetSeparator"));
-            F<CheckEdit>(f, "rbCommaSep").Checked = true;
-            Assert.False(F<CheckEdit>(f, "rbLineBreakSep").Checked);
+            Field<CheckEdit>(f, "rbCommaSep").Checked = true;
+            Assert.False(Field<CheckEdit>(f, "rbLineBreakSep").Checked);
             Assert.Equal(",", Call(f, "GetSeparator"));
-            var other = F<ComboBoxEdit>(f, "cbSeparator");
+            var other = Field<ComboBoxEdit>(f, "cbSeparator");
             Assert.False(other.Enabled);
-            F<CheckEdit>(f, "rbOtherSep").Checked = true;
+            Field<CheckEdit>(f, "rbOtherSep").Checked = true;
             Assert.True(other.Enabled);
             other.Text = "a[ALT+ENTER]b[ALT+ENTER]";
             Assert.Equal("a\nb\n", Call(f, "GetSeparator"));
 
-            F<CheckEdit>(f, "chMerge").Checked = true;
-            Assert.True(F<CheckEdit>(f, "chClear").Checked);
-            Assert.False(F<CheckEdit>(f, "chClear").Enabled);
+            Field<CheckEdit>(f, "chMerge").Checked = true;
+            Assert.True(Field<CheckEdit>(f, "chClear").Checked);
+            Assert.False(Field<CheckEdit>(f, "chClear").Enabled);
 
-            F<ComboBoxEdit>(f, "cbDirection").SelectedIndex = 2;
-            Assert.Equal(new object[] { "the first selected cell", "the last selected cell" }, F<ComboBoxEdit>(f, "cbMethod").Properties.Items.Cast<object>());
+            Field<ComboBoxEdit>(f, "cbDirection").SelectedIndex = 2;
+            Assert.Equal(new object[] { "the first selected cell", "the last selected cell" }, Field<ComboBoxEdit>(f, "cbMethod").Properties.Items.Cast<object>());
         });
     }
 
@@ -147,24 +145,24 @@ public class MergeCellsTests : IDisposable
         Book().Range["A1:C3"].Select();
         Wizard(f =>
         {
-            Assert.Equal("left cell", F<ComboBoxEdit>(f, "cbMethod").Text);
-            F<ComboBoxEdit>(f, "cbDirection").SelectedIndex = 1;
-            F<ComboBoxEdit>(f, "cbMethod").SelectedIndex = 1;
-            F<CheckEdit>(f, "rbOtherSep").Checked = true;
-            F<ComboBoxEdit>(f, "cbSeparator").Text = " / ";
-            F<CheckEdit>(f, "chWrapText").Checked = true;
-            F<CheckEdit>(f, "chIgnoreEmptyCells").Checked = true;
+            Assert.Equal("left cell", Field<ComboBoxEdit>(f, "cbMethod").Text);
+            Field<ComboBoxEdit>(f, "cbDirection").SelectedIndex = 1;
+            Field<ComboBoxEdit>(f, "cbMethod").SelectedIndex = 1;
+            Field<CheckEdit>(f, "rbOtherSep").Checked = true;
+            Field<ComboBoxEdit>(f, "cbSeparator").Text = " / ";
+            Field<CheckEdit>(f, "chWrapText").Checked = true;
+            Field<CheckEdit>(f, "chIgnoreEmptyCells").Checked = true;
             Ui.Find<SimpleButton>(f, "btnCancel").PerformClick();
         });
         Wizard(f =>
         {
-            Assert.Equal("column by column", F<ComboBoxEdit>(f, "cbDirection").Text);
-            Assert.Equal("bottom cell", F<ComboBoxEdit>(f, "cbMethod").Text);
-            Assert.True(F<CheckEdit>(f, "rbOtherSep").Checked);
-            Assert.False(F<CheckEdit>(f, "rbLineBreakSep").Checked);
-            Assert.Equal(" / ", F<ComboBoxEdit>(f, "cbSeparator").Text);
-            Assert.True(F<CheckEdit>(f, "chWrapText").Checked && F<CheckEdit>(f, "chIgnoreEmptyCells").Checked);
-            Assert.False(F<CheckEdit>(f, "chMerge").Checked || F<CheckEdit>(f, "chClear").Checked);
+            Assert.Equal("column by column", Field<ComboBoxEdit>(f, "cbDirection").Text);
+            Assert.Equal("bottom cell", Field<ComboBoxEdit>(f, "cbMethod").Text);
+            Assert.True(Field<CheckEdit>(f, "rbOtherSep").Checked);
+            Assert.False(Field<CheckEdit>(f, "rbLineBreakSep").Checked);
+            Assert.Equal(" / ", Field<ComboBoxEdit>(f, "cbSeparator").Text);
+            Assert.True(Field<CheckEdit>(f, "chWrapText").Checked && Field<CheckEdit>(f, "chIgnoreEmptyCells").Checked);
+            Assert.False(Field<CheckEdit>(f, "chMerge").Checked || Field<CheckEdit>(f, "chClear").Checked);
         });
     }
 
@@ -178,7 +176,7 @@ public class MergeCellsTests : IDisposable
             Ui.When<aboutForm>(a => { about = true; a.Close(); });
             Ui.Find<SimpleButton>(f, "btnAbout").PerformClick();
             Ui.Find<SimpleButton>(f, "btnActivate").PerformClick();
-            Assert.Equal(DevExpress.XtraBars.BarItemVisibility.Always, F<DialogTemplate>(f, "dialogTemplate1").ShowActivateButton);
+            Assert.Equal(DevExpress.XtraBars.BarItemVisibility.Always, Field<DialogTemplate>(f, "dialogTemplate1").ShowActivateButton);
         });
         Assert.True(about);
     }

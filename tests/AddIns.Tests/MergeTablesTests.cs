@@ -12,6 +12,7 @@ using DevExpress.XtraTreeList.Columns;
 using ExcelHost;
 using Microsoft.Win32;
 using Xunit;
+using static Ui;
 using Excel = Microsoft.Office.Interop.Excel;
 
 public class MergeTablesTests : IDisposable
@@ -62,20 +63,19 @@ public class MergeTablesTests : IDisposable
             Enumerable.Range(1, range.Columns.Count).Select(c => Convert.ToString(((Excel.Range)range.Cells[r, c]).Value2)))));
     }
 
-    static T F<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
 
     static void Call(object o, string method) => o.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, null);
 
-    static void Next(mtwWizard wizard) => F<SimpleButton>(wizard, "btnNext").PerformClick();
+    static void Next(mtwWizard wizard) => Field<SimpleButton>(wizard, "btnNext").PerformClick();
 
-    static string Page(mtwWizard wizard) => F<DevExpress.XtraTab.XtraTabControl>(wizard, "pcMain").SelectedTabPage.Name;
+    static string Page(mtwWizard wizard) => Field<DevExpress.XtraTab.XtraTabControl>(wizard, "pcMain").SelectedTabPage.Name;
 
     /// <summary>Clicks the key check box of a master column, as the user does.</summary>
     static void CheckKey(mtwWizard wizard, int row)
     {
-        var tree = F<TreeList>(wizard, "tblKeyColumns");
+        var tree = Field<TreeList>(wizard, "tblKeyColumns");
         tree.FocusedNode = tree.Nodes[row];
-        tree.FocusedColumn = F<TreeListColumn>(wizard, "colCheckboxColumnCTR");
+        tree.FocusedColumn = Field<TreeListColumn>(wizard, "colCheckboxColumnCTR");
         tree.ShowEditor();
         ((ComboBoxEdit)tree.ActiveEditor).ClosePopup();
         tree.HideEditor();
@@ -84,7 +84,7 @@ public class MergeTablesTests : IDisposable
     /// <summary>Picks the lookup table in the tree of sheets (book 1, sheet n): the table around that sheet's selection.</summary>
     static void PickSheet(mtwWizard wizard, int sheet)
     {
-        var tree = F<TreeList>(wizard, "trSecondRange");
+        var tree = Field<TreeList>(wizard, "trSecondRange");
         tree.FocusedNode = tree.Nodes[0].Nodes[sheet - 1];
     }
 
@@ -121,7 +121,7 @@ public class MergeTablesTests : IDisposable
             Next(wizard);
             Next(wizard);
             options?.Invoke(wizard);
-            F<SimpleButton>(wizard, "btnFinish").PerformClick();
+            Field<SimpleButton>(wizard, "btnFinish").PerformClick();
             Assert.Equal("tsFinish", Page(wizard));
             Assert.Equal("", Read(ws, "D1"));
             wizard.Options.Save();
@@ -134,11 +134,8 @@ public class MergeTablesTests : IDisposable
     [Fact]
     public void CommandsStopAtTheLicenceGate()
     {
-        using (Form excel = new Form())
+        using (Ui.ExcelInFront())
         {
-            Win32Shim.NativeBridge.MainWindow = excel;
-            excel.Show();
-            excel.Activate();
             int trialShown = 0;
             for (int i = 0; i < 2; i++)
             {
@@ -191,7 +188,7 @@ public class MergeTablesTests : IDisposable
     [InlineData("cbAddNewRows", "A4:E5", "3|c||7|Updated;||||")]
     public void OptionsChangeTheMerge(string option, string address, string expected)
     {
-        RunWizard(wizard => F<CheckEdit>(wizard, option).Checked ^= true);
+        RunWizard(wizard => Field<CheckEdit>(wizard, option).Checked ^= true);
         Assert.Equal(expected, Read(ws, address));
         Assert.Equal(option == "cbUpdateWithNonEmptyValues", new AppOptions().UpdateWithNonEmptyValues);
     }
@@ -200,7 +197,7 @@ public class MergeTablesTests : IDisposable
     public void OnlyEmptyMasterCellsAreUpdated()
     {
         ws.Range["C3"].Value2 = "";
-        RunWizard(wizard => F<CheckEdit>(wizard, "cbUpdateOnlyEmptyMasterTableValues").Checked = true);
+        RunWizard(wizard => Field<CheckEdit>(wizard, "cbUpdateOnlyEmptyMasterTableValues").Checked = true);
         Assert.Equal("10;25;30;40", Read(ws, "C2:C5"));
     }
 
@@ -211,9 +208,9 @@ public class MergeTablesTests : IDisposable
         ws.Range["C2"].Interior.ColorIndex = 6;
         RunWizard(wizard =>
         {
-            F<CheckEdit>(wizard, "cbChangeUpdatedValuesColor").Checked = true;
-            F<CheckEdit>(wizard, "cbClearColorOfNonUpdatedCells").Checked = true;
-            F<ComboBoxEdit>(wizard, "cmbUpdatedValuesColor").SelectedIndex = 55;
+            Field<CheckEdit>(wizard, "cbChangeUpdatedValuesColor").Checked = true;
+            Field<CheckEdit>(wizard, "cbClearColorOfNonUpdatedCells").Checked = true;
+            Field<ComboBoxEdit>(wizard, "cmbUpdatedValuesColor").SelectedIndex = 55;
         });
         Assert.Equal(new[] { -4142, 56, 56 }, new[] { "C2", "C3", "C4" }.Select(a => Convert.ToInt32(ws.Range[a].Interior.ColorIndex)));
     }
@@ -222,7 +219,7 @@ public class MergeTablesTests : IDisposable
     public void NothingMatchedRollsBack()
     {
         Fill(lookup, "Id|Price|Stock;7|25|5;8||7;9|40|8");
-        string message = RunWizard(wizard => F<CheckEdit>(wizard, "cbAddNewRows").Checked = false);
+        string message = RunWizard(wizard => Field<CheckEdit>(wizard, "cbAddNewRows").Checked = false);
         Assert.StartsWith("No matching rows were found.", message);
         Assert.Equal(Master + ";||", Read(ws, "A1:C5"));
         Assert.Equal("|;|;|;|", Read(ws, "D1:E4"));
@@ -249,11 +246,11 @@ public class MergeTablesTests : IDisposable
             wizard.Show();
             bool about = false;
             Ui.When<aboutForm>(form => { about = true; form.Close(); });
-            F<DevExpress.XtraBars.BarButtonItem>(wizard, "btnAbout").PerformClick();
-            F<SimpleButton>(wizard, "btnEnterCode").PerformClick();
+            Field<DevExpress.XtraBars.BarButtonItem>(wizard, "btnAbout").PerformClick();
+            Field<SimpleButton>(wizard, "btnEnterCode").PerformClick();
             Next(wizard);
             Assert.True(about);
-            Assert.Equal("Your trial period has expired.", F<LabelControl>(wizard, "lblTrialInfo").Text);
+            Assert.Equal("Your trial period has expired.", Field<LabelControl>(wizard, "lblTrialInfo").Text);
             Assert.Equal("tsWelcome", Page(wizard));
         }
     }
@@ -262,7 +259,7 @@ public class MergeTablesTests : IDisposable
     [Fact]
     public void StopCancelsTheMerge()
     {
-        RunWizard(wizard => wizard.ActionProcess.ProcessRows += delegate { F<SimpleButton>(wizard, "btnStop").PerformClick(); });
+        RunWizard(wizard => wizard.ActionProcess.ProcessRows += delegate { Field<SimpleButton>(wizard, "btnStop").PerformClick(); });
         Assert.True(host.App.DisplayAlerts);
         Assert.Equal("Id|Name|Price||;1|a|10||Non-updated;2|b|25|5|Updated;3|c||7|Updated;||||", Read(ws, "A1:E5"));
     }
@@ -273,10 +270,10 @@ public class MergeTablesTests : IDisposable
     {
         using (mtwWizard wizard = OpenWizard())
         {
-            F<ButtonEdit>(wizard, "edFirstRange").Text = "$A$1:$C$1";
+            Field<ButtonEdit>(wizard, "edFirstRange").Text = "$A$1:$C$1";
             Next(wizard);
             Assert.Equal("tsSelectFirstRange", Page(wizard));
-            F<ButtonEdit>(wizard, "edFirstRange").Text = "$A$1:$C$4";
+            Field<ButtonEdit>(wizard, "edFirstRange").Text = "$A$1:$C$4";
             Next(wizard);
             PickSheet(wizard, 1);
             Next(wizard);

@@ -11,6 +11,7 @@ using DevExpress.XtraTreeList;
 using ExcelHost;
 using Microsoft.Win32;
 using Xunit;
+using static Ui;
 using Excel = Microsoft.Office.Interop.Excel;
 
 public class RandomFillTests : IDisposable
@@ -34,12 +35,9 @@ public class RandomFillTests : IDisposable
         Registry.CurrentUser.DeleteSubKeyTree(module.RegistryKey, false);
     }
 
-    static T F<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
 
-    static object Call(object o, string method, params object[] args) =>
-        o.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).Invoke(o, args);
 
-    ADXExcelTaskPanesCollectionItem PaneItem => F<ADXExcelTaskPanesManager>(module, "xlTaskPanesManager").Items[0];
+    ADXExcelTaskPanesCollectionItem PaneItem => Field<ADXExcelTaskPanesManager>(module, "xlTaskPanesManager").Items[0];
 
     /// <summary>Opens the pane as the ribbon click does once the trial check has passed.</summary>
     TaskPaneRandomFill OpenPane()
@@ -51,9 +49,9 @@ public class RandomFillTests : IDisposable
     /// <summary>Clicks a button of the pane, its group opened first; message boxes it shows are answered.</summary>
     void Click(string button, string group = "navBarGroupCustom")
     {
-        F<DevExpress.XtraNavBar.NavBarGroup>(pane, group).Expanded = true;
+        Field<DevExpress.XtraNavBar.NavBarGroup>(pane, group).Expanded = true;
         Ui.Pump(() => true);
-        F<SimpleButton>(pane, button).PerformClick();
+        Field<SimpleButton>(pane, button).PerformClick();
     }
 
     /// <summary>Answers Excel's range InputBox with an address, or cancels it when the address is null.</summary>
@@ -128,10 +126,10 @@ public class RandomFillTests : IDisposable
     public void IntegersAreUniqueWithinBounds()
     {
         OpenPane();
-        F<SpinEdit>(pane, "edFromInt").Value = 10;
-        F<SpinEdit>(pane, "edToInt").Value = 1;
+        Field<SpinEdit>(pane, "edFromInt").Value = 10;
+        Field<SpinEdit>(pane, "edToInt").Value = 1;
         Assert.Equal(Enumerable.Range(1, 10).Select(i => i.ToString()), Generate(10, 5).OrderBy(int.Parse));
-        F<SpinEdit>(pane, "edToInt").Value = 1000;
+        Field<SpinEdit>(pane, "edToInt").Value = 1000;
         string[] values = Generate(10, 400);
         Assert.Equal(400, values.Distinct().Count());
         Assert.All(values, v => Assert.InRange(int.Parse(v), 10, 1000));
@@ -141,10 +139,10 @@ public class RandomFillTests : IDisposable
     public void DatesKeepToWeekdayFilterAndReachLastDay()
     {
         OpenPane();
-        F<DateEdit>(pane, "edFromDate").DateTime = new DateTime(2024, 1, 1);
-        F<DateEdit>(pane, "edToDate").DateTime = new DateTime(2024, 1, 14);
-        F<CheckEdit>(pane, "chbWeekend").Checked = true;
-        F<CheckEdit>(pane, "chbWorkday").Checked = false;
+        Field<DateEdit>(pane, "edFromDate").DateTime = new DateTime(2024, 1, 1);
+        Field<DateEdit>(pane, "edToDate").DateTime = new DateTime(2024, 1, 14);
+        Field<CheckEdit>(pane, "chbWeekend").Checked = true;
+        Field<CheckEdit>(pane, "chbWorkday").Checked = false;
         // Four cells over a 14-day span are sampled; the span has exactly four weekend days, the last one included.
         Assert.Equal(new[] { 6, 7, 13, 14 }.Select(d => new DateTime(2024, 1, d).ToShortDateString()), Generate(30, 4).OrderBy(DateTime.Parse));
     }
@@ -154,9 +152,9 @@ public class RandomFillTests : IDisposable
     {
         OpenPane();
         foreach (string c in new[] { "chbAZ", "chbAZ_Shift", "chbSymbol", "chbSpace", "chbDigits", "chbCustom" })
-            F<CheckEdit>(pane, c).Checked = false;
-        F<CheckEdit>(pane, "chbHexadecimal").Checked = true;
-        Assert.True(F<SimpleButton>(pane, "btnString").Enabled);
+            Field<CheckEdit>(pane, c).Checked = false;
+        Field<CheckEdit>(pane, "chbHexadecimal").Checked = true;
+        Assert.True(Field<SimpleButton>(pane, "btnString").Enabled);
         Assert.Equal("1234567890ABCDEF", Call(pane, "GenerateBaseString"));
     }
 
@@ -172,7 +170,7 @@ public class RandomFillTests : IDisposable
         AnswerInputBox("A1:A3");
         Click("btnNewList");
         Assert.Equal(new[] { "red", "green", "blue" }, List(5));
-        var tree = F<TreeList>(pane, "trCList");
+        var tree = Field<TreeList>(pane, "trCList");
         Pick(tree, tree.Nodes[4]);
         Assert.Equal(new[] { "red", "green", "blue" }, Generate(60, 3));
         Click("btnCreateWSheets");
@@ -190,7 +188,7 @@ public class RandomFillTests : IDisposable
     {
         host.App.AddCustomList(new[] { "a:b", "c" });
         OpenPane();
-        var tree = F<TreeList>(pane, "trCList");
+        var tree = Field<TreeList>(pane, "trCList");
         Pick(tree, tree.Nodes[4]);
         Click("btnCreateWSheets");
         Assert.StartsWith("One or more items of the custom list cannot be used", Ui.Messages.Single());
@@ -206,25 +204,25 @@ public class RandomFillTests : IDisposable
         Ui.Find<SimpleButton>(pane, "btnAbout").PerformClick();
         Assert.True(about);
         Ui.Find<SimpleButton>(pane, "btnActivate").PerformClick();
-        Assert.Equal(DevExpress.XtraBars.BarItemVisibility.Always, F<TaskPaneTemplate>(pane, "taskPaneTemplate1").ShowActivateButton);
+        Assert.Equal(DevExpress.XtraBars.BarItemVisibility.Always, Field<TaskPaneTemplate>(pane, "taskPaneTemplate1").ShowActivateButton);
     }
 
     [Fact]
     public void SettingsComeBack()
     {
         OpenPane();
-        F<CheckEdit>(pane, "chbUniqueValuesBool").Checked = true;
-        F<SpinEdit>(pane, "edFromInt").Value = 3;
-        F<ComboBoxEdit>(pane, "edMask").Text = "??-??";
+        Field<CheckEdit>(pane, "chbUniqueValuesBool").Checked = true;
+        Field<SpinEdit>(pane, "edFromInt").Value = 3;
+        Field<ComboBoxEdit>(pane, "edMask").Text = "??-??";
         Generate(80, 1);
         PaneItem.HideTaskPane();
         for (int start = 0; start < 2; start++)
         {
             using (var again = new TaskPaneRandomFill())
             {
-                Assert.True(F<CheckEdit>(again, "chbUniqueValuesBool").Checked);
-                Assert.Equal(3, F<SpinEdit>(again, "edFromInt").Value);
-                Assert.Equal(4, F<ComboBoxEdit>(again, "edMask").Properties.Items.Count);
+                Assert.True(Field<CheckEdit>(again, "chbUniqueValuesBool").Checked);
+                Assert.Equal(3, Field<SpinEdit>(again, "edFromInt").Value);
+                Assert.Equal(4, Field<ComboBoxEdit>(again, "edMask").Properties.Items.Count);
             }
         }
     }

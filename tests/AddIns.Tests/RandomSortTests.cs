@@ -10,6 +10,7 @@ using DevExpress.XtraEditors;
 using ExcelHost;
 using Microsoft.Win32;
 using Xunit;
+using static Ui;
 using Excel = Microsoft.Office.Interop.Excel;
 
 public class RandomSortTests : IDisposable
@@ -34,12 +35,9 @@ public class RandomSortTests : IDisposable
         Registry.CurrentUser.DeleteSubKeyTree(module.RegistryKey, false);
     }
 
-    static T F<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
 
-    static object Call(object o, string method, params object[] args) =>
-        o.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).Invoke(o, args);
 
-    AddinExpress.XL.ADXExcelTaskPanesCollectionItem PaneItem => F<AddinExpress.XL.ADXExcelTaskPanesManager>(module, "xlFManager").Items[0];
+    AddinExpress.XL.ADXExcelTaskPanesCollectionItem PaneItem => Field<AddinExpress.XL.ADXExcelTaskPanesManager>(module, "xlFManager").Items[0];
 
     /// <summary>Opens the pane as the ribbon click does once the trial check has passed.</summary>
     TaskPaneRandomSorter OpenPane(string address)
@@ -49,7 +47,7 @@ public class RandomSortTests : IDisposable
         return (TaskPaneRandomSorter)PaneItem.TaskPaneInstance;
     }
 
-    static void Check(TaskPaneRandomSorter pane, string name) => F<CheckEdit>(pane, name).Checked = true;
+    static void Check(TaskPaneRandomSorter pane, string name) => Field<CheckEdit>(pane, name).Checked = true;
 
     string[,] Texts(string address)
     {
@@ -141,7 +139,7 @@ public class RandomSortTests : IDisposable
         Assert.Equal(12, (int)rows.Cells.Count);
         Assert.All(rows.Areas.Cast<Excel.Range>(), a => Assert.Equal(3, a.Columns.Count));
 
-        F<CheckEdit>(pane, "chSelExport").Checked = true;
+        Field<CheckEdit>(pane, "chSelExport").Checked = true;
         Call(pane, "ExportToSheet", rows);
         var result = (Excel.Worksheet)host.App.ActiveWorkbook.Sheets["Result"];
         var names = Enumerable.Range(1, 4).Select(r => (string)((Excel.Range)result.Cells[r, 1]).Text).ToList();
@@ -154,9 +152,9 @@ public class RandomSortTests : IDisposable
 
         Check(pane, "chSelSells");
         Check(pane, "chPercentage");
-        F<SpinEdit>(pane, "edRandPercent").Value = 15; // 4.5 cells rounds to 4
+        Field<SpinEdit>(pane, "edRandPercent").Value = 15; // 4.5 cells rounds to 4
         Assert.Equal(4, (int)Select(pane, range).Cells.Count);
-        F<SpinEdit>(pane, "edRandPercent").Value = 1; // at least one
+        Field<SpinEdit>(pane, "edRandPercent").Value = 1; // at least one
         Assert.Equal(1, (int)Select(pane, range).Cells.Count);
     }
 
@@ -177,13 +175,13 @@ public class RandomSortTests : IDisposable
             wb.SaveAs(path);
         }
         var pane = OpenPane("A1");
-        F<DevExpress.XtraNavBar.NavBarGroup>(pane, "navBarGroup2").Expanded = true;
+        Field<DevExpress.XtraNavBar.NavBarGroup>(pane, "navBarGroup2").Expanded = true;
         var book = host.Open(path);
         foreach (string name in new[] { "Merged", "Filtered", "Protected" })
         {
             ((Excel.Worksheet)book.Worksheets[name]).Activate();
             pane.edSecondRange.Text = "A1:B6";
-            F<SimpleButton>(pane, name == "Protected" ? "btnSelect" : "btnMix").PerformClick();
+            Field<SimpleButton>(pane, name == "Protected" ? "btnSelect" : "btnMix").PerformClick();
             Assert.StartsWith("The selected range contains " + name.ToLower(), Ui.Messages.Last());
         }
     }
@@ -218,9 +216,9 @@ public class RandomSortTests : IDisposable
         pane.edRandRows.Value = 7;
         pane.Hide();
         var again = new TaskPaneRandomSorter();
-        Assert.True(F<CheckEdit>(again, "chEditSort4").Checked);
+        Assert.True(Field<CheckEdit>(again, "chEditSort4").Checked);
         Assert.True(again.chSelColumns.Checked);
-        Assert.True(F<CheckEdit>(again, "chPercentage").Checked);
+        Assert.True(Field<CheckEdit>(again, "chPercentage").Checked);
         Assert.Equal(7, again.edRandRows.Value);
         again.Dispose();
     }

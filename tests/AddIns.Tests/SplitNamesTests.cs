@@ -85,11 +85,8 @@ public class SplitNamesTests : IDisposable
     [Fact]
     public void RibbonButtonStopsAtTheLicenceGate()
     {
-        using (Form excel = new Form())
+        using (Ui.ExcelInFront())
         {
-            Win32Shim.NativeBridge.MainWindow = excel;
-            excel.Show();
-            excel.Activate();
             bool trialShown = false;
             Ui.When<trialForm>(form => { trialShown = true; form.Close(); });
             host.Click("IXNENEX.ADDINS.SNE.RIBBON.SPLIT_NAMES-BUTTON");

@@ -47,6 +47,28 @@ static class Ui
         return true;
     }
 
+    /// <summary>Reads a field of the add-ins' code by name, public or not.</summary>
+    public static T Field<T>(object o, string name)
+    {
+        return (T)o.GetType().GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+    }
+
+    /// <summary>Calls a method of the add-ins' code by name, public or not.</summary>
+    public static object Call(object o, string name, params object[] args)
+    {
+        return o.GetType().GetMethod(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, args);
+    }
+
+    /// <summary>Shows a window standing for Excel's main window (class XLMAIN) in front, as the wizards require.</summary>
+    public static Form ExcelInFront()
+    {
+        var excel = new Form();
+        Win32Shim.NativeBridge.MainWindow = excel;
+        excel.Show();
+        excel.Activate();
+        return excel;
+    }
+
     public static T Find<T>(Control parent, string name) where T : Control
     {
         return (T)parent.Controls.Find(name, true).Single();

@@ -12,6 +12,7 @@ using DevExpress.XtraTreeList;
 using ExcelHost;
 using Microsoft.Win32;
 using Xunit;
+using static Ui;
 using Excel = Microsoft.Office.Interop.Excel;
 
 public class ValuesConverterTests : IDisposable
@@ -41,10 +42,7 @@ public class ValuesConverterTests : IDisposable
         Registry.CurrentUser.DeleteSubKeyTree(Settings, false);
     }
 
-    static T F<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
 
-    static object Call(object o, string name, params object[] args) =>
-        o.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, args);
 
     ADXRibbonComboBox Combo(string caption) => host.Components.OfType<ADXRibbonComboBox>().Single(c => c.Caption.StartsWith(caption));
 
@@ -52,18 +50,18 @@ public class ValuesConverterTests : IDisposable
     ValuesConverterCombo Pane(string quantity, string from, string to)
     {
         Call(module, "ShowPanel");
-        var pane = (ValuesConverterCombo)F<ADXExcelTaskPanesCollectionItem>(module, "ActiveTaskPane").TaskPaneInstance;
-        var tree = F<TreeList>(pane, "treeList1");
+        var pane = (ValuesConverterCombo)Field<ADXExcelTaskPanesCollectionItem>(module, "ActiveTaskPane").TaskPaneInstance;
+        var tree = Field<TreeList>(pane, "treeList1");
         tree.SetFocusedNode(tree.Nodes.Single(n => (string)n.GetValue(0) == quantity));
-        F<ComboBoxEdit>(pane, "edFrom").Text = from;
-        F<ComboBoxEdit>(pane, "edTo").Text = to;
+        Field<ComboBoxEdit>(pane, "edFrom").Text = from;
+        Field<ComboBoxEdit>(pane, "edTo").Text = to;
         return pane;
     }
 
     static string Result(ValuesConverterCombo pane, string value)
     {
-        F<TextEdit>(pane, "edValueFrom").Text = value;
-        return F<ButtonEdit>(pane, "edResult").Text;
+        Field<TextEdit>(pane, "edValueFrom").Text = value;
+        return Field<ButtonEdit>(pane, "edResult").Text;
     }
 
     /// <summary>The pane converts the active cell, a typed value, each of several values (text kept), and after Reverse; temperature adds an offset.</summary>
@@ -71,13 +69,13 @@ public class ValuesConverterTests : IDisposable
     public void LiveConversionInThePane()
     {
         ValuesConverterCombo pane = Pane("Length", "foot ( Imperial ) ", "meter ( Metric ) ");
-        Assert.Equal("3.048", F<ButtonEdit>(pane, "edResult").Text);
+        Assert.Equal("3.048", Field<ButtonEdit>(pane, "edResult").Text);
         Assert.Equal("0.9144 1.524 abc", Result(pane, "3 5 abc"));
         Assert.Equal("abc", Result(pane, "abc"));
         ws.Range["A2"].Select();
-        Assert.Equal("0.9144 1.524 abc", F<ButtonEdit>(pane, "edResult").Text);
-        F<SimpleButton>(pane, "btnReverse").PerformClick();
-        Assert.Equal("meter ( Metric ) ", F<ComboBoxEdit>(pane, "edFrom").Text);
+        Assert.Equal("0.9144 1.524 abc", Field<ButtonEdit>(pane, "edResult").Text);
+        Field<SimpleButton>(pane, "btnReverse").PerformClick();
+        Assert.Equal("meter ( Metric ) ", Field<ComboBoxEdit>(pane, "edFrom").Text);
         Assert.Equal("3.28083989501312", Result(pane, "1"));
         Pane("Temperature", "Fahrenheit ( Imperial ) ", "Celsius ( Metric ) ");
         Assert.Equal("100", Result(pane, "212"));
@@ -96,7 +94,7 @@ public class ValuesConverterTests : IDisposable
         Assert.Equal("gallon ( Imperial ) ", Combo("From").Text);
         Assert.Equal(4.54609, module.RecalculateValue(1, "Volume", Combo("From").Text, Combo("To").Text));
         Assert.Equal("Volume", new adxRegistry(Settings).ActiveMeasurement);
-        var tree = F<TreeList>(Pane("Volume", "pint ( US ) ", "pint ( Imperial ) "), "treeList1");
+        var tree = Field<TreeList>(Pane("Volume", "pint ( US ) ", "pint ( Imperial ) "), "treeList1");
         Assert.Equal("Volume", tree.FocusedNode.GetValue(0));
     }
 
@@ -111,7 +109,7 @@ public class ValuesConverterTests : IDisposable
         Ui.When<trialForm>(f => { refused = !Ui.Find<Button>(f, "btnContinue").Enabled; f.Close(); });
         host.Click(ribbonId);
         Assert.True(refused);
-        Assert.Null(F<ADXExcelTaskPanesCollectionItem>(module, "ActiveTaskPane").TaskPaneInstance);
+        Assert.Null(Field<ADXExcelTaskPanesCollectionItem>(module, "ActiveTaskPane").TaskPaneInstance);
         Assert.Equal(10.0, ws.Range["A1"].Value2);
     }
 
@@ -125,8 +123,8 @@ public class ValuesConverterTests : IDisposable
         ValuesConverterCombo pane = Pane("Length", "foot ( Imperial ) ", "meter ( Metric ) ");
         ws.Range["A1:A2"].Select();
         Assert.Equal("$A$1:$A$2", pane.edSecondRange.Text);
-        if (button == "btnConvert") F<DropDownButton>(pane, button).PerformClick();
-        else F<BarButtonItem>(pane, button).PerformClick();
+        if (button == "btnConvert") Field<DropDownButton>(pane, button).PerformClick();
+        else Field<BarButtonItem>(pane, button).PerformClick();
         Ui.Pump(() => Ui.Messages.Count > 0, 3000);
         Assert.Equal(new[] { "Your trial period has expired." }, Ui.Messages);
         Assert.Equal(10.0, ws.Range["A1"].Value2);
@@ -138,12 +136,12 @@ public class ValuesConverterTests : IDisposable
     public void QuickFilterAndItsHistory()
     {
         ValuesConverterCombo pane = Pane("Length", "foot ( Imperial ) ", "meter ( Metric ) ");
-        var tree = F<TreeList>(pane, "treeList1");
-        var filter = F<ComboBoxEdit>(pane, "edFilter");
+        var tree = Field<TreeList>(pane, "treeList1");
+        var filter = Field<ComboBoxEdit>(pane, "edFilter");
         filter.Text = "imperial";
         Assert.True(Ui.Pump(() => tree.Nodes.Count == 6));
         tree.SetFocusedNode(tree.Nodes.Single(n => (string)n.GetValue(0) == "Mass"));
-        Assert.Equal("ounce ( Imperial ) ", F<ComboBoxEdit>(pane, "edFrom").Text);
+        Assert.Equal("ounce ( Imperial ) ", Field<ComboBoxEdit>(pane, "edFrom").Text);
         Call(pane, "edFilter_Leave", filter, EventArgs.Empty);
         pane.Hide();
         var reg = new adxRegistry(Settings);
@@ -156,7 +154,7 @@ public class ValuesConverterTests : IDisposable
     public void OptionsHideAndShowQuantities()
     {
         ValuesConverterCombo pane = Pane("Length", "foot ( Imperial ) ", "meter ( Metric ) ");
-        var tree = F<TreeList>(pane, "treeList1");
+        var tree = Field<TreeList>(pane, "treeList1");
         foreach (string all in new[] { "btnUncheckAll", "btnCheckAll" })
         {
             Ui.When<OptionsForm>(f => { Ui.Find<SimpleButton>(f, all).PerformClick(); Ui.Find<SimpleButton>(f, "btnOK").PerformClick(); });
@@ -174,6 +172,6 @@ public class ValuesConverterTests : IDisposable
     {
         ValuesConverterCombo pane = Pane("Length", "foot ( Imperial ) ", "meter ( Metric ) ");
         Ui.Find<SimpleButton>(pane, "btnActivate").PerformClick();
-        Assert.Equal(BarItemVisibility.Always, F<TaskPaneTemplate>(pane, "taskPaneTemplate1").ShowActivateButton);
+        Assert.Equal(BarItemVisibility.Always, Field<TaskPaneTemplate>(pane, "taskPaneTemplate1").ShowActivateButton);
     }
 }

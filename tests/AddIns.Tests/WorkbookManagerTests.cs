@@ -13,6 +13,7 @@ using DevExpress.XtraTreeList.Nodes;
 using ExcelHost;
 using Microsoft.Win32;
 using Xunit;
+using static Ui;
 using Excel = Microsoft.Office.Interop.Excel;
 
 public class WorkbookManagerTests : IDisposable
@@ -39,7 +40,6 @@ public class WorkbookManagerTests : IDisposable
         Registry.CurrentUser.DeleteSubKeyTree(module.RegistryKey, false);
     }
 
-    static T F<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
 
     static void Call(object o, string name, params object[] args) =>
         o.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, args);
@@ -65,7 +65,7 @@ public class WorkbookManagerTests : IDisposable
         win.Show();
         host.Load(module);
         Call(module, "ShowFindPanel");
-        pane = (ADXExcelTaskPane1)F<AddinExpress.XL.ADXExcelTaskPanesManager>(module, "xlFManager").Items[0].TaskPaneInstance;
+        pane = (ADXExcelTaskPane1)Field<AddinExpress.XL.ADXExcelTaskPanesManager>(module, "xlFManager").Items[0].TaskPaneInstance;
         Ui.Pump(() => false, 200);
     }
 
@@ -83,7 +83,7 @@ public class WorkbookManagerTests : IDisposable
     void Click(string item, params TreeListNode[] nodes)
     {
         Select(nodes);
-        F<BarItem>(pane, item).PerformClick();
+        Field<BarItem>(pane, item).PerformClick();
     }
 
     void Select(TreeListNode[] nodes)
@@ -254,7 +254,7 @@ public class WorkbookManagerTests : IDisposable
         host.App.Workbooks["One.xlsx"].Close();
         host.NewWorkbook();
         Open();
-        BarItem recent = F<PopupMenu>(pane, "mnuOpen").ItemLinks.Cast<BarItemLink>().Single().Item;
+        BarItem recent = Field<PopupMenu>(pane, "mnuOpen").ItemLinks.Cast<BarItemLink>().Single().Item;
         Assert.Equal(path, recent.Description);
         recent.PerformClick();
         Assert.Equal("Book1: Sheet1, Sheet2, Sheet3 | One.xlsx: a", Tree());
@@ -283,6 +283,6 @@ public class WorkbookManagerTests : IDisposable
         Ui.When<trialForm>(form => { refused = !Ui.Find<Button>(form, "btnContinue").Enabled; form.Close(); });
         host.Click("adxRibbonButton_a9ae7693b03740a59acc5366069314a2");
         Assert.True(refused);
-        Assert.Null(F<AddinExpress.XL.ADXExcelTaskPanesManager>(module, "xlFManager").Items[0].TaskPaneInstance);
+        Assert.Null(Field<AddinExpress.XL.ADXExcelTaskPanesManager>(module, "xlFManager").Items[0].TaskPaneInstance);
     }
 }
