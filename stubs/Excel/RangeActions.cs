@@ -74,7 +74,8 @@ namespace Microsoft.Office.Interop.Excel
             set { foreach (IXLRange a in areas) ws.Sheet.Rows(R1(a), R2(a)).Height = Convert.ToDouble(value); }
         }
 
-        /// <summary>Rows or columns hidden; only whole rows/columns can be hidden, as in Excel.</summary>
+        /// <summary>Rows or columns hidden; only whole rows/columns can be hidden, as in Excel. As in Excel, showing rows
+        /// leaves hidden the rows that an active AutoFilter hides.</summary>
         public object Hidden
         {
             get
@@ -86,9 +87,11 @@ namespace Microsoft.Office.Interop.Excel
             set
             {
                 bool h = Convert.ToBoolean(value);
+                IXLAutoFilter filter = ws.Sheet.AutoFilter;
+                var filtered = filter != null && filter.IsEnabled ? filter.Range.Rows().Skip(1).Select(r => r.WorksheetRow()).Where(r => r.IsHidden).ToList() : new List<IXLRow>();
                 foreach (IXLRange a in areas)
                 {
-                    if (IsEntireRows) { if (h) ws.Sheet.Rows(R1(a), R2(a)).Hide(); else ws.Sheet.Rows(R1(a), R2(a)).Unhide(); }
+                    if (IsEntireRows) { if (h) ws.Sheet.Rows(R1(a), R2(a)).Hide(); else { ws.Sheet.Rows(R1(a), R2(a)).Unhide(); filtered.ForEach(r => r.Hide()); } }
                     else if (IsEntireColumns) { if (h) ws.Sheet.Columns(C1(a), C2(a)).Hide(); else ws.Sheet.Columns(C1(a), C2(a)).Unhide(); }
                     else throw Errors.Com("Unable to set the Hidden property of the Range class");
                 }

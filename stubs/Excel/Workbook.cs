@@ -195,12 +195,14 @@ namespace Microsoft.Office.Interop.Excel
             Book.Dispose();
         }
 
+        /// <summary>As Excel, switches the sheet and brings its workbook to the front before it raises the events: the
+        /// workbook's and window's first, then the sheets'.</summary>
         internal void SetActiveSheet(Worksheet ws)
         {
-            Activate();
-            if (activeSheet == ws) return;
             Worksheet old = activeSheet;
             activeSheet = ws;
+            Activate();
+            if (old == ws) return;
             if (old != null) Application.OnSheetDeactivate(old.Facade);
             Application.OnSheetActivate(ws.Facade);
         }

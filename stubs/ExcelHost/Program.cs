@@ -12,6 +12,8 @@ namespace ExcelHost
         static void Main(string[] args)
         {
             Application.EnableVisualStyles();
+            // An exception that escapes an add-in's handler is shown, as .NET's dialog shows it in Excel, and the host goes on.
+            Application.ThreadException += (s, e) => MessageBox.Show(e.Exception.Message, "Microsoft Excel");
             var addins = new List<string>();
             string book = null;
             for (int i = 0; i < args.Length; i++)

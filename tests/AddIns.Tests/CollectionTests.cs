@@ -11,10 +11,12 @@ using System.Windows.Forms;
 using AddinExpress.AddIns.Templates;
 using AddinExpress.MSO;
 using AddinExpress.XL;
+using ClosedXML.Excel;
 using DevExpress.XtraEditors;
 using ExcelHost;
 using Microsoft.Win32;
 using Xunit;
+using Excel = Microsoft.Office.Interop.Excel;
 
 public class CollectionTests
 {
@@ -56,6 +58,12 @@ public class CollectionTests
     }
 
     [Fact]
+    public void AnAddinsWarningIsShownAndTheHostGoesOn() => Host(nameof(CollectionProbe.ProtectedSheetWarning));
+
+    [Fact]
+    public void WorkbookManagerDeletesTheClickedSheetOfAnotherBook() => Host(nameof(CollectionProbe.DeleteSheetOfAnotherBook));
+
+    [Fact]
     public void OutsideExcelNoAddinIsLoaded()
     {
         var root = new HostSession().Load(new _ExcelCollection.AddinModule());
@@ -83,7 +91,8 @@ public class CollectionProbe : ADXAddinModule
     }
 
     List<ADXRibbonGroup> Groups => root.HostComponents.OfType<ADXRibbonTab>().Single().Controls.OfType<ADXRibbonGroup>().ToList();
-    List<string> Names => ((List<ADXAddinModule>)root.GetType().GetField("_modules", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(root)).Select(m => m.AddinName).ToList();
+    List<ADXAddinModule> Modules => (List<ADXAddinModule>)root.GetType().GetField("_modules", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(root);
+    List<string> Names => Modules.Select(m => m.AddinName).ToList();
     string Activity => (string)Registry.CurrentUser.OpenSubKey(root.RegistryKey + @"\Settings").GetValue("AddinsActivity");
     ADXRibbonButton Button(string id) => (ADXRibbonButton)root.FindRibbonControl(id);
 
@@ -138,5 +147,57 @@ public class CollectionProbe : ADXAddinModule
         Assert.Equal(!off, root.HostComponents.OfType<ADXKeyboardShortcut>().Single(s => s.ShortcutText == "Ctrl+F").Enabled);
         Assert.Contains(Find + ":" + !off, Activity);
         Assert.Contains(Names[2] + ":True", Activity);
+    }
+
+    /// <summary>A book saved with the given sheets, each filled by <paramref name="fill"/>, opened in the host.</summary>
+    static Excel.Workbook Book(string name, Action<IXLWorksheet> fill, params string[] sheets)
+    {
+        string path = Path.Combine(Path.GetTempPath(), name);
+        using (var wb = new XLWorkbook())
+        {
+            foreach (string sheet in sheets) fill(wb.AddWorksheet(sheet));
+            wb.SaveAs(path);
+        }
+        return ((Excel.Application)CurrentInstance.HostApplication).Workbooks.Open(path);
+    }
+
+    /// <summary>A left click as the window system delivers it, through WinForms' message dispatch.</summary>
+    static void MouseClick(Control c)
+    {
+        Type msg = typeof(Control).Assembly.GetType("System.Windows.Forms.Msg");
+        MethodInfo send = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI").GetMethod("SendMessage",
+            BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public, null, new[] { typeof(IntPtr), msg, typeof(IntPtr), typeof(IntPtr) }, null);
+        foreach (int m in new[] { 0x201, 0x202 }) // WM_LBUTTONDOWN, WM_LBUTTONUP at (5, 5)
+            send.Invoke(null, new object[] { c.Handle, Enum.ToObject(msg, m), (IntPtr)(m == 0x201 ? 1 : 0), (IntPtr)0x50005 });
+    }
+
+    public void ProtectedSheetWarning()
+    {
+        var ws = (Excel.Worksheet)Book("protected.xlsx", s => { s.Cell("A1").Value = "ab"; s.Cell("A2").Value = "cd"; s.Protect(); }, "Sheet1").Worksheets[1];
+        ADXAddinModule cleaner = Modules.OfType<AddinExpress.AddIns.xlDataManager.AddinModule>().Single();
+        Ui.Call(cleaner, "ShowPanel");
+        var pane = (AddinExpress.AddIns.xlDataManager.DataManagerPane)Ui.Field<ADXExcelTaskPanesManager>(cleaner, "xlTaskPanesManager").Items[0].TaskPaneInstance;
+        Ui.Find<CheckEdit>(pane, "chChangeCaseUpper").Checked = true;
+        pane.edSecondRange.Text = "A1:A2";
+        Ui.Messages.Clear();
+        Ui.Pump(() => false, 300);
+        MouseClick(Ui.Find<SimpleButton>(pane, "btnRun2"));
+        Ui.Pump(() => false, 300);
+        Assert.StartsWith("You can not use the Cell Cleaner for Microsoft Excel on a protected sheet!", Ui.Messages.Single());
+        Assert.Equal("ab,cd", ((Excel.Range)ws.get_Range("A1")).Text + "," + ((Excel.Range)ws.get_Range("A2")).Text);
+        Assert.True(Application.OpenForms.OfType<HostForm>().Single().Visible);
+    }
+
+    public void DeleteSheetOfAnotherBook()
+    {
+        Excel.Workbook one = Book("one.xlsx", s => { }, "b", "a", "c"), two = Book("two.xlsx", s => { }, "x", "y");
+        ADXAddinModule manager = Modules.OfType<AddinExpress.AddIns.xlWorkbookManager.AddinModule>().Single();
+        Ui.Call(manager, "ShowFindPanel");
+        var pane = (AddinExpress.AddIns.xlWorkbookManager.ADXExcelTaskPane1)Ui.Field<ADXExcelTaskPanesManager>(manager, "xlFManager").Items[0].TaskPaneInstance;
+        Ui.Pump(() => false, 300);
+        pane.trLeft.FocusedNode = pane.trLeft.Nodes.First(n => (string)n.GetValue(0) == "one.xlsx").Nodes.First(n => (string)n.GetValue(0) == "a");
+        typeof(Control).GetMethod("OnKeyUp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(pane.trLeft, new object[] { new KeyEventArgs(Keys.Down) });
+        Ui.Field<DevExpress.XtraBars.BarItem>(pane, "barBtDelete").PerformClick();
+        Assert.Equal("b,c|x,y", string.Join("|", new[] { one, two }.Select(wb => string.Join(",", wb.Sheets.Cast<Excel.Worksheet>().Select(s => s.Name)))));
     }
 }

@@ -34,15 +34,14 @@ public class DataManagerTests : IDisposable
 
 
 
-    /// <summary>Opens a book with the texts in A1 down (the sheet protected if asked) and connects the module.</summary>
-    void Book(bool protect, params string[] cells)
+    /// <summary>Opens a book with the texts in A1 down and connects the module.</summary>
+    void Book(params string[] cells)
     {
         string path = Path.Combine(Path.GetTempPath(), "cellcleaner.xlsx");
         using (var wb = new XLWorkbook())
         {
             IXLWorksheet s = wb.AddWorksheet("Sheet1");
             for (int i = 0; i < cells.Length; i++) s.Cell(i + 1, 1).Value = cells[i];
-            if (protect) s.Protect();
             wb.SaveAs(path);
         }
         ws = (Excel.Worksheet)host.Open(path).Worksheets[1];
@@ -52,7 +51,7 @@ public class DataManagerTests : IDisposable
     /// <summary>Opens the pane as the ribbon button does once the trial check has passed.</summary>
     DataManagerPane Pane(params string[] cells)
     {
-        if (ws == null) Book(false, cells);
+        if (ws == null) Book(cells);
         Call(module, "ShowPanel");
         return (DataManagerPane)Field<AddinExpress.XL.ADXExcelTaskPanesManager>(module, "xlTaskPanesManager").Items[0].TaskPaneInstance;
     }
@@ -139,16 +138,6 @@ public class DataManagerTests : IDisposable
     }
 
     [Fact]
-    public void ProtectedSheetIsRefused()
-    {
-        Book(true, " a ");
-        var pane = Pane();
-        var e = Assert.Throws<TargetInvocationException>(() => Run(pane, 1, "A1", "chTrimTrailingLeadingSpaces"));
-        Assert.StartsWith("You can not use the Cell Cleaner for Microsoft Excel on a protected sheet!", e.InnerException.Message);
-        Assert.Equal(" a ", Cell(1));
-    }
-
-    [Fact]
     public void OptionsAreSavedAndComeBack()
     {
         var pane = Pane("a");
@@ -179,7 +168,7 @@ public class DataManagerTests : IDisposable
     [Fact]
     public void RibbonButtonStopsAtTheLicenceGate()
     {
-        Book(false, "a");
+        Book("a");
         bool trialShown = false;
         Ui.When<trialForm>(form => { trialShown = !Ui.Find<Button>(form, "btnContinue").Enabled; form.Close(); });
         host.Click("adxRibbonButton_a24d62270ce74d3182fbb077930340c8");
@@ -212,7 +201,7 @@ public class DataManagerTests : IDisposable
     [Fact]
     public void StepRules()
     {
-        Book(false, "\u00a0a\u00a0", "a \t\n b", "x", "1-2", " ", "-12", "1E+3");
+        Book("\u00a0a\u00a0", "a \t\n b", "x", "1-2", " ", "-12", "1E+3");
         var cells = Enumerable.Range(1, 7).Select(r => (Excel.Range)ws.Cells[r, 1]).ToArray();
         cells[2].Value2 = "x\u200By\u0007";
         new TrimTrailingLeadingSpaces(null).Process(cells[0]);

@@ -173,13 +173,14 @@ public class MergeTablesTests : IDisposable
         Assert.Equal("$A$1:$E$5", ws.Range["A1"].ListObject.Range.Address);
     }
 
-    /// <summary>A filtered master table gets no appended rows (its rows are shown again for the merge).</summary>
+    /// <summary>A filtered master table: only its visible rows are merged, the filtered-out row stays hidden and as it was, no rows are appended.</summary>
     [Fact]
-    public void FilteredMasterGetsNoNewRows()
+    public void FilteredMasterMergesOnlyItsVisibleRows()
     {
         Cells(ws, "A1:C4").SetAutoFilter().Column(2).NotEqualTo("b");
-        RunWizard();
-        Assert.Equal(Merged.Replace(";4||40|8|New row", ";||||"), Read(ws, "A1:E5"));
+        Assert.StartsWith("1 of 2 matching rows were found.", RunWizard());
+        Assert.Equal("Id|Name|Price|Stock|MTW Status;1|a|10||Non-updated;2|b|20||;3|c||7|Updated;||||", Read(ws, "A1:E5"));
+        Assert.True((bool)ws.Range["A3"].EntireRow.Hidden);
     }
 
     [Theory]

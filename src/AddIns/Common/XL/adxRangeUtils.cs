@@ -415,13 +415,11 @@ namespace AddinExpress.Addins.Common.XL
         }
 
         /// <summary>
-        /// Range.SpecialCells for one area; null when no cell qualifies. A single cell is not
-        /// widened to the sheet as Excel does.
+        /// Range.SpecialCells, also over the several areas of a filtered block; null when no cell
+        /// qualifies. A single cell is not widened to the sheet as Excel does.
         /// </summary>
         public static Excel.Range SpecialCells(Excel.Range ARange, Excel.XlCellType AType, Excel.XlSpecialCellsValue AValue)
         {
-            if (ARange.Areas.Count > 1)
-                throw new EAdxExcelUtilsException(EAdxExcelUtilsException.ERRMsg_SpecialCellsMutlipleAreas, EAdxExcelUtilsException.ERRNO_SpecialCellsMutlipleAreas);
             try
             {
                 Excel.Range found = ARange.SpecialCells(AType, AValue);
