@@ -226,7 +226,8 @@ namespace Microsoft.Office.Interop.Excel
                 c.Style.NumberFormat.NumberFormatId = 10;
                 return d / 100;
             }
-            if (t.Length > 2 && Regex.IsMatch(t, @"^[\d\w\s.,:/\-]+$") && Regex.IsMatch(t, @"\d[/\-.:\s]") &&
+            // As typed into a cell: a date needs a date separator, a time's colon or a month's name ("3 2" stays text).
+            if (t.Length > 2 && Regex.IsMatch(t, @"^[\d\w\s.,:/\-]+$") && (Regex.IsMatch(t, @"\d[/\-:]|[^\W\d_]{3}") || t.Contains(cu.DateTimeFormat.DateSeparator)) &&
                 DateTime.TryParse(t, cu, DateTimeStyles.AllowWhiteSpaces | DateTimeStyles.NoCurrentDateDefault, out DateTime dt))
             {
                 bool timeOnly = !Regex.IsMatch(t, @"[/\-]") && t.Contains(":");

@@ -162,7 +162,12 @@ namespace Microsoft.Office.Interop.Excel
                 else
                 {
                     bool up = Errors.Missing(Shift) ? a.ColumnCount() >= a.RowCount() : (XlDeleteShiftDirection)Convert.ToInt32(Shift) == XlDeleteShiftDirection.xlShiftUp;
-                    a.Delete(up ? XLShiftDeletedCells.ShiftCellsUp : XLShiftDeletedCells.ShiftCellsLeft);
+                    // As in Excel, cells of a table's data rows deleted upwards take their whole table rows, and the table shrinks by them.
+                    IXLTable t = up ? ws.Sheet.Tables.FirstOrDefault(x => C1(a) <= C2(x) && C2(a) >= C1(x) && R1(a) > R1(x) && R2(a) <= R2(x)) : null;
+                    IXLRange cut = t == null ? a : ws.Sheet.Range(R1(a), Math.Min(C1(a), C1(t)), R2(a), Math.Max(C2(a), C2(t)));
+                    int[] shrunk = t == null ? null : new[] { R1(t), C1(t), R2(t) - a.RowCount(), C2(t) };
+                    cut.Delete(up ? XLShiftDeletedCells.ShiftCellsUp : XLShiftDeletedCells.ShiftCellsLeft);
+                    if (t != null) t.Resize(ws.Sheet.Range(shrunk[0], shrunk[1], shrunk[2], shrunk[3]));
                 }
             }
             ws.Book.Saved = false;

@@ -153,15 +153,16 @@ public class CombineRowsTests : IDisposable
     /// <summary>
     /// Several key columns must all match; rows whose keys are all empty merge only when empty
     /// values are not ignored; without a header the first row is data, its columns named by letter.
+    /// Numbers joined with spaces stay text.
     /// </summary>
     [Theory]
-    [InlineData("Name,City", false, true, "Phone", "Name|City|Phone;a|X|1\n4;b|Y|2;a|Z|3;c||5;b||6;||")]
-    [InlineData("City", false, true, "Name", "Name|City|Phone;a, A |X|1;b|Y|2;a|Z|3;c, b||5;||;||")]
-    [InlineData("City", true, true, "Name", "Name|City|Phone;a, A |X|1;b|Y|2;a|Z|3;c||5;b||6;||")]
-    [InlineData("Column A", false, false, "Column C", "Name|City|Phone;a|X|1, 3, 4;b|Y|2, 6;c||5;||;||;||")]
-    public void KeyRules(string keys, bool ignoreEmpty, bool header, string combined, string expected)
+    [InlineData("Name,City", false, true, "Phone", 3, "Name|City|Phone;a|X|1\n4;b|Y|2;a|Z|3;c||5;b||6;||")]
+    [InlineData("City", false, true, "Name", 1, "Name|City|Phone;a, A |X|1;b|Y|2;a|Z|3;c, b||5;||;||")]
+    [InlineData("City", true, true, "Name", 1, "Name|City|Phone;a, A |X|1;b|Y|2;a|Z|3;c||5;b||6;||")]
+    [InlineData("Column A", false, false, "Column C", 2, "Name|City|Phone;a|X|1 3 4;b|Y|2 6;c||5;||;||;||")]
+    public void KeyRules(string keys, bool ignoreEmpty, bool header, string combined, int delimiter, string expected)
     {
-        RunWizard("A1", keys.Split(','), new[] { combined }, new[] { combined == "Phone" ? 3 : 1 }, ignoreEmpty: ignoreEmpty, header: header);
+        RunWizard("A1", keys.Split(','), new[] { combined }, new[] { delimiter }, ignoreEmpty: ignoreEmpty, header: header);
         Assert.Equal(expected, Read("A1:C7"));
     }
 
@@ -173,7 +174,7 @@ public class CombineRowsTests : IDisposable
         Assert.Equal("Name|City|Phone;a|X; Z; X|1, 3, 4;b|Y|2;c||5;b||6;||;||", Read("A1:C7"));
     }
 
-    /// <summary>In an Excel table the rows are combined in the same way.</summary>
+    /// <summary>In an Excel table the rows are combined in the same way, and the table shrinks by the deleted rows.</summary>
     [Fact]
     public void WizardCombinesTheRowsOfAnExcelTable()
     {
@@ -190,6 +191,7 @@ public class CombineRowsTests : IDisposable
         ws = (Excel.Worksheet)host.Open(path).Worksheets[1];
         RunWizard("B3", new[] { "Name" }, new[] { "City", "Phone" }, new[] { 0, 1 });
         Assert.Equal("Name|City|Phone;a|X; Z; X|1, 3, 4;b|Y; |2, 6;c||5;||;||;||", Read("A1:C7"));
+        Assert.Equal("$A$1:$C$4", ws.Range["A1"].ListObject.Range.Address);
     }
 
     class StopAtStep : AddinExpress.AddIns.XLCombineRows.Classes.IProgressControl

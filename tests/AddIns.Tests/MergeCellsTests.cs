@@ -127,7 +127,9 @@ public class MergeCellsTests : IDisposable
             Assert.False(other.Enabled);
             Field<CheckEdit>(f, "rbOtherSep").Checked = true;
             Assert.True(other.Enabled);
-            other.Text = "a[ALT+ENTER]b[ALT+ENTER]";
+            other.Text = "ab[ALT+ENTER]";
+            other.SelectionStart = 1;
+            typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(other, new object[] { new KeyEventArgs(Keys.Alt | Keys.Enter) });
             Assert.Equal("a\nb\n", Call(f, "GetSeparator"));
 
             Field<CheckEdit>(f, "chMerge").Checked = true;

@@ -1059,7 +1059,7 @@ namespace AddinExpress.AddIns.xlMergeCellsWizard
         {
             string curText = this.cbSeparator.Text;
             int selStart = this.cbSeparator.SelectionStart;
-            if (e.Alt && e.KeyValue == 13)
+            if (e.Alt && e.KeyCode == Keys.Enter)
             {
                 this.cbSeparator.Text = curText.Insert(selStart, "[ALT+ENTER]");
                 this.cbSeparator.SelectionStart = selStart;

@@ -2547,10 +2547,8 @@ namespace AddinExpress.AddIns.xlRandomFill
 													{
 														if (BoolIndex == 0)
 														{
-															// Next(0, 2) is read with cases 0 to 3 below. Only
-															// the cases the generator can actually return have
-															// any effect.
-															t = MyRND.Next(0, 2);
+															// Next(0, 3) gives 0 to 3, the cases read below.
+															t = MyRND.Next(0, 3);
 															switch (t)
 															{
 																case 1:
@@ -2609,7 +2607,7 @@ namespace AddinExpress.AddIns.xlRandomFill
 													}
 													else
 													{
-														t = MyRND.Next(0, 2);
+														t = MyRND.Next(0, 3);
 														switch (t)
 														{
 															case 0:
