@@ -118,6 +118,24 @@ namespace Microsoft.Office.Interop.Excel
         }
 
         public void Delete() { cell.Clear(XLClearOptions.Comments); ws.Book.Saved = false; }
+
+        /// <summary>ClosedXML reads a comment's text from its formatted runs only: a comment that a file stores as plain
+        /// text, as other programs write it, gets its text from the file here.</summary>
+        internal static void ReadPlainTexts(XLWorkbook book, string path)
+        {
+            using (var doc = DocumentFormat.OpenXml.Packaging.SpreadsheetDocument.Open(path, false))
+                foreach (var sheet in doc.WorkbookPart.Workbook.Sheets.Elements<DocumentFormat.OpenXml.Spreadsheet.Sheet>())
+                {
+                    var part = doc.WorkbookPart.GetPartById(sheet.Id) as DocumentFormat.OpenXml.Packaging.WorksheetPart;
+                    var list = part?.WorksheetCommentsPart?.Comments?.CommentList;
+                    if (list == null) continue;
+                    foreach (var c in list.Elements<DocumentFormat.OpenXml.Spreadsheet.Comment>())
+                    {
+                        IXLCell cell = book.Worksheet(sheet.Name).Cell(c.Reference);
+                        if (cell.HasComment && cell.GetComment().Text == "") cell.GetComment().AddText(c.CommentText.InnerText);
+                    }
+                }
+        }
     }
 
     public class Font

@@ -349,7 +349,7 @@ namespace Microsoft.Office.Interop.Excel
                 if (sheet != ws && areas.Count == 0 && address.Split(',').Length == 1) return Parse(sheet, part);
                 string[] ends = part.Split(':');
                 int[] b1 = Cell(ends[0], true), b2 = ends.Length > 1 ? Cell(ends[1], false) : null;
-                if (b1 == null || (ends.Length > 1 && b2 == null))
+                if (b1 == null || (ends.Length > 1 && (b2 == null || b1[2] != b2[2]))) // as Excel, refuses a cell joined to a bare column or row (B1:B)
                 {
                     if (ws.Book.Book.DefinedNames.TryGetValue(part, out IXLDefinedName dn) && dn.Ranges.Count > 0)
                     {
@@ -364,7 +364,7 @@ namespace Microsoft.Office.Interop.Excel
             return new Range(ws, areas.ToArray());
         }
 
-        /// <summary>Row and column of one end of a reference; a missing row/column means the whole column/row.</summary>
+        /// <summary>Row and column of one end of a reference, and which of them it names (1 column, 2 row, 3 both); a missing row/column means the whole column/row.</summary>
         private static int[] Cell(string s, bool start)
         {
             Match m = A1Ref.Match(s);
@@ -373,7 +373,7 @@ namespace Microsoft.Office.Interop.Excel
                 int col = m.Groups[1].Success ? XLHelper.GetColumnNumberFromLetter(m.Groups[1].Value) : (start ? 1 : XLHelper.MaxColumnNumber);
                 int row = m.Groups[2].Success ? int.Parse(m.Groups[2].Value) : (start ? 1 : XLHelper.MaxRowNumber);
                 if (row < 1 || row > XLHelper.MaxRowNumber || col > XLHelper.MaxColumnNumber) return null;
-                return new[] { row, col };
+                return new[] { row, col, (m.Groups[1].Success ? 1 : 0) + (m.Groups[2].Success ? 2 : 0) };
             }
             m = R1C1Ref.Match(s);
             if (!m.Success) return null;
@@ -381,7 +381,7 @@ namespace Microsoft.Office.Interop.Excel
             bool hasC = s.IndexOfAny(new[] { 'C', 'c' }) >= 0, hasR = s[0] == 'R' || s[0] == 'r';
             int rr = hasR && rs != "" ? int.Parse(rs) : (start ? 1 : XLHelper.MaxRowNumber);
             int cc = hasC && cs != "" ? int.Parse(cs) : (start ? 1 : XLHelper.MaxColumnNumber);
-            return new[] { rr, cc };
+            return new[] { rr, cc, (hasC ? 1 : 0) + (hasR ? 2 : 0) };
         }
 
         internal Range Intersect(Range other)

@@ -64,7 +64,9 @@ namespace Microsoft.Office.Interop.Excel
             if (wb == null)
             {
                 if (!File.Exists(full)) throw Errors.Com("'" + Filename + "' could not be found.");
-                wb = new Workbook(Application, new XLWorkbook(full), full, System.IO.Path.GetFileName(full));
+                var book = new XLWorkbook(full);
+                Comment.ReadPlainTexts(book, full);
+                wb = new Workbook(Application, book, full, System.IO.Path.GetFileName(full));
                 list.Add(wb);
                 Application.RecentFiles.Add(full);
                 Application.OnWorkbookOpen(wb);

@@ -137,6 +137,16 @@ public class DataManagerTests : IDisposable
         Assert.Equal(new[] { "Selected range contains NO data!\nPlease select a range with data." }, Ui.Messages);
     }
 
+    /// <summary>An address with the row missing at one end is no range: the run is refused and no cell changes.</summary>
+    [Fact]
+    public void AnAddressMissingARowIsRefused()
+    {
+        var pane = Pane("a", "b");
+        Run(pane, 2, "A1:A", "chChangeCaseUpper");
+        Assert.Equal(new[] { "Please select the valid range." }, Ui.Messages);
+        Assert.Equal(new[] { "a", "b" }, new[] { Cell(1), Cell(2) });
+    }
+
     [Fact]
     public void OptionsAreSavedAndComeBack()
     {

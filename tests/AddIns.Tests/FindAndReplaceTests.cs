@@ -136,6 +136,22 @@ public class FindAndReplaceTests : IDisposable
             Hits(Find(panel, "*apple*", true, false, "rbComment", "rbHyperlink")).OrderBy(h => h).ToArray());
     }
 
+    /// <summary>A comment that a file stores as plain text, as other programs write it, is found too.</summary>
+    [Fact]
+    public void FindsACommentStoredAsPlainTextInAFile()
+    {
+        string path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "fr1.xlsx");
+        using (var wb = new ClosedXML.Excel.XLWorkbook()) { wb.AddWorksheet("Sheet1").Cell("C2").CreateComment().AddText("x"); wb.SaveAs(path); }
+        using (var doc = DocumentFormat.OpenXml.Packaging.SpreadsheetDocument.Open(path, true))
+        {
+            var text = doc.WorkbookPart.WorksheetParts.Single().WorksheetCommentsPart.Comments.Descendants<DocumentFormat.OpenXml.Spreadsheet.CommentText>().Single();
+            text.RemoveAllChildren();
+            text.Append(new DocumentFormat.OpenXml.Spreadsheet.Text("sweet apple"));
+        }
+        host.Open(path);
+        Assert.Contains("fr1.xlsx/Sheet1/$C$2/Comment/sweet apple", Hits(Find(OpenPane(), "*apple*", true, false, "rbComment")));
+    }
+
     [Fact]
     public void FindInResultsKeepsMatchingHits()
     {
