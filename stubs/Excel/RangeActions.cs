@@ -88,7 +88,7 @@ namespace Microsoft.Office.Interop.Excel
             {
                 bool h = Convert.ToBoolean(value);
                 IXLAutoFilter filter = ws.Sheet.AutoFilter;
-                var filtered = filter != null && filter.IsEnabled ? filter.Range.Rows().Skip(1).Select(r => r.WorksheetRow()).Where(r => r.IsHidden).ToList() : new List<IXLRow>();
+                var filtered = !h && filter != null && filter.IsEnabled ? filter.Range.Rows().Skip(1).Select(r => r.WorksheetRow()).Where(r => r.IsHidden).ToList() : new List<IXLRow>();
                 foreach (IXLRange a in areas)
                 {
                     if (IsEntireRows) { if (h) ws.Sheet.Rows(R1(a), R2(a)).Hide(); else { ws.Sheet.Rows(R1(a), R2(a)).Unhide(); filtered.ForEach(r => r.Hide()); } }
