@@ -196,7 +196,7 @@ public class CollectionProbe : ADXAddinModule
         var pane = (AddinExpress.AddIns.xlWorkbookManager.ADXExcelTaskPane1)Ui.Field<ADXExcelTaskPanesManager>(manager, "xlFManager").Items[0].TaskPaneInstance;
         Ui.Pump(() => false, 300);
         pane.trLeft.FocusedNode = pane.trLeft.Nodes.First(n => (string)n.GetValue(0) == "one.xlsx").Nodes.First(n => (string)n.GetValue(0) == "a");
-        typeof(Control).GetMethod("OnKeyUp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(pane.trLeft, new object[] { new KeyEventArgs(Keys.Down) });
+        Ui.Call(pane.trLeft, "OnKeyUp", new KeyEventArgs(Keys.Down));
         Ui.Field<DevExpress.XtraBars.BarItem>(pane, "barBtDelete").PerformClick();
         Assert.Equal("b,c|x,y", string.Join("|", new[] { one, two }.Select(wb => string.Join(",", wb.Sheets.Cast<Excel.Worksheet>().Select(s => s.Name)))));
     }

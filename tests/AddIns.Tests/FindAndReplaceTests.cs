@@ -51,8 +51,6 @@ public class FindAndReplaceTests : IDisposable
         }
     }
 
-    static void Call(object o, string name) => o.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, null);
-
     string Cell(Excel.Workbook book, string address) => Convert.ToString(((Excel.Worksheet)book.Worksheets[1]).Range[address].Value2);
 
     /// <summary>The pane as the module opens it once the licence gate has let it through.</summary>

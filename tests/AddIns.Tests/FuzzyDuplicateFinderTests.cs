@@ -78,7 +78,7 @@ public class FuzzyDuplicateFinderTests : IDisposable
             string.Join(", ", g.Nodes.Cast<TreeListNode>().Select(n => n.GetValue(0) + " " + n.GetValue(3)))).ToArray();
     }
 
-    static void Key(Control c, Keys keys) => typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { new KeyEventArgs(keys) });
+    static void Key(Control c, Keys keys) => Call(c, "OnKeyDown", new KeyEventArgs(keys));
     static void Click(xlFinderTaskPane pane, string button) => Field<DevExpress.XtraEditors.SimpleButton>(pane, button).PerformClick();
     string Cell(string address) => Convert.ToString(ws.Range[address].Value2);
 

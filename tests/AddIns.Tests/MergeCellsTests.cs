@@ -129,7 +129,7 @@ public class MergeCellsTests : IDisposable
             Assert.True(other.Enabled);
             other.Text = "ab[ALT+ENTER]";
             other.SelectionStart = 1;
-            typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(other, new object[] { new KeyEventArgs(Keys.Alt | Keys.Enter) });
+            Call(other, "OnKeyDown", new KeyEventArgs(Keys.Alt | Keys.Enter));
             Assert.Equal("a\nb\n", Call(f, "GetSeparator"));
 
             Field<CheckEdit>(f, "chMerge").Checked = true;

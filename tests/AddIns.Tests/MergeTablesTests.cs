@@ -64,8 +64,6 @@ public class MergeTablesTests : IDisposable
     }
 
 
-    static void Call(object o, string method) => o.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, null);
-
     static void Next(mtwWizard wizard) => Field<SimpleButton>(wizard, "btnNext").PerformClick();
 
     static string Page(mtwWizard wizard) => Field<DevExpress.XtraTab.XtraTabControl>(wizard, "pcMain").SelectedTabPage.Name;

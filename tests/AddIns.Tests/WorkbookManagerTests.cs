@@ -41,9 +41,6 @@ public class WorkbookManagerTests : IDisposable
     }
 
 
-    static void Call(object o, string name, params object[] args) =>
-        o.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, args);
-
     /// <summary>A book saved with the given sheets ("~name" hidden, "!name" very hidden), opened in Excel.</summary>
     Excel.Workbook Book(string name, params string[] sheets)
     {
@@ -94,9 +91,6 @@ public class WorkbookManagerTests : IDisposable
         foreach (TreeListNode n in nodes) n.Selected = true;
     }
 
-    static void Raise(Control c, string method, EventArgs e) =>
-        typeof(Control).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { e });
-
     [Fact]
     public void TreeShowsBooksAndSheetsFollowsExcelAndActivatesTheChosenSheet()
     {
@@ -108,7 +102,7 @@ public class WorkbookManagerTests : IDisposable
         Assert.Equal("One.xlsx: a, b [Hidden], c [VeryHidden] | Book1: Sheet1, Sheet2, Sheet3", Tree());
 
         pane.trLeft.FocusedNode = Node("One.xlsx", "a");
-        Raise(pane.trLeft, "OnKeyUp", new KeyEventArgs(Keys.Down));
+        Call(pane.trLeft, "OnKeyUp", new KeyEventArgs(Keys.Down));
         Assert.Equal("One.xlsx", host.App.ActiveWorkbook.Name);
         Assert.Equal("a", ((Excel.Worksheet)host.App.ActiveSheet).Name);
     }
@@ -212,8 +206,8 @@ public class WorkbookManagerTests : IDisposable
         Cursor.Position = screen;
         Ui.Pump(() => Control.MousePosition == screen, 1000);
         var e = new DragEventArgs(new DataObject(dragged[0]), ctrl ? 8 : 0, screen.X, screen.Y, DragDropEffects.All, DragDropEffects.None);
-        Raise(tl, "OnDragOver", e);
-        Raise(tl, "OnDragDrop", e);
+        Call(tl, "OnDragOver", e);
+        Call(tl, "OnDragDrop", e);
     }
 
     [Fact]
