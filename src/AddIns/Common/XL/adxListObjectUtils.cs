@@ -47,7 +47,7 @@ namespace AddinExpress.Addins.Common.XL
 				}
 
 				//resize the new range
-				_NewListRow_Range_Resized_Result = _NewListRow_Range.get_Resize(ARowsCount);
+				_NewListRow_Range_Resized_Result = _NewListRow_Range.get_Resize(Math.Max(ARowsCount, 1));
 				//return result
 				return _NewListRow_Range_Resized_Result;
 			}
