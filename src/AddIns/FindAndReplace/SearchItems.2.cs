@@ -146,8 +146,8 @@ namespace AddinExpress.AddIns.FindAndReplace
 		{
 
 			// The workbook name is the text between the brackets. For "[Book1.xlsx]Sheet1!A1" it
-			// is "Book1.xlsx". A bracket at the first character counts as no bracket.
-			if (ExternalAddress.IndexOf('[') > 0 && ExternalAddress.IndexOf(']') > 0)
+			// is "Book1.xlsx". A missing bracket gives an empty name.
+			if (ExternalAddress.IndexOf('[') >= 0 && ExternalAddress.IndexOf(']') > 0)
 				this.fWorkbookName = ExternalAddress.Substring(
 					ExternalAddress.IndexOf('[') + 1, 
 					ExternalAddress.IndexOf(']') - ExternalAddress.IndexOf('[') - 1);
@@ -165,7 +165,7 @@ namespace AddinExpress.AddIns.FindAndReplace
 			else
 				this.fWorksheetName = string.Empty;
 
-			this.fAddress = ExternalAddress.Substring(ExternalAddress.IndexOf('!') + 1, ExternalAddress.Length);
+			this.fAddress = ExternalAddress.Substring(ExternalAddress.IndexOf('!') + 1);
 		}
 
 		internal void	SetExcelValue()
