@@ -23,7 +23,8 @@ namespace AddinExpress.AddIns.ValuesConverter
             // ArgumentOutOfRangeException.
             int aPosition = AFullUnitName.IndexOf(Consts.classDelimiterStart);
             aUnitName = AFullUnitName.Substring(0, aPosition);
-            aUnitType = AFullUnitName.Substring(aPosition, AFullUnitName.IndexOf(Consts.classDelimiterEnd));
+            int aTypeStart = aPosition + Consts.classDelimiterStart.Length;
+            aUnitType = AFullUnitName.Substring(aTypeStart, AFullUnitName.IndexOf(Consts.classDelimiterEnd, aTypeStart) - aTypeStart);
         }
 
         public override bool CanContinueIteration(TreeListNode node)
