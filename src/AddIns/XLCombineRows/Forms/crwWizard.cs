@@ -560,11 +560,15 @@ namespace AddinExpress.AddIns.XLCombineRows.Forms
             RefreshButtons();
         }
 
+        private string singleRangeActionFormat;
+
         private void FillProcessingPageInfo()
         {
-            // The label's current text is used as a format string. It holds the range address
-            // after the first call.
-            lblSingleRangeAction.Text = String.Format(lblSingleRangeAction.Text,
+            // The label's original text is used as a format string. It is kept on the first call,
+            // because the label holds the range address afterwards.
+            if (singleRangeActionFormat == null)
+                singleRangeActionFormat = lblSingleRangeAction.Text;
+            lblSingleRangeAction.Text = String.Format(singleRangeActionFormat,
                 XL.adxRangeUtils.AddressLocal(ActionProcess.SourceSSR.DataRange, false, false, XL.adxExcelUtils.Application.ReferenceStyle, false, Type.Missing));
             lblSingleRangeKeyColumns.Text = GetFormattedCombinedColumnsList();
         }
