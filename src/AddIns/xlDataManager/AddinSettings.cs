@@ -115,7 +115,7 @@ namespace AddinExpress.AddIns.xlDataManager
             {
                 if (System.IO.File.Exists(SettingsFullFileName))
                 {
-                    FileStream fs = new FileStream(SettingsFullFileName, FileMode.Open);
+                    FileStream fs = new FileStream(SettingsFullFileName, FileMode.Open, FileAccess.Read);
                     try
                     {
                         if (fs != null)
