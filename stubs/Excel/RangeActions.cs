@@ -57,9 +57,10 @@ namespace Microsoft.Office.Interop.Excel
             get => Common(c => c.Style.Alignment.WrapText);
             set { foreach (IXLStyle s in Styles) s.Alignment.WrapText = Convert.ToBoolean(value); }
         }
+        /// <summary>true/false when all cells agree, DBNull when mixed (Excel's Null).</summary>
         public object Locked
         {
-            get => Common(c => c.Style.Protection.Locked);
+            get => Common(c => c.Style.Protection.Locked) ?? DBNull.Value;
             set { foreach (IXLStyle s in Styles) s.Protection.Locked = Convert.ToBoolean(value); }
         }
 

@@ -30,7 +30,7 @@ public class MergeCellsTests : IDisposable
         Registry.CurrentUser.DeleteSubKeyTree(Settings, false);
     }
 
-    /// <summary>Opens a book with a 3x3 block (B2 empty; the sheet protected or filtered if asked) and connects the module.</summary>
+    /// <summary>Opens a book with a 3x3 block (B2 empty; the sheet protected, with A1 unlocked if partly locked, or filtered if asked) and connects the module.</summary>
     Excel.Worksheet Book(string state = null)
     {
         string path = Path.Combine(Path.GetTempPath(), "mergecells.xlsx");
@@ -39,7 +39,8 @@ public class MergeCellsTests : IDisposable
             IXLWorksheet s = wb.AddWorksheet("Sheet1");
             string[] cells = { "a", "b", "c", "d", "", "f", "g", "h", "i" };
             for (int i = 0; i < 9; i++) s.Cell(i / 3 + 1, i % 3 + 1).Value = cells[i];
-            if (state == "protected") s.Protect();
+            if (state == "partly locked") s.Cell("A1").Style.Protection.Locked = false;
+            if (state == "protected" || state == "partly locked") s.Protect();
             if (state == "filtered") s.Range("A1:C3").SetAutoFilter().Column(1).EqualTo("d");
             wb.SaveAs(path);
         }
@@ -103,6 +104,7 @@ public class MergeCellsTests : IDisposable
 
     [Theory]
     [InlineData("protected", "The selected range contains protected cells.\n\rPlease unprotect the cells or select a different range.")]
+    [InlineData("partly locked", "The selected range contains protected cells.\n\rPlease unprotect the cells or select a different range.")]
     [InlineData("filtered", "The selected range contains filtered rows.\n\rPlease select a different range.")]
     public void MergeRefusesProtectedOrFilteredCells(string state, string message)
     {

@@ -513,7 +513,7 @@ namespace AddinExpress.AddIns.xlMergeCellsWizard
                         {
                             try
                             {
-                                if ((bool)prot.GetType().InvokeMember("ProtectContents", BindingFlags.GetProperty, null, prot, null) && rng.Locked != null && (bool)rng.Locked)
+                                if ((bool)prot.GetType().InvokeMember("ProtectContents", BindingFlags.GetProperty, null, prot, null) && rng.Locked != null && !false.Equals(rng.Locked))
                                 {
                                     MessageBox.Show("The selected range contains protected cells.\n\rPlease unprotect the cells or select a different range.", "Merge Cells Wizard for Microsoft Excel", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                                     return;
