@@ -390,7 +390,8 @@ namespace AddinExpress.AddIns.xlRandomFill
       {
         this.adxRibbon.Controls[0].AsRibbonGroup.Controls[0].AsRibbonButton.Pressed = false;
         
-        this.adxCommandBar1.Controls[0].AsButton.State = AddinExpress.MSO.ADXMsoButtonState.adxMsoButtonUp;
+        if (this.adxCommandBar1.Controls[0].AsButton != null)
+          this.adxCommandBar1.Controls[0].AsButton.State = AddinExpress.MSO.ADXMsoButtonState.adxMsoButtonUp;
 
 
         if (this.adxExcelTaskPanesCollectionItem1.TaskPaneInstance != null)
