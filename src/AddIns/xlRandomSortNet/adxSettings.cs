@@ -403,7 +403,7 @@ namespace AddinExpress.AddIns.xlRandomSortNet {
 		[DllImport("user32.dll", ExactSpelling = true, CharSet = CharSet.Auto)]
 		internal static extern bool EnableWindow(IntPtr hWnd, bool bEnable);
 
-		[DllImport("user32.dll")]
+		[DllImport("user32.dll", CharSet = CharSet.Auto)]
 		internal static extern int GetClassName(IntPtr hwnd, [In, Out, MarshalAs(UnmanagedType.LPTStr)]
 			System.Text.StringBuilder lpClassName, int nMaxCount);
 
