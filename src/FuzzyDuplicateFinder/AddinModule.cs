@@ -61,6 +61,7 @@ namespace AddinExpress.FuzzyDuplicateFinder
     internal bool enableFinder;
     private AddinSettings addinSettings;
     private WinAPI.CallWndProcHook messageHook;
+    private bool userObjectsInitialized;
     public static AddinModule CurrentInstance;
     #endregion
 
@@ -346,9 +347,11 @@ namespace AddinExpress.FuzzyDuplicateFinder
     {
       // Runs only once; later calls keep the support mail text built from the licence state at
       // that time.
-      if (adxExcelUtils.Application == null)
+      if (!this.userObjectsInitialized)
       {
-        adxExcelUtils.Initialize(this.ExcelApp);
+        this.userObjectsInitialized = true;
+        if (adxExcelUtils.Application == null)
+          adxExcelUtils.Initialize(this.ExcelApp);
         // The subject and body are URI-escaped separately before they go into the mail request
         // template; "MUI Pack" is added only when the UI language differs from the install
         // language.
