@@ -247,7 +247,7 @@ namespace AddinExpress.FuzzyDuplicateFinder
 		internal void ParseAddress()
 		{
 
-			if ((ExternalAddress.IndexOf('[') > 0) && (ExternalAddress.IndexOf(']') > 0))
+			if ((ExternalAddress.IndexOf('[') >= 0) && (ExternalAddress.IndexOf(']') > 0))
 			{
 				// Takes the workbook name from the text between the first '[' and ']' of the
 				// external address, for example "[Book1.xlsx]Sheet1!$A$1".
@@ -269,9 +269,8 @@ namespace AddinExpress.FuzzyDuplicateFinder
 			{
 				fWorksheetName = string.Empty;
 			}
-			// The length argument counts from the start of the string, not from the offset, so
-			// this Substring throws ArgumentOutOfRangeException for any non-empty address.
-			fAddress = ExternalAddress.Substring(ExternalAddress.IndexOf('!') + 1, ExternalAddress.Length);
+			// The cell address is the text after '!', or the whole address when there is none.
+			fAddress = ExternalAddress.Substring(ExternalAddress.IndexOf('!') + 1);
 		}
 
 
