@@ -73,6 +73,7 @@ namespace AddinExpress.FuzzyDuplicateFinder
 		public static DialogResult DialogExecute(ProgressMethod progressMethod, bool showProgressDialog)
 		{
 			ProgressForm.CurrentHandle = IntPtr.Zero;
+			ProgressForm.cancel = false;
 
 			DialogResult result;
 			if (showProgressDialog == false)
@@ -134,10 +135,11 @@ namespace AddinExpress.FuzzyDuplicateFinder
 				}
 			}
 
-			if (thread.ThreadState == System.Threading.ThreadState.Running)
+			while (thread.IsAlive && ProgressForm.CurrentHandle == IntPtr.Zero)
+				Thread.Sleep(1);
+			if (thread.IsAlive)
 			{
-				// Closes the dialog thread once the work ends. The handle can still be zero if the
-				// form was never created.
+				// Closes the dialog thread once the work ends, after its form has been created.
 				MsgProgressCommand.PostMessage(ProgressForm.CurrentHandle, (IntPtr)(int)ProgressCommand.cmdTerminateThread, (IntPtr)0);
 			}
 			thread = null;
@@ -189,7 +191,7 @@ namespace AddinExpress.FuzzyDuplicateFinder
 				{
 					OnProgressMethod(progressArgs);
 				}
-				this.DialogResult = DialogResult.OK;
+				this.DialogResult = cancel ? DialogResult.Cancel : DialogResult.OK;
 			}
 		}
 
