@@ -202,7 +202,8 @@ namespace _ExcelCollection {
                           ControlTag = AddRibbonGroup.Controls[k].AsRibbonComboBox.Id;
                         }
                         
-                        _ControlIDs.Add(ControlTag, _modules[i].AddinName);
+                        if (ControlTag != string.Empty)
+                          _ControlIDs.Add(ControlTag, _modules[i].AddinName);
                       }
                       
                       // Search for target group
@@ -685,9 +686,8 @@ namespace _ExcelCollection {
       }
 
       /// <summary>
-      /// Task panes and keyboard shortcuts use the indexer, so every registered add-in name must be
-      /// present in addinsSettings or a KeyNotFoundException is thrown. Ribbon and command bar
-      /// controls instead default to visible when their add-in is absent.
+      /// Task panes and keyboard shortcuts default to enabled, and ribbon and command bar
+      /// controls default to visible, when their add-in is absent from addinsSettings.
       /// </summary>
       private void ProcessAddinsControls(Dictionary<string, bool> addinsSettings)
       {
@@ -699,7 +699,8 @@ namespace _ExcelCollection {
           {
             ADXExcelTaskPanesCollectionItem item = components.Components[j] as ADXExcelTaskPanesCollectionItem;
             // Every task pane class name must exist in _TaskPaneIDs.
-            item.Enabled = addinsSettings[_TaskPaneIDs[item.TaskPaneClassName]];
+            string paneAddin = _TaskPaneIDs[item.TaskPaneClassName];
+            item.Enabled = !addinsSettings.ContainsKey(paneAddin) || addinsSettings[paneAddin];
           }
 
           // Disable keyboard shortcuts
@@ -708,7 +709,8 @@ namespace _ExcelCollection {
             ADXKeyboardShortcut control = (components.Components[j] as ADXKeyboardShortcut);
             // ShortcutText must equal a key registered during the merge, which for Find and
             // Replace means "Ctrl+F" or "Ctrl+Alt+F".
-            control.Enabled = addinsSettings[_TaskPaneIDs[control.ShortcutText]];
+            string shortcutAddin = _TaskPaneIDs[control.ShortcutText];
+            control.Enabled = !addinsSettings.ContainsKey(shortcutAddin) || addinsSettings[shortcutAddin];
           }
         }
 

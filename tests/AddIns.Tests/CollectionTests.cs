@@ -57,6 +57,17 @@ public class CollectionTests
         finally { Registry.CurrentUser.DeleteSubKeyTree(Key, false); }
     }
 
+    /// <summary>Settings saved before an add-in joined the collection leave that add-in on.</summary>
+    [Fact]
+    public void AnAddinMissingFromTheSavedChoiceStaysOn()
+    {
+        Registry.CurrentUser.DeleteSubKeyTree(Key, false);
+        using (RegistryKey settings = Registry.CurrentUser.CreateSubKey(Key + @"\Settings"))
+            settings.SetValue("AddinsActivity", "Workbook Manager for Microsoft Excel:False");
+        try { Host(nameof(CollectionProbe.MissingStaysOn)); }
+        finally { Registry.CurrentUser.DeleteSubKeyTree(Key, false); }
+    }
+
     [Fact]
     public void AnAddinsWarningIsShownAndTheHostGoesOn() => Host(nameof(CollectionProbe.ProtectedSheetWarning));
 
@@ -147,6 +158,14 @@ public class CollectionProbe : ADXAddinModule
         Assert.Equal(!off, root.HostComponents.OfType<ADXKeyboardShortcut>().Single(s => s.ShortcutText == "Ctrl+F").Enabled);
         Assert.Contains(Find + ":" + !off, Activity);
         Assert.Contains(Names[2] + ":True", Activity);
+    }
+
+    public void MissingStaysOn()
+    {
+        Assert.False(Groups[0].Visible);
+        Assert.True(Button(FindId).Visible);
+        Assert.True(root.HostComponents.OfType<ADXExcelTaskPanesCollectionItem>().Single(i => i.TaskPaneClassName.EndsWith("FindTaskPane")).Enabled);
+        Assert.True(root.HostComponents.OfType<ADXKeyboardShortcut>().Single(s => s.ShortcutText == "Ctrl+F").Enabled);
     }
 
     /// <summary>A book saved with the given sheets, each filled by <paramref name="fill"/>, opened in the host.</summary>
