@@ -417,10 +417,10 @@ namespace AddinExpress.AddIns.xlRandomSortNet {
                     if (sheet != null) {
                         try {
                             // ProtectContents is read late-bound from the active sheet. The run is
-                            // refused only when the sheet is protected and the whole range reports
-                            // Locked as true.
+                            // refused when the sheet is protected and any cell of the range is
+                            // locked: Locked is true, or null for a mix.
                             if ((bool)sheet.GetType().InvokeMember("ProtectContents", System.Reflection.BindingFlags.GetProperty,
-                                                                null, sheet, null) == true && (range.Locked != null) && (bool)range.Locked) {
+                                                                null, sheet, null) == true && (range.Locked != null) && !false.Equals(range.Locked)) {
                                 MessageBox.Show("The selected range contains protected cells.\n\r" + "Please unprotect the cells or select a different range.", "Random Sorter for Microsoft Excel", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                                 return;
                             }
