@@ -76,9 +76,9 @@ namespace AddinExpress.AddIns.XLCombineRows.Forms
       }
     }
 
-    private void xdrWizard_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e) {}
+    private void crwWizard_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e) {}
 
-    private void xdrWizard_FormClosing(object sender, FormClosingEventArgs e) {}
+    private void crwWizard_FormClosing(object sender, FormClosingEventArgs e) {}
 
     private static void ShowColumnComboboxPopup(TreeListColumn treeListColumn) {
       TreeList tL = treeListColumn.TreeList;

@@ -151,8 +151,8 @@ namespace AddinExpress.AddIns.XLCombineRows.Forms
             StartPosition = FormStartPosition.CenterScreen;
             KeyPreview = true;
             Text = Consts.ProductName;
-            KeyDown += xdrWizard_KeyDown;
-            FormClosing += xdrWizard_FormClosing;
+            KeyDown += crwWizard_KeyDown;
+            FormClosing += crwWizard_FormClosing;
 
             pcMain = Add(this, new XtraTabControl(), 0, 0, 0, 0, null);
             pcMain.Dock = DockStyle.Fill;
