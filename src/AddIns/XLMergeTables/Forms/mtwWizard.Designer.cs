@@ -17,7 +17,7 @@ namespace AddinExpress.AddIns.XLMergeTables.Forms
                     //First selection
                     if ((AddinExpress.Addins.Common.XL.adxExcelUtils.Application.ActiveSheet as Excel.Worksheet).ProtectContents)
                     {
-                        throw new AddinExpress.Addins.Common.XL.EAdxExcelAddinWarning(((int)AddinExpress.Addins.Common.XL.adxExcelUtils.Application.appVersion >= MAX_SHOWED_KEY_COLUMNS_COUNT) ? "You can not use" + " the Merge Tables Wizard " + "on a protected sheet!" + "\n\nTo unprotect the sheet go to" + "\nReview tab -> Changes group -> Unprotect Sheet button." + "\nYou may be prompted for a password." : "You can not use" + " the Merge Tables Wizard " + "on a protected sheet!" + "\n\nTo unprotect the sheet go" + " to Tools -> Protection -> Unprotect Sheet." + "\nYou may be prompted for a password.");
+                        throw new AddinExpress.Addins.Common.XL.EAdxExcelAddinWarning(((int)AddinExpress.Addins.Common.XL.adxExcelUtils.Application.appVersion >= (int)AddinExpress.Addins.Common.XL.ExcelVersion.EXCEL_2007) ? "You can not use" + " the Merge Tables Wizard " + "on a protected sheet!" + "\n\nTo unprotect the sheet go to" + "\nReview tab -> Changes group -> Unprotect Sheet button." + "\nYou may be prompted for a password." : "You can not use" + " the Merge Tables Wizard " + "on a protected sheet!" + "\n\nTo unprotect the sheet go" + " to Tools -> Protection -> Unprotect Sheet." + "\nYou may be prompted for a password.");
                     }
                  
                     Excel.Range r1 = null; // Master 

@@ -255,7 +255,7 @@ namespace AddinExpress.AddIns.XLMergeTables.Forms
                 workSheet = (Excel.Worksheet)adxExcelUtils.Application.ActiveSheet;
                 if (workSheet.ProtectContents)
                     throw new EAdxExcelAddinWarning(
-                        (int)adxExcelUtils.Application.appVersion >= MAX_SHOWED_KEY_COLUMNS_COUNT ?
+                        (int)adxExcelUtils.Application.appVersion >= (int)ExcelVersion.EXCEL_2007 ?
                         "You can not use the Merge Tables Wizard on a protected sheet!\n\nTo unprotect the sheet go to\nReview tab -> Changes group -> Unprotect Sheet button.\nYou may be prompted for a password." :
                         "You can not use the Merge Tables Wizard on a protected sheet!\n\nTo unprotect the sheet go to Tools -> Protection -> Unprotect Sheet.\nYou may be prompted for a password.");
 
@@ -336,7 +336,7 @@ namespace AddinExpress.AddIns.XLMergeTables.Forms
                 catch
                 {
                     throw new EAdxExcelAddinWarning(
-                        (int)adxExcelUtils.Application.appVersion >= MAX_SHOWED_KEY_COLUMNS_COUNT ?
+                        (int)adxExcelUtils.Application.appVersion >= (int)ExcelVersion.EXCEL_2007 ?
                         "You can not use the Merge Tables Wizard on a protected sheet!\n\nTo unprotect the sheet go to\nReview tab -> Changes group -> Unprotect Sheet button.\nYou may be prompted for a password." :
                         "You can not use the Merge Tables Wizard on a protected sheet!\n\nTo unprotect the sheet go to Tools -> Protection -> Unprotect Sheet.\nYou may be prompted for a password.");
                 }

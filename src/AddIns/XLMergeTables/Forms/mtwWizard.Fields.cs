@@ -18,8 +18,7 @@ namespace AddinExpress.AddIns.XLMergeTables.Forms
     internal partial class mtwWizard
     {
         /// <summary>
-        /// At most this many key columns are listed on the Finish page; the same number is Excel 2007's
-        /// version number (12), against which the code also compares appVersion.
+        /// At most this many key columns are listed on the Finish page.
         /// </summary>
         private const int MAX_SHOWED_KEY_COLUMNS_COUNT = 12;
         /// <summary>The one wizard open at a time (see Execute).</summary>

@@ -782,7 +782,7 @@ namespace AddinExpress.AddIns.XLMergeTables.Forms
 
             // The key-column limit depends on the Excel version: 400 or 80 columns normally, and
             // 200 or 40 when extra spaces are ignored, so ignoring spaces halves the limit.
-            if (((int)adxExcelUtils.Application.appVersion >= MAX_SHOWED_KEY_COLUMNS_COUNT))
+            if (((int)adxExcelUtils.Application.appVersion >= (int)ExcelVersion.EXCEL_2007))
             {
                 historicalCount = 400;
                 modernCount = 200;

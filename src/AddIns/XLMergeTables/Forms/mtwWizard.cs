@@ -1778,7 +1778,7 @@ namespace AddinExpress.AddIns.XLMergeTables.Forms
             // 
             this.pbSearch.Anchor = ( (System.Windows.Forms.AnchorStyles)( ( System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left )
                         | System.Windows.Forms.AnchorStyles.Right ) );
-            this.pbSearch.Location = new System.Drawing.Point( 10, MAX_SHOWED_KEY_COLUMNS_COUNT );
+            this.pbSearch.Location = new System.Drawing.Point( 10, 12 );
             this.pbSearch.Name = "pbSearch";
             this.pbSearch.Properties.Appearance.BackColor = System.Drawing.SystemColors.Control;
             this.pbSearch.Properties.Appearance.Options.UseBackColor = true;
@@ -1867,7 +1867,7 @@ namespace AddinExpress.AddIns.XLMergeTables.Forms
             // 
             this.footerBarDockControl.Appearance.BackColor = System.Drawing.Color.Transparent;
             this.footerBarDockControl.Appearance.Options.UseBackColor = true;
-            this.footerBarDockControl.Location = new System.Drawing.Point( MAX_SHOWED_KEY_COLUMNS_COUNT, 9 );
+            this.footerBarDockControl.Location = new System.Drawing.Point( 12, 9 );
             this.footerBarDockControl.MinimumSize = new System.Drawing.Size( 133, 26 );
             this.footerBarDockControl.Name = "footerBarDockControl";
             this.footerBarDockControl.Size = new System.Drawing.Size( 133, 26 );
@@ -2074,7 +2074,7 @@ namespace AddinExpress.AddIns.XLMergeTables.Forms
             this.FinishStepLabel.Appearance.TextOptions.VAlignment = DevExpress.Utils.VertAlignment.Center;
             this.FinishStepLabel.AutoSizeMode = DevExpress.XtraEditors.LabelAutoSizeMode.None;
             this.FinishStepLabel.Dock = System.Windows.Forms.DockStyle.Top;
-            this.FinishStepLabel.Location = new System.Drawing.Point( MAX_SHOWED_KEY_COLUMNS_COUNT, 180 );
+            this.FinishStepLabel.Location = new System.Drawing.Point( 12, 180 );
             this.FinishStepLabel.Name = "FinishStepLabel";
             this.FinishStepLabel.Size = new System.Drawing.Size( 131, 30 );
             this.FinishStepLabel.TabIndex = 13;
@@ -2088,10 +2088,10 @@ namespace AddinExpress.AddIns.XLMergeTables.Forms
             this.ResultOptionsStepLabel.Appearance.TextOptions.VAlignment = DevExpress.Utils.VertAlignment.Center;
             this.ResultOptionsStepLabel.AutoSizeMode = DevExpress.XtraEditors.LabelAutoSizeMode.None;
             this.ResultOptionsStepLabel.Dock = System.Windows.Forms.DockStyle.Top;
-            this.ResultOptionsStepLabel.Location = new System.Drawing.Point( MAX_SHOWED_KEY_COLUMNS_COUNT, 150 );
+            this.ResultOptionsStepLabel.Location = new System.Drawing.Point( 12, 150 );
             this.ResultOptionsStepLabel.Name = "ResultOptionsStepLabel";
             this.ResultOptionsStepLabel.Size = new System.Drawing.Size( 131, 30 );
-            this.ResultOptionsStepLabel.TabIndex = MAX_SHOWED_KEY_COLUMNS_COUNT;
+            this.ResultOptionsStepLabel.TabIndex = 12;
             this.ResultOptionsStepLabel.Text = "Additional options";
             // 
             // DisplayColumnsStepLabel
@@ -2102,7 +2102,7 @@ namespace AddinExpress.AddIns.XLMergeTables.Forms
             this.DisplayColumnsStepLabel.Appearance.TextOptions.VAlignment = DevExpress.Utils.VertAlignment.Center;
             this.DisplayColumnsStepLabel.AutoSizeMode = DevExpress.XtraEditors.LabelAutoSizeMode.None;
             this.DisplayColumnsStepLabel.Dock = System.Windows.Forms.DockStyle.Top;
-            this.DisplayColumnsStepLabel.Location = new System.Drawing.Point( MAX_SHOWED_KEY_COLUMNS_COUNT, 120 );
+            this.DisplayColumnsStepLabel.Location = new System.Drawing.Point( 12, 120 );
             this.DisplayColumnsStepLabel.Name = "DisplayColumnsStepLabel";
             this.DisplayColumnsStepLabel.Size = new System.Drawing.Size( 131, 30 );
             this.DisplayColumnsStepLabel.TabIndex = 11;
@@ -2116,7 +2116,7 @@ namespace AddinExpress.AddIns.XLMergeTables.Forms
             this.KeyColumnsStepLabel.Appearance.TextOptions.VAlignment = DevExpress.Utils.VertAlignment.Center;
             this.KeyColumnsStepLabel.AutoSizeMode = DevExpress.XtraEditors.LabelAutoSizeMode.None;
             this.KeyColumnsStepLabel.Dock = System.Windows.Forms.DockStyle.Top;
-            this.KeyColumnsStepLabel.Location = new System.Drawing.Point( MAX_SHOWED_KEY_COLUMNS_COUNT, 90 );
+            this.KeyColumnsStepLabel.Location = new System.Drawing.Point( 12, 90 );
             this.KeyColumnsStepLabel.Name = "KeyColumnsStepLabel";
             this.KeyColumnsStepLabel.Size = new System.Drawing.Size( 131, 30 );
             this.KeyColumnsStepLabel.TabIndex = 10;
@@ -2130,7 +2130,7 @@ namespace AddinExpress.AddIns.XLMergeTables.Forms
             this.SelectSecondRangeStepLabel.Appearance.TextOptions.VAlignment = DevExpress.Utils.VertAlignment.Center;
             this.SelectSecondRangeStepLabel.AutoSizeMode = DevExpress.XtraEditors.LabelAutoSizeMode.None;
             this.SelectSecondRangeStepLabel.Dock = System.Windows.Forms.DockStyle.Top;
-            this.SelectSecondRangeStepLabel.Location = new System.Drawing.Point( MAX_SHOWED_KEY_COLUMNS_COUNT, 60 );
+            this.SelectSecondRangeStepLabel.Location = new System.Drawing.Point( 12, 60 );
             this.SelectSecondRangeStepLabel.Name = "SelectSecondRangeStepLabel";
             this.SelectSecondRangeStepLabel.Size = new System.Drawing.Size( 131, 30 );
             this.SelectSecondRangeStepLabel.TabIndex = 9;
@@ -2144,7 +2144,7 @@ namespace AddinExpress.AddIns.XLMergeTables.Forms
             this.SelectFirstRangeStepLabel.Appearance.TextOptions.VAlignment = DevExpress.Utils.VertAlignment.Center;
             this.SelectFirstRangeStepLabel.AutoSizeMode = DevExpress.XtraEditors.LabelAutoSizeMode.None;
             this.SelectFirstRangeStepLabel.Dock = System.Windows.Forms.DockStyle.Top;
-            this.SelectFirstRangeStepLabel.Location = new System.Drawing.Point( MAX_SHOWED_KEY_COLUMNS_COUNT, 30 );
+            this.SelectFirstRangeStepLabel.Location = new System.Drawing.Point( 12, 30 );
             this.SelectFirstRangeStepLabel.Name = "SelectFirstRangeStepLabel";
             this.SelectFirstRangeStepLabel.Size = new System.Drawing.Size( 131, 30 );
             this.SelectFirstRangeStepLabel.TabIndex = 8;
@@ -2158,7 +2158,7 @@ namespace AddinExpress.AddIns.XLMergeTables.Forms
             this.WelcomeStepLabel.Appearance.TextOptions.VAlignment = DevExpress.Utils.VertAlignment.Center;
             this.WelcomeStepLabel.AutoSizeMode = DevExpress.XtraEditors.LabelAutoSizeMode.None;
             this.WelcomeStepLabel.Dock = System.Windows.Forms.DockStyle.Top;
-            this.WelcomeStepLabel.Location = new System.Drawing.Point( MAX_SHOWED_KEY_COLUMNS_COUNT, 0 );
+            this.WelcomeStepLabel.Location = new System.Drawing.Point( 12, 0 );
             this.WelcomeStepLabel.Name = "WelcomeStepLabel";
             this.WelcomeStepLabel.Size = new System.Drawing.Size( 131, 30 );
             this.WelcomeStepLabel.TabIndex = 7;
@@ -2173,7 +2173,7 @@ namespace AddinExpress.AddIns.XLMergeTables.Forms
             this.CurrentStepIndicatorImagePanel.Dock = System.Windows.Forms.DockStyle.Left;
             this.CurrentStepIndicatorImagePanel.Location = new System.Drawing.Point( 0, 0 );
             this.CurrentStepIndicatorImagePanel.Name = "CurrentStepIndicatorImagePanel";
-            this.CurrentStepIndicatorImagePanel.Size = new System.Drawing.Size( MAX_SHOWED_KEY_COLUMNS_COUNT, 216 );
+            this.CurrentStepIndicatorImagePanel.Size = new System.Drawing.Size( 12, 216 );
             this.CurrentStepIndicatorImagePanel.TabIndex = 0;
             // 
             // CurrentStepIndicatorImage
