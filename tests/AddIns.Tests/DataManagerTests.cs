@@ -213,13 +213,13 @@ public class DataManagerTests : IDisposable
     {
         Book("\u00a0a\u00a0", "a \t\n b", "x", "1-2", " ", "-12", "1E+3");
         var cells = Enumerable.Range(1, 7).Select(r => (Excel.Range)ws.Cells[r, 1]).ToArray();
-        cells[2].Value2 = "x\u200By\u0007";
+        cells[2].Value2 = "x\u200By\u0007\u040F\u0081";
         new TrimTrailingLeadingSpaces(null).Process(cells[0]);
         new RemoveIterativeSpaces(null).Process(cells[1]);
         new RemoveNonPrintingCharacters(null).Process(cells[2]);
         var toNumber = new TextToNumber(null, ".");
         foreach (var c in cells.Skip(3)) toNumber.Process(c);
-        Assert.Equal(new object[] { "a", "a b", "xy", "1-2", " ", -12d, 1000d }, cells.Select(c => c.Value2));
+        Assert.Equal(new object[] { "a", "a b", "xy\u040F", "1-2", " ", -12d, 1000d }, cells.Select(c => c.Value2));
         Assert.Equal(2, toNumber.CountProcessed());
     }
 }

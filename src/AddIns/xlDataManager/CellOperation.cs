@@ -363,10 +363,10 @@ namespace AddinExpress.AddIns.xlDataManager
 			{
 				Char c = value[i];
 				int ai = (int)c;
-				// Control characters (0-31), DEL (127) and a fixed set of other code points,
-				// including the zero-width space (8203), are dropped.
-				if ((ai <= 31) || (ai == 127) || (ai == 1027) || (ai == 1036) ||
-					(ai== 1039) || (ai == 1106) || (ai== 1116) || (ai == 8203)) 
+				// Control characters (0-31), DEL (127), the C1 controls 129, 141, 143, 144 and 157
+				// and the zero-width space (8203) are dropped.
+				if ((ai <= 31) || (ai == 127) || (ai == 129) || (ai == 141) ||
+					(ai== 143) || (ai == 144) || (ai== 157) || (ai == 8203)) 
 				{
 				}
 				else
