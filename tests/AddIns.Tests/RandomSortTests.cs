@@ -127,6 +127,18 @@ public class RandomSortTests : IDisposable
         }
     }
 
+    /// <summary>The shuffle moves a formula and a number as they are, not as they are shown.</summary>
+    [Fact]
+    public void MixMovesFormulasAndFullValues()
+    {
+        ws.Range["B2"].Formula = "=1/3";
+        ws.Range["B3"].Value2 = 30.25;
+        ws.Range["B3"].NumberFormat = "0";
+        var pane = OpenPane("A2:C11");
+        Check(pane, "chEditSort5");
+        Assert.Equal(new[] { "30.25", "=1/3" }, Mix(pane, ws.Range["B2:B3"], 1).Cast<string>().OrderBy(v => v, StringComparer.Ordinal));
+    }
+
     [Fact]
     public void SelectPicksCountsAndPercentsAndExports()
     {

@@ -115,9 +115,10 @@ namespace AddinExpress.AddIns.xlRandomSortNet {
                                         AuxRange = (cellRange[i, j] as Excel.Range);
                                         if (AuxRange != null) {
                                             try {
-                                                // Text gives the formatted display string, not the
-                                                // underlying value.
-                                                FValues.Add(AuxRange.Text.ToString());
+                                                // Formula gives the cell's formula, or its constant
+                                                // as typed, so the shuffle moves the contents as
+                                                // they are.
+                                                FValues.Add(AuxRange.Formula.ToString());
                                             }
                                             finally {
                                                 adxUtils.ReleaseComObject(AuxRange);
@@ -892,7 +893,7 @@ namespace AddinExpress.AddIns.xlRandomSortNet {
                         if (sortRange != null) adxUtils.ReleaseComObject(sortRange);
                         sortRange = GetRange(ARange.Cells[i, 1], ARange.Cells[i, adxRangeUtils.ColumnsCount(ARange)], ACurrentRange);
                         // FillFromExcelRange clears ValuesList and refills it with this row's
-                        // displayed text, so each row is shuffled only among its own values.
+                        // contents, so each row is shuffled only among its own values.
                         FillFromExcelRange(sortRange, e);
                         for (int j = 1; j <= adxRangeUtils.ColumnsCount(ARange); j++) {
                             if (e.Cancel) break;
@@ -901,8 +902,6 @@ namespace AddinExpress.AddIns.xlRandomSortNet {
                             // The upper bound shrinks by one for every value taken, which keeps
                             // pace with ValuesList getting one shorter each time.
                             int value = A_rnd.Next(0, adxRangeUtils.ColumnsCount(ARange) - 1 - (j - 1));
-                            // Values are written as the cells' displayed text, so the write-back
-                            // puts text, not the original numbers or formulas, into the cells.
                             Avalues[i - 1, j - 1] = ValuesList[value];
                             ValuesList.RemoveAt(value);
                         }
