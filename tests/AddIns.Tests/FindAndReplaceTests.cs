@@ -192,17 +192,23 @@ public class FindAndReplaceTests : IDisposable
         Assert.Equal("Results for Sheet1", ((Excel._Worksheet)rows.Worksheets[1]).Name);
         Assert.Equal("apple|Apple pie|", string.Join("|", new[] { "A1", "A2", "A3" }.Select(a => Cell(rows, a))));
         Assert.Equal("abc", Cell(rows, "B1"));
+        Field<CheckEdit>(panel, "chHighlighted").Checked = false;
+        Click(panel, "btnExportRows");
+        Excel.Workbook both = host.App.ActiveWorkbook;
+        Assert.Equal("2 Results for Sheet1", ((Excel._Worksheet)both.Worksheets[2]).Name);
+        Assert.Equal("pineapple", Convert.ToString(((Excel._Worksheet)both.Worksheets[2]).Range["A1"].Value2));
     }
 
     [Theory]
-    [InlineData("btnSelect", "$A$1:$A$2")]
-    [InlineData("btnSelectRows", "$A$1:$C$2")]
-    [InlineData("btnSelectColumns", "$A$1:$A$2,$A:$A")]
-    public void SelectHitsOfHighlightedSheet(string button, string selection)
+    [InlineData("btnSelect", "$A$1:$A$2", false)]
+    [InlineData("btnSelect", "$A$1:$A$2", true)]
+    [InlineData("btnSelectRows", "$A$1:$C$2", false)]
+    [InlineData("btnSelectColumns", "$A$1:$A$2,$A:$A", false)]
+    public void SelectHitsOfHighlightedSheet(string button, string selection, bool workbookNode)
     {
         FindPanel panel = OpenPane();
         TreeList results = Find(panel, "apple");
-        results.Selection.Set(results.Nodes[0].Nodes[0]);
+        results.Selection.Set(workbookNode ? results.Nodes[0] : results.Nodes[0].Nodes[0]);
         Field<CheckEdit>(panel, "chHighlighted").Checked = true;
         Click(panel, button);
         Assert.Equal("Book1", host.App.ActiveWorkbook.Name);

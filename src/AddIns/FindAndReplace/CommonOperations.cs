@@ -236,6 +236,11 @@ using AddinExpress.Addins.Common.XL;
 								ucount++;
 								this.WS = ExportWB.Worksheets[ucount] as Excel._Worksheet;
 								string wsname = "Results for " + (IUnionRange[i].Worksheet as Excel._Worksheet).Name;
+								// Same-named sheets of two workbooks: the later results sheet is
+								// numbered in front, as two sheets can't share a name.
+								for (int j = 1; j < ucount; j++)
+									if (string.Compare((ExportWB.Worksheets[j] as Excel._Worksheet).Name, wsname.Length > 31 ? wsname.Substring(0, 31) : wsname, true) == 0)
+										wsname = ucount + " " + wsname;
 								// Excel limits sheet names to 31 characters.
 								if (wsname.Length > 31)
 								{
@@ -399,8 +404,10 @@ using AddinExpress.Addins.Common.XL;
 					}
 				}
 			}
-			else if (node.Selected)
+			// A sheet node marked by its selected workbook node passes the mark on to its hits.
+			else if (node.Selected || Equals(node.Tag, 100))
 			{
+				node.Tag = null;
 				foreach (TreeListNode subnode in node.Nodes)
 				{
 					subnode.Tag = 100;
@@ -505,8 +512,8 @@ using AddinExpress.Addins.Common.XL;
 		}
 
 		/// <summary>
-		/// A "~*" or "~?" is an escaped literal and does not count as a wildcard. Wildcards only
-		/// count when MatchByte is set.
+		/// A "~*" or "~?" counts too: wildcards only count when MatchByte is set, and then the
+		/// whole cell is the match, so it is overwritten.
 		/// </summary>
 		private bool IsWildCardSearch()
 		{
