@@ -614,14 +614,15 @@ namespace AddinExpress.AddIns.ValuesConverter
                                         break;
                                     }
                                     // A value that RecalculateValue cannot convert, or a missing
-                                    // unit choice, comes back unchanged and is written back as it
-                                    // was.
+                                    // unit choice, comes back unchanged and is not written back, so
+                                    // a formula in that cell stays.
                                     object ret = Item;
                                     if (Custom == false)
                                         ret = RecalculateValue(Item, adxCommandBarComboBoxMeashurement.Text, adxCommandBarComboBoxFrom.Text, adxCommandBarComboBoxTo.Text);
                                     else
                                         ret = RecalculateValue(Item, adxRibbonComboBoxMeasurement.Text, adxRibbonComboBoxFrom.Text, adxRibbonComboBoxTo.Text);
-                                    Cell.GetType().InvokeMember("Value2", BindingFlags.SetProperty, null, Cell, new object[] { ret });
+                                    if (!Equals(ret, Item))
+                                        Cell.GetType().InvokeMember("Value2", BindingFlags.SetProperty, null, Cell, new object[] { ret });
                                     // Each cell is a separate COM object and is released right
                                     // away so that thousands of cells do not keep Excel references
                                     // alive until garbage collection.
