@@ -80,10 +80,10 @@ namespace AddinExpress.AddIns.xlDataManager
 
             if (this.data != null)
             {
-                // If this constructor throws, the exception is not caught here.
-                FileStream fs = new FileStream(SettingsFullFileName, FileMode.Create);
+                FileStream fs = null;
                 try
                 {
+                    fs = new FileStream(SettingsFullFileName, FileMode.Create);
                     if (fs != null)
                     {
                         System.Xml.Serialization.XmlSerializer serializer =
